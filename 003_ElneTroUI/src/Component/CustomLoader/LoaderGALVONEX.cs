@@ -1,0 +1,169 @@
+using ElneTro.Common;
+using ElneTro.UI.Service;
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.IO.Compression;
+using System.Linq;
+using System.Net;
+using System.Net.NetworkInformation;
+using System.Net.Sockets;
+using Formatting = Newtonsoft.Json.Formatting;
+using Path = System.IO.Path;
+using System.Diagnostics;
+using System.Xml;
+
+namespace ElneTro.UI.Component.CustomLoader
+{
+    public class LoaderGALVONEX : ACustomLoader, ICustomLoader
+    {
+
+        private readonly string _baseUrl = "http://updates.example/KEZIABORNE/";
+        private readonly string _basePath = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "\\lorberia\\borne\\extlib\\";
+
+        public LoaderGALVONEX()
+        {
+            TemplateName = "borne_galvonex";
+        }
+
+
+        public List<Common.Parameter> Design()
+        {
+            List<Common.Parameter> parameters = new List<Common.Parameter>();
+
+            if (Param.Instance.DESIGN != null && Param.Instance.DESIGN != "")
+            {
+                try
+                {
+                    var paramListApi = Newtonsoft.Json.JsonConvert.DeserializeObject<List<Common.Parameter>>(Param.Instance.DESIGN);
+
+                    foreach (var design in parameters)
+                    {
+                        var _d = paramListApi.Where(d => d.Key == design.Key).FirstOrDefault();
+                        design.Value = _d == null ? design.Value : _d.Value;
+                    }
+                }
+                catch (Exception ex)
+                {
+                    ServiceLog.Write("PARAM DESIGN ERROR : " + ex, false);
+                }
+            }
+
+            return parameters;
+        }
+
+        private static bool IsInternetAvailable()
+        {
+            try
+            {
+                Dns.GetHostEntry("www.google.com");
+                return true;
+            }
+            catch (SocketException)
+            {
+                return false;
+            }
+        }
+
+        public void LoadLibrary()
+        {
+
+
+            if (!NetworkInterface.GetIsNetworkAvailable())
+            {
+                this.State = CustomLoaderState.Canceled;
+                return;
+            }
+
+            if (!IsInternetAvailable())
+            {
+                this.State = CustomLoaderState.Canceled;
+                return;
+            }
+
+            // We have network !
+            this.State = CustomLoaderState.Pending;
+
+            var algoPath = _basePath + "VelmetiaII\\KII_bib_Borne_QuickOPen.dll";
+            if (File.Exists(algoPath))
+            {
+                string version = FileVersionInfo.GetVersionInfo(algoPath).FileVersion;
+                XmlDocument xDoc = new XmlDocument();
+                if (!LocalConfig.Instance.BetaMode)
+                {
+                    xDoc.Load(_baseUrl + "VersionKIIBorne.xml?t=" + DateTime.Now.ToFileTime());
+                }
+                else
+                {
+                    try
+                    {
+                        xDoc.Load(_baseUrl + "beta/VersionKIIBorne.xml?t=" + DateTime.Now.ToFileTime());
+                    }
+                    catch(Exception)
+                    {
+                        xDoc.Load(_baseUrl + "VersionKIIBorne.xml?t=" + DateTime.Now.ToFileTime());
+                    }
+                }
+
+
+                string xmlVersion = xDoc.DocumentElement["version"].InnerText;
+
+                if (version != xmlVersion)
+                {
+                    Download();
+                }else
+                {
+                    this.State = CustomLoaderState.Downloaded;
+                }
+            } else
+            {
+                Download();
+            }
+        }
+
+        private void Download()
+        {
+            // Download
+            if (!LocalConfig.Instance.BetaMode)
+            {
+                ServiceTools.DownloadFileAsync(_basePath, "jdctmp", new Uri(_baseUrl + "extlib.zip"));
+            }
+            else
+            {
+                try
+                {
+                    ServiceTools.DownloadFileAsync(_basePath, "jdctmp", new Uri(_baseUrl + "beta/extlib.zip"));
+                }
+                catch (Exception)
+                {
+                    ServiceTools.DownloadFileAsync(_basePath, "jdctmp", new Uri(_baseUrl + "extlib.zip"));
+                }
+            }
+            using (ZipArchive archive = ZipFile.Open(string.Format(@"{0}jdctmp.zip", _basePath), ZipArchiveMode.Read))
+            {
+                foreach (ZipArchiveEntry entry in archive.Entries)
+                {
+                    var fileExamplePath = Path.GetFullPath(Path.Combine(string.Format(@"{0}", _basePath), entry.FullName));
+                    if (!fileExamplePath.StartsWith(string.Format(@"{0}", _basePath), StringComparison.OrdinalIgnoreCase))
+                        throw new IOException("Trying to extract file outside of destination directory. See this link for more info: https://snyk.io/research/zip-slip-vulnerability");
+
+                    var test = entry.FullName.Split('/').First();
+                    if (!Directory.Exists(string.Format(@"{0}{1}", _basePath, test)))
+                    {
+                        Directory.CreateDirectory(Path.GetDirectoryName(string.Format(@"{0}{1}\", _basePath, test)));
+                    }
+
+                    if (!Directory.Exists(fileExamplePath))
+                    {
+                        entry.ExtractToFile(fileExamplePath, true);
+                    }
+                }
+            }
+
+            File.Delete(string.Format(@"{0}jdctmp.zip", _basePath));
+            this.State = CustomLoaderState.Downloaded;
+
+            ServiceTools.InitExtLib();
+        }
+    }
+}

@@ -1,0 +1,115 @@
+using System;
+using System.ComponentModel;
+using System.Windows;
+using System.Windows.Input;
+using ElneTro.UI.Service;
+using ElneTro.UI.View.Front;
+
+namespace ElneTro.UI.Controller.Modules;
+
+public class ExitPadModule : IExitPadModule, INotifyPropertyChanged
+{
+    private readonly WindowMain _windowMain;
+    public event PropertyChangedEventHandler? PropertyChanged;
+    public string ExitCode { get; set; }
+    public ICommand SetInputNumberCommand { get; }
+    public ICommand SetInputBackCommand { get; }
+    public ICommand CloseCommand { get; }
+    public ICommand ShowCommand { get; }
+    public ICommand ConfirmCommand { get; }
+
+    public ExitPadModule(WindowMain windowMain)
+    {
+        _windowMain = windowMain;
+        ExitCode = string.Empty;
+        SetInputNumberCommand = new RelayCommand<string>(SetInputNumber);
+        SetInputBackCommand = new RelayCommand(SetInputBack);
+        CloseCommand = new RelayCommand(Close);
+        ShowCommand = new RelayCommand(Show);
+        ConfirmCommand = new RelayCommand(Confirm);
+    }
+
+    protected void OnPropertyChanged(string propertyName)
+    {
+        _windowMain.ExitCodeBox.Password = ExitCode;
+        PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+    }
+
+    public void SetInputNumber(string input)
+    {
+        var nexCode = ExitCode + input;
+        if (nexCode.Length < 5)
+        {
+            ExitCode = nexCode;
+            OnPropertyChanged(nameof(ExitCode));
+        }
+    }
+
+    public void SetInputBack()
+    {
+        if (ExitCode.Length > 0)
+        {
+            ExitCode = ExitCode[..^1];
+            OnPropertyChanged(nameof(ExitCode));
+        }
+    }
+
+    public void Close()
+    {
+        ExitCode = String.Empty;
+        OnPropertyChanged(nameof(ExitCode));
+        _windowMain.ModalExit.Visibility = Visibility.Hidden;
+        _windowMain.GoToHome(true);
+    }
+
+    public void Show()
+    {
+        ExitCode = String.Empty;
+        _windowMain.ModalExit.Visibility = Visibility.Visible;
+        _windowMain.ModalConsumptionChoice.Visibility = Visibility.Collapsed;
+    }
+
+    public void Confirm()
+    {
+        if (ExitCode == DateTime.Now.ToString("ddMM"))
+        {
+            if (_windowMain.modalMaintenance.Visibility != Visibility.Visible)
+            {
+                _windowMain.backgroundWorkerRepository.CancelAsync();
+                _windowMain.backgroundWorkerRepository.Dispose();
+                Repository.Instance.Dispose();
+
+                if (_windowMain.backgroundWorkerInit != null)
+                {
+                    _windowMain.backgroundWorkerInit.CancelAsync();
+                    _windowMain.backgroundWorkerInit.Dispose();
+                }
+
+                if (_windowMain.backgroundWorkerPayment != null)
+                {
+                    _windowMain.backgroundWorkerPayment.CancelAsync();
+                    _windowMain.backgroundWorkerPayment.Dispose();
+                }
+
+                if (_windowMain._timerAds != null)
+                {
+                    _windowMain._timerAds.Stop();
+                    _windowMain._timerAds = null;
+                }
+
+                if (_windowMain._timerReset != null)
+                {
+                    _windowMain._timerReset.Stop();
+                    _windowMain._timerReset = null;
+                }
+
+                _windowMain.Close();
+            }
+            else
+            {
+                _windowMain.ModalExit.Visibility = Visibility.Hidden;
+                _windowMain.modalMaintenance.Visibility = Visibility.Hidden;
+            }
+        }
+    }
+}

@@ -1,0 +1,37 @@
+namespace ElneTro.UI.ViewModel
+{
+    #region using
+
+    using ElneTro.Data.Entities;
+    using ElneTro.Library;
+    using ElneTro.UI.Setting;
+    using ElneTro.UI.ViewModel.Export;
+
+    #endregion
+
+    /// <summary>
+    /// StockAction
+    /// </summary>
+    public enum StockAction : int
+    {
+        /// <summary>
+        /// Replace
+        /// </summary>
+        Replace = 0,
+
+        /// <summary>
+        /// Add
+        /// </summary>
+        Add = 1,
+
+        /// <summary>
+        /// Init
+        /// </summary>
+        Init = 2,
+
+        /// <summary>
+        /// Substract
+        /// </summary>
+        Substract = 3,
+    }
+}

@@ -1,0 +1,38 @@
+using System;
+using System.Collections.Generic;
+using ElneTro.Data.DAO;
+
+namespace ElneTro.Data.Database.HFSQL.Mapper
+{
+    public class MapperAllergen
+    {
+        /// <summary>
+        /// Converts one dynamic row into an Allergen. The id goes through Convert.ToInt16, so a
+        /// value outside the Int16 range throws an OverflowException.
+        /// </summary>
+        public static Allergen Map(dynamic model)
+        {
+            Allergen allergen = new Allergen()
+            {
+                Id = Convert.ToInt16(model.id),
+                Color = (string)model.color,
+                Name = (string)model.name
+            };
+
+            return allergen;
+        }
+
+        public static List<Allergen> MapList(List<dynamic> value)
+        {
+            List<Allergen> allergens = new List<Allergen>();
+            // Output order follows the input list. A null list throws here rather than giving an
+            // empty result.
+            foreach (var val in value)
+            {
+                Allergen allergen = MapperAllergen.Map(val);
+                allergens.Add(allergen);
+            }
+            return allergens;
+        }
+    }
+}

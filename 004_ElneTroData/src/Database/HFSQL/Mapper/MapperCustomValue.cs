@@ -1,0 +1,44 @@
+using ElneTro.Data.DAO;
+using ElneTro.Library.Tools;
+using System;
+using System.Collections.Generic;
+
+namespace ElneTro.Data.Database.HFSQL.Mapper
+{
+    /// <summary>
+    /// Builds CustomValue records from dynamic rows. A row without a member it reads fails at
+    /// runtime, not at compile time.
+    /// </summary>
+    public class MapperCustomValue
+    {
+        /// <summary>
+        /// Convert.ToInt16 throws on ids outside the Int16 range. Convert.ToDecimal turns a null
+        /// priceextra into 0.
+        /// </summary>
+        public static CustomValue Map(dynamic model)
+        {
+            return new CustomValue()
+            {
+                Id = Convert.ToInt16(model.id),
+                Name = model.name,
+                Description = model.description,
+                PriceExtra = Convert.ToDecimal(model.priceextra),
+                CustomId = Convert.ToInt16(model.customid)
+            };
+        }
+
+        public static List<CustomValue> MapList(List<Object> value) 
+        {
+            List<CustomValue> returnValue = new List<CustomValue>();
+
+            // The output keeps the order of the input. An empty list gives an empty result.
+            foreach (dynamic x in value)
+            {
+                CustomValue cv = Map(x);
+                returnValue.Add(cv);
+            }
+
+            return returnValue;
+        }
+    }
+}

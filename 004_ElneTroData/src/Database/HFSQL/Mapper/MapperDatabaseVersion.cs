@@ -1,0 +1,43 @@
+using ElneTro.Data.DAO;
+
+using System;
+using System.Collections.Generic;
+
+namespace ElneTro.Data.Database.HFSQL.Mapper
+{
+    public class MapperDatabaseVersion: AMapper
+    {
+        /// <summary>
+        /// Id is narrowed with Convert.ToInt16, so a value outside -32768..32767 (e.g. 40000)
+        /// throws OverflowException. IsNew is true only when isnew equals exactly 1; 0, 2 or any
+        /// other value gives false.
+        /// </summary>
+        public static DatabaseVersion Map(dynamic model)
+        {
+            DatabaseVersion value = new DatabaseVersion
+            {
+                Id = Convert.ToInt16(model.id),
+                Version = model.version,
+                UpdatedAt = MapDateTime(model.updatedat),
+                IsNew = (model.isnew == 1) ? true : false
+            };
+
+            return value;
+        }
+
+        public static List<DatabaseVersion> MapList(List<object> value)
+        {
+            List<DatabaseVersion> models = new List<DatabaseVersion>();
+
+            // Members are resolved at runtime. A row lacking a field throws, and no partial list
+            // is returned. Empty input gives an empty list.
+            foreach (dynamic model in value)
+            {
+                DatabaseVersion product = MapperDatabaseVersion.Map(model);
+                models.Add(product);
+            }
+
+            return models;
+        }
+    }
+}

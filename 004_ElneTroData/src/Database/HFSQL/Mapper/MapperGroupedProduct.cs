@@ -1,0 +1,40 @@
+using ElneTro.Data.DAO;
+
+using System;
+using System.Collections.Generic;
+
+namespace ElneTro.Data.Database.HFSQL.Mapper
+{
+    public class MapperGroupedProduct
+    {
+        /// <summary>
+        /// Both ids go through Convert.ToInt16, so either one outside -32768..32767 throws
+        /// OverflowException.
+        /// </summary>
+        public static GroupedProduct Map(dynamic model)
+        {
+            GroupedProduct value = new GroupedProduct
+            {
+                ProductId = Convert.ToInt16(model.productid),
+                GroupedProductId = Convert.ToInt16(model.groupedproductid)
+            };
+
+            return value;
+        }
+
+        public static List<GroupedProduct> MapList(List<object> value)
+        {
+            List<GroupedProduct> models = new List<GroupedProduct>();
+
+            // Output keeps the input order. Empty input yields an empty list, and one failing row
+            // aborts the whole list.
+            foreach (dynamic model in value)
+            {
+                GroupedProduct product = MapperGroupedProduct.Map(model);
+                models.Add(product);
+            }
+
+            return models;
+        }
+    }
+}

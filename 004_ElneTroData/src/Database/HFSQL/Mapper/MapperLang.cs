@@ -1,0 +1,40 @@
+using ElneTro.Data.DAO;
+using System;
+using System.Collections.Generic;
+
+namespace ElneTro.Data.Database.HFSQL.Mapper
+{
+    public class MapperLang
+    {
+        /// <summary>
+        /// Convert.ToInt16 throws OverflowException for numbers outside -32768..32767 and turns a
+        /// null id, entity type or entity id into 0.
+        /// </summary>
+        public static Lang Map(dynamic model)
+        {
+            Lang lang = new()
+            {
+                Id = Convert.ToInt16(model.id),
+                ISO = (string)model.iso,
+                EntityType = Convert.ToInt16(model.entitytype),
+                EntityId = Convert.ToInt16(model.entityid),
+                Name = (string)model.name,
+                Value = (string)model.value,
+            };
+            return lang;
+        }
+
+        public static List<Lang> MapList(List<dynamic> value)
+        {
+            List<Lang> listLang = new List<Lang>();
+            // A null list throws; an empty one gives an empty result.
+            foreach (dynamic model in value)
+            {
+                Lang lang = MapperLang.Map(model);
+                listLang.Add(lang);
+            }
+            return listLang;
+
+        }
+    }
+}

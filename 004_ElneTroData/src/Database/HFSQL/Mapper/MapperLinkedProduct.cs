@@ -1,0 +1,37 @@
+using System;
+using System.Collections.Generic;
+using ElneTro.Data.DAO;
+
+namespace ElneTro.Data.Database.HFSQL.Mapper
+{
+    public class MapperLinkedProduct
+    {
+        public static LinkedProduct Map(dynamic model)
+        {
+            LinkedProduct p = new LinkedProduct();
+
+            // Convert.ToInt16 throws OverflowException outside -32768..32767 and FormatException
+            // on non-numeric text; a null column becomes 0.
+            p.LinkedId = Convert.ToInt16(model.linkedid);
+            p.ProductId = Convert.ToInt16(model.productid);
+            p.Required = Convert.ToInt16(model.required);
+
+            return p;
+        }
+
+        public static List<LinkedProduct> MapList(List<dynamic> value)
+        {
+            List<LinkedProduct> p = new List<LinkedProduct>();
+
+            foreach (var item in value)
+            {
+                // Rows map in input order; one bad row throws and discards the whole list.
+                var y = MapperLinkedProduct.Map(item);
+
+                p.Add(y);
+            }
+
+            return p;
+        }
+    }
+}

@@ -1,0 +1,54 @@
+using ElneTro.Data.DAO;
+using ElneTro.Data.Database.HFSQL.Mapper;
+using ElneTro.Data.Query;
+using System.Linq;
+
+namespace ElneTro.Data.Database.HFSQL.Query
+{
+    public class Cart : ICart
+    {
+        private readonly DatabaseContext _ctx;
+
+        public Cart(DatabaseContext context)
+        {
+            _ctx = context;
+        }
+
+        /// <inheritdoc />
+        public void Add(DAO.Cart cart)
+        {
+            string query = $"INSERT INTO BorneCart (CreatedAt, Reference, PaymentType, Amount, ConsumptionType, State, CartContent, " +
+                $"PaymentInfo) VALUES ('{cart.CreatedAt.ToString("yyyyMMddHHmmss")}', '{Escape(cart.Reference)}', '{Escape(cart.PaymentType)}', {cart.Amount}, '{Escape(cart.ConsumptionType)}', " +
+                $"{cart.State}, '{Escape(cart.CartContent)}', '{Escape(cart.PaymentInfo)}')";
+            _ctx.Execute(query);
+        }
+
+        /// <inheritdoc />
+        public void Update(DAO.Cart model)
+        {
+            string query = $"UPDATE BorneCart SET Reference = '{Escape(model.Reference)}', State = {model.State}, PaymentInfo = '{Escape(model.PaymentInfo)}' WHERE Id = {model.Id}";
+
+            _ctx.Execute(query);
+        }
+
+        /// <inheritdoc />
+        public DAO.Cart Get(int id)
+        {
+            string query = $"SELECT * FROM BorneCart WHERE Id = {id}";
+            DAO.Cart cart = new DAO.Cart();
+            dynamic data = _ctx.FirstOrDefault(query);
+
+            if (data != null)
+            {
+                cart = MapperCart.Map(data);
+            }
+
+            return cart;
+        }
+
+        private static string Escape(object value)
+        {
+            return value?.ToString()?.Replace("'", "''");
+        }
+    }
+}
