@@ -5,7 +5,6 @@
 using System;
 using System.Runtime.InteropServices;
 using WLangage.Runtime;
-using WD.Constantes;
 
 namespace WL
 {

@@ -10,12 +10,6 @@
 using System;
 using System.Runtime.InteropServices;
 using WLangage.Runtime;
-using WLangage.Runtime.Types;
-using WLangage.Runtime.Exceptions;
-using WLangage.Runtime.Modeles.Base;
-using WLangage.Runtime.Constante;
-using WLangage.Runtime.Services.Services;
-using WLangage.Runtime.Services.Resources.PACKAGE2;
 namespace WL
 {
     /// <summary>

@@ -10,12 +10,6 @@
 using System;
 namespace WL
 {
-	using Dt=WLangage.Runtime.WDDateHeure;
-	using In=WLangage.Runtime.WDInt64;
-	using Memo=WLangage.Runtime.WDStringBuilder;
-	using Mp=WLangage.Runtime.WDBufferPointer;
-	using Mu=WLangage.Runtime.WDBufferUnicode;
-	using Va=WLangage.Runtime.WDBufferByte;
 
 	/// <summary>
 	/// Hidden from COM clients; an instance carries no data of its own beyond the link held in

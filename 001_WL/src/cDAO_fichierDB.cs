@@ -9,12 +9,6 @@
 using System;
 namespace WL
 {
-	using Dt=WLangage.Runtime.WDDateHeure;
-	using In=WLangage.Runtime.WDInt64;
-	using Memo=WLangage.Runtime.WDStringBuilder;
-	using Mp=WLangage.Runtime.WDBufferPointer;
-	using Mu=WLangage.Runtime.WDBufferUnicode;
-	using Va=WLangage.Runtime.WDBufferByte;
 
 	/// <summary>
 	/// Hidden from COM; cDAO_fichierDB_Requete derives from this class and reuses m_LiaisonInstance

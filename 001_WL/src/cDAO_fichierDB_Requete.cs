@@ -6,12 +6,6 @@
 using System;
 namespace WL
 {
-	using Dt=WLangage.Runtime.WDDateHeure;
-	using In=WLangage.Runtime.WDInt64;
-	using Memo=WLangage.Runtime.WDStringBuilder;
-	using Mp=WLangage.Runtime.WDBufferPointer;
-	using Mu=WLangage.Runtime.WDBufferUnicode;
-	using Va=WLangage.Runtime.WDBufferByte;
 
 	/// <summary>
 	/// Has no static constructor of its own: building an instance initialises the base type first,

@@ -8,12 +8,6 @@
 using System;
 namespace WL
 {
-	using Dt=WLangage.Runtime.WDDateHeure;
-	using In=WLangage.Runtime.WDInt64;
-	using Memo=WLangage.Runtime.WDStringBuilder;
-	using Mp=WLangage.Runtime.WDBufferPointer;
-	using Mu=WLangage.Runtime.WDBufferUnicode;
-	using Va=WLangage.Runtime.WDBufferByte;
 
 	/// <summary>
 	/// Hidden from COM; cDAO_fichierDB.initialiseRecordValDefaut returns instances of this type.

@@ -8,8 +8,6 @@ using ElneTro.Common;
 using ElneTro.Data.DAO;
 using ElneTro.Data.Error;
 using ElneTro.Data.Query;
-using ElneTro.Library;
-using ElneTro.Library.Resources;
 using System;
 using System.Reflection.Metadata.Ecma335;
 using System.Runtime;

@@ -4,7 +4,6 @@ namespace ElneTro.Data.DAO
     using System.Collections.Generic;
     using System.ComponentModel.DataAnnotations;
     using System.ComponentModel.DataAnnotations.Schema;
-    using System.Data.Entity.Spatial;
 
     /// <summary>
     /// Product row. A table named Product is expected because DatabaseEntities removes table-name

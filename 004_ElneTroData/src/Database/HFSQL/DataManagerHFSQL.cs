@@ -1,4 +1,3 @@
-using K2_HyperfileManager;
 using ElneTro.Common;
 using ElneTro.Data.Query;
 using System;

@@ -3,7 +3,7 @@ using ElneTro.Data.DAO;
 using ElneTro.Data.Error;
 using System;
 using System.Collections.Generic;
-using System.Data.Entity;
+using Microsoft.EntityFrameworkCore;
 using Newtonsoft.Json;
 using System.Linq;
 using WL;

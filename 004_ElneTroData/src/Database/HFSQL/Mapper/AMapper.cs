@@ -1,6 +1,5 @@
 using System;
 using System.Data.SqlClient;
-using ElneTro.Library;
 using ElneTro.Data.Database.HFSQL;
 
 namespace ElneTro.Data.Database.HFSQL.Mapper

@@ -1,5 +1,4 @@
 using ElneTro.Data.DAO;
-using ElneTro.Library.Services;
 
 namespace ElneTro.Data.Database.HFSQL.Mapper
 {

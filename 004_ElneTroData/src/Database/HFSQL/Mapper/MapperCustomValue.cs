@@ -1,5 +1,4 @@
 using ElneTro.Data.DAO;
-using ElneTro.Library.Tools;
 using System;
 using System.Collections.Generic;
 

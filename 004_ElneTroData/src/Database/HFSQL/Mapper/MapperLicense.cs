@@ -6,8 +6,6 @@ using Type = System.Type;
 
 using DAO;
 
-using K2HFManager.Core.Database.Map;
-using Utils;
 
 public class MapperLicense : AMapper
 {

@@ -1,5 +1,4 @@
 using ElneTro.Data.DAO;
-using ElneTro.Library;
 using System;
 using System.Collections.Generic;
 

@@ -1,8 +1,5 @@
 using Newtonsoft.Json.Linq;
-using ElneTro.Common.Model;
 using ElneTro.Data.DAO;
-using ElneTro.Data.Migrations;
-using ElneTro.Library.Extensions;
 using System;
 using System.Collections.Generic;
 

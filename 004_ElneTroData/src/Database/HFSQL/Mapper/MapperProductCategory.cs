@@ -1,7 +1,5 @@
 using ElneTro.Data.DAO;
 using ElneTro.Data.Database;
-using ElneTro.Data.Migrations;
-using ElneTro.Library.Extensions;
 using System;
 using System.Collections.Generic;
 

@@ -50,8 +50,9 @@ namespace ElneTro.Data.Database.HFSQL.Query
                 var result = _ctx.FirstOrDefault(request);
                 if (result != null)
                 {
-                    item.Add(MapperCategory.Map(result));
-                    result.ProductCategory = CategoryJoin(result);
+                    var category = MapperCategory.Map(result);
+                    category.ProductCategory = CategoryJoin(category);
+                    item.Add(category);
                 }
             }
             return item;

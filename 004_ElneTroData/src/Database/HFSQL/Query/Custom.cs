@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using K2_HyperfileManager;
 using ElneTro.Data.DAO;
-using ElneTro.Data.DTO;
 using ElneTro.Data.Query;
 using ElneTro.Data.Database.HFSQL.Mapper;
 

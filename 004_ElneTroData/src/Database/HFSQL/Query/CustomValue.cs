@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using K2_HyperfileManager;
 using ElneTro.Data.DAO;
-using ElneTro.Data.DTO;
 using ElneTro.Data.Query;
 using ElneTro.Data.Database.HFSQL.Mapper;
 
@@ -91,7 +89,7 @@ namespace ElneTro.Data.Database.HFSQL.Query
 
             if (result != null)
             {
-                return result;
+                return MapperCustom.Map(result);
             }
 
             return null;

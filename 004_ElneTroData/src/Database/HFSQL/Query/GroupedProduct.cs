@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
-using K2_HyperfileManager;
 using ElneTro.Data.DAO;
-using ElneTro.Data.DTO;
 using ElneTro.Data.Query;
 using ElneTro.Data.Database.HFSQL.Mapper;
 

@@ -78,10 +78,10 @@ namespace ElneTro.Data.Database.HFSQL.Query
             _ctx.Execute(sql);
         }
 
-        public List<MenuProduct> GetMenuProductList(int menuId)
+        public List<DAO.MenuProduct> GetMenuProductList(int menuId)
         {
             string str = $"SELECT * FROM BorneMenuProduct WHERE MenuId = {menuId}";
-            List<MenuProduct> result = new();
+            List<DAO.MenuProduct> result = new();
             var l = _ctx.ToList(str);
             if (l != null)
             {
@@ -89,7 +89,7 @@ namespace ElneTro.Data.Database.HFSQL.Query
             }
             // Runs one extra product lookup for each link, so a menu with n products costs n+1
             // queries.
-            foreach (MenuProduct item in result)
+            foreach (DAO.MenuProduct item in result)
             {
                 item.Product = DataManagerFactory.Instance.Product.Get(item.ProductId);
             }

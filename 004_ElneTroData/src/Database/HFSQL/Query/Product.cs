@@ -220,7 +220,7 @@ namespace ElneTro.Data.Database.HFSQL.Query
             return resultList;
         }
 
-        public List<MenuProduct>? GetMenuProductList(int productId)
+        public List<DAO.MenuProduct>? GetMenuProductList(int productId)
         {
             var sqlquery = $"SELECT * FROM BorneMenuProduct WHERE ProductId = {productId}";
 
@@ -321,7 +321,7 @@ namespace ElneTro.Data.Database.HFSQL.Query
 
             var result = _ctx.FirstOrDefault(sqlquery);
 
-            return !string.IsNullOrEmpty(result);
+            return result != null;
         }
 
         public void DeleteReplacement(int productId, int replacementId)
@@ -359,7 +359,7 @@ namespace ElneTro.Data.Database.HFSQL.Query
 
             var result = _ctx.FirstOrDefault(sqlquery);
 
-            return !string.IsNullOrEmpty(result);
+            return result != null;
         }
 
         public void DeleteSuggestion(int productId, int suggestionId)

@@ -1,14 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using ElneTro.Common.Models;
 using ElneTro.Common;
 using ElneTro.Data.DAO;
 using ElneTro.Data.Database;
 using ElneTro.Data.Database.HFSQL.Mapper;
 using ElneTro.Data.Query;
 using System.Data.Common;
-using ElneTro.Data.DAO.Parameters;
 
 
 namespace ElneTro.Data.Database.HFSQL.Query
@@ -34,13 +32,13 @@ namespace ElneTro.Data.Database.HFSQL.Query
             return databaseHistory;
         }
 
-        public List<Category> GetCategoryList(DateTime current)
+        public List<DAO.Category> GetCategoryList(DateTime current)
         {
             // The date goes into the SQL as an unquoted yyyyMMddHHmmss number, so 2024-03-05
             // 14:07:09 becomes 20240305140709. The comparison is strict: rows updated exactly at
             // current are not returned.
             string query = $@"SELECT * FROM BorneCategory WHERE UpdatedAt > {current.ToString("yyyyMMddHHmmss")}";
-            List<Category> categories = new List<Category>();
+            List<DAO.Category> categories = new List<DAO.Category>();
             var dynamic = _ctx.ToList(query);
             if (dynamic != null)
             {
@@ -49,11 +47,11 @@ namespace ElneTro.Data.Database.HFSQL.Query
             return categories;
         }
 
-        public List<Product> GetProductList(DateTime current)
+        public List<DAO.Product> GetProductList(DateTime current)
         {
             // Uses the same strict UpdatedAt filter and yyyyMMddHHmmss literal as GetCategoryList.
             string query = $@"SELECT * FROM BorneProduct WHERE UpdatedAt > {current.ToString("yyyyMMddHHmmss")}";
-            List<Product> products = new List<Product>();
+            List<DAO.Product> products = new List<DAO.Product>();
             var dynamic = _ctx.ToList(query);
             if (dynamic != null)
             {
@@ -81,7 +79,7 @@ namespace ElneTro.Data.Database.HFSQL.Query
         {
             string query = "SELECT GETDATE()";
             // Throws if the query gives no row, because expr1 is read from a null result.
-            var value = _ctx.FirstOrDefault(query).expr1;
+            var value = ((dynamic)_ctx.FirstOrDefault(query)).expr1;
 
             string date = Convert.ToString(value.Value);
             // An empty server date falls back to the kiosk's local clock.

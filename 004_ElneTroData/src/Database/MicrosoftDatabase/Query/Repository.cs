@@ -33,12 +33,12 @@ namespace ElneTro.Data.Database.MicrosoftDatabase.Query
         /// Strictly greater than: a row stamped exactly at current is not returned, so passing the
         /// last read time does not return rows already read at that time.
         /// </summary>
-        public List<Category> GetCategoryList(DateTime current)
+        public List<DAO.Category> GetCategoryList(DateTime current)
         {
             return _ctx.Category.Where(c => c.UpdatedAt > current).ToList();
         }
 
-        public List<Product> GetProductList(DateTime current)
+        public List<DAO.Product> GetProductList(DateTime current)
         {
             // Ordering by IsMenu puts rows with false before rows with true, so plain products
             // come ahead of menu products in the result.
@@ -85,24 +85,24 @@ namespace ElneTro.Data.Database.MicrosoftDatabase.Query
                 _ctx.ProductCategory.RemoveRange(productCategoryList);
             }
 
-            List<Category> categoryList = _ctx.Category.Select(c => c).ToList();
+            List<DAO.Category> categoryList = _ctx.Category.Select(c => c).ToList();
             if (categoryList.Count > 0 && categoryList != null)
             {
                 _ctx.Category.RemoveRange(categoryList);
             }
 
-            List<CustomValue> customValueList = _ctx.CustomValue.Select(cv => cv).ToList();
+            List<DAO.CustomValue> customValueList = _ctx.CustomValue.Select(cv => cv).ToList();
             if (customValueList.Count > 0 && customValueList != null)
             {
                 _ctx.CustomValue.RemoveRange(customValueList);
             }
 
-            List<Custom> customList = _ctx.Custom.Select(c => c).ToList();
+            List<DAO.Custom> customList = _ctx.Custom.Select(c => c).ToList();
             if (customList.Count > 0 && customList != null)
             {
                 // Clearing the many-to-many collection removes the link rows to products before
                 // the Custom rows themselves are removed.
-                foreach (Custom custom in customList)
+                foreach (DAO.Custom custom in customList)
                 {
                     custom.CustomProductList.Clear();
                 }
@@ -116,13 +116,13 @@ namespace ElneTro.Data.Database.MicrosoftDatabase.Query
                 _ctx.LinkedProduct.RemoveRange(linkedProductList);
             }
 
-            List<MenuProduct> menuProductList = _ctx.MenuProduct.Select(mp => mp).ToList();
+            List<DAO.MenuProduct> menuProductList = _ctx.MenuProduct.Select(mp => mp).ToList();
             if (menuProductList.Count > 0 && menuProductList != null)
             {
                 _ctx.MenuProduct.RemoveRange(menuProductList);
             }
 
-            List<Menu> menuList = _ctx.Menu.Select(m => m).ToList();
+            List<DAO.Menu> menuList = _ctx.Menu.Select(m => m).ToList();
             if (menuList.Count > 0 && menuList != null)
             {
                 _ctx.Menu.RemoveRange(menuList);
@@ -144,12 +144,12 @@ namespace ElneTro.Data.Database.MicrosoftDatabase.Query
             // against tables that no longer reference products.
             _ctx.SaveChanges();
 
-            List<Product> productList = _ctx.Product.Select(p => p).ToList();
+            List<DAO.Product> productList = _ctx.Product.Select(p => p).ToList();
             if (productList.Count > 0 && productList != null)
             {
                 // Allergen links are cleared first so deleting a product does not leave link rows
                 // behind.
-                foreach (Product product in productList)
+                foreach (DAO.Product product in productList)
                 {
                     product.ProductAllergenList.Clear();
                 }

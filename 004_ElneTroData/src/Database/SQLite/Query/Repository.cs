@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Microsoft.Data.SqlClient;
-using ElneTro.Common.Extensions;
 using ElneTro.Data.DAO;
 using ElneTro.Data.Query;
 
@@ -45,7 +44,7 @@ namespace ElneTro.Data.Database.SQLite.Query
         /// </summary>
         /// <param name="current"></param>
         /// <returns></returns>
-        public List<Category> GetCategoryList(DateTime current) {
+        public List<DAO.Category> GetCategoryList(DateTime current) {
             // The comparison is strict, so a category stamped exactly at the given time is not
             // returned again.
             return _ctx.Category.Where(c => c.UpdatedAt > current).ToList();
@@ -56,7 +55,7 @@ namespace ElneTro.Data.Database.SQLite.Query
         /// </summary>
         /// <param name="current"></param>
         /// <returns></returns>
-        public List<Product> GetProductList(DateTime current) {
+        public List<DAO.Product> GetProductList(DateTime current) {
             // Rows with IsMenu false come before those with IsMenu true, so plain products are
             // handed out before menus. Rows with the same IsMenu value keep no fixed order.
             return _ctx.Product.Where(p => p.UpdatedAt > current).OrderBy(p => p.IsMenu).ToList();
@@ -106,12 +105,12 @@ namespace ElneTro.Data.Database.SQLite.Query
                 _ctx.ProductCategory.RemoveRange(productCategoryList);
             }
 
-            List<Category> categoryList = _ctx.Category.Select(c => c).ToList();
+            List<DAO.Category> categoryList = _ctx.Category.Select(c => c).ToList();
             if (categoryList.Count > 0 && categoryList != null) {
                 _ctx.Category.RemoveRange(categoryList);
             }
 
-            List<CustomValue> customValueList = _ctx.CustomValue.Select(cv => cv).ToList();
+            List<DAO.CustomValue> customValueList = _ctx.CustomValue.Select(cv => cv).ToList();
             if (customValueList.Count > 0 && customValueList != null) {
                 _ctx.CustomValue.RemoveRange(customValueList);
             }
@@ -121,7 +120,7 @@ namespace ElneTro.Data.Database.SQLite.Query
                 _ctx.CustomProduct.RemoveRange(customProductList);
             }
 
-            List<Custom> customList = _ctx.Custom.Select(c => c).ToList();
+            List<DAO.Custom> customList = _ctx.Custom.Select(c => c).ToList();
             if (customList.Count > 0 && customList != null) {
                 _ctx.Custom.RemoveRange(customList);
             }
@@ -131,12 +130,12 @@ namespace ElneTro.Data.Database.SQLite.Query
                 _ctx.LinkedProduct.RemoveRange(linkedProductList);
             }
 
-            List<MenuProduct> menuProductList = _ctx.MenuProduct.Select(mp => mp).ToList();
+            List<DAO.MenuProduct> menuProductList = _ctx.MenuProduct.Select(mp => mp).ToList();
             if (menuProductList.Count > 0 && menuProductList != null) {
                 _ctx.MenuProduct.RemoveRange(menuProductList);
             }
 
-            List<Menu> menuList = _ctx.Menu.Select(m => m).ToList();
+            List<DAO.Menu> menuList = _ctx.Menu.Select(m => m).ToList();
             if (menuList.Count > 0 && menuList != null) {
                 _ctx.Menu.RemoveRange(menuList);
             }
@@ -157,7 +156,7 @@ namespace ElneTro.Data.Database.SQLite.Query
             }
 
             // Products go last because most of the link tables above refer to them.
-            List<Product> productList = _ctx.Product.Select(p => p).ToList();
+            List<DAO.Product> productList = _ctx.Product.Select(p => p).ToList();
             if (productList.Count > 0 && productList != null) {
                 _ctx.Product.RemoveRange(productList);
             }

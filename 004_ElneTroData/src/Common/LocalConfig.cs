@@ -1,0 +1,40 @@
+/*
+ * The machine-local settings file config.ini under UserFolderRoot, read once on first use and
+ * kept in Data; an absent file reads as empty settings until the install writes it.
+ */
+using IniParser;
+using IniParser.Model;
+using System;
+using System.IO;
+
+namespace ElneTro.Common
+{
+	public sealed class LocalConfig
+	{
+		private static readonly Lazy<LocalConfig> _instance = new Lazy<LocalConfig>(() => new LocalConfig());
+
+		public static LocalConfig Instance { get { return _instance.Value; } }
+
+		private LocalConfig()
+		{
+			UserFolderRoot = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "lorberia", "borne");
+			Data = File.Exists(FilePath) ? new FileIniDataParser().ReadFile(FilePath) : new IniData();
+		}
+
+		private string FilePath { get { return UserFolderRoot + "\\config.ini"; } }
+
+		public IniData Data { get; set; }
+
+		public string UserFolderRoot { get; }
+
+		/// <summary>
+		/// Sets one value and saves the whole file.
+		/// </summary>
+		public void Write(string section, string key, string value)
+		{
+			Data[section][key] = value;
+			Directory.CreateDirectory(UserFolderRoot);
+			new FileIniDataParser().WriteFile(FilePath, Data);
+		}
+	}
+}

@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+using ElneTro.Data.DAO;
+
+namespace ElneTro.Data.Query;
+
+public interface IGroupedProduct
+{
+	List<GroupedProduct> GetAll();
+}
