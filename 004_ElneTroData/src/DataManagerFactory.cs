@@ -1,7 +1,8 @@
 /*
  * Builds the storage backend named by a database type string. Create saves the type, connection
- * string and application version in static fields, and Instance builds a new manager from those
- * saved values each time it is read, so Create must be called first.
+ * string and application version in static fields and keeps the manager it builds, and Instance
+ * hands back that same manager, so every service shares one manager and its context. Create must
+ * be called first; read before it, Instance builds one manager from the unset values.
  */
 using ElneTro.Data.Database.HFSQL;
 using ElneTro.Data.Database.MicrosoftDatabase;
@@ -14,15 +15,16 @@ namespace ElneTro.Data
 		private static string _databaseType;
 		private static string _connectionString;
 		private static string _applicationVersion;
+		private static IDataManager _instance;
 
-		public static IDataManager Instance { get { return Factory(); } }
+		public static IDataManager Instance { get { return _instance ??= Factory(); } }
 
 		public static IDataManager Create(string databaseType, string connectionString, string applicationVersion)
 		{
 			_databaseType = databaseType;
 			_connectionString = connectionString;
 			_applicationVersion = applicationVersion;
-			return Factory();
+			return _instance = Factory();
 		}
 		private static IDataManager Factory()
 		{

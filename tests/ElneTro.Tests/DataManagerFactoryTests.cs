@@ -5,6 +5,7 @@ using ElneTro.Data.Database.SQLite;
 
 namespace ElneTro.Tests;
 
+[Collection("Database")]
 public class DataManagerFactoryTests
 {
 	[Theory]

@@ -5,6 +5,7 @@ namespace ElneTro.Tests;
 /// <summary>
 /// The wrappers of 001_WL and 002_WL, through the runtime stand-in.
 /// </summary>
+[Collection("Database")]
 public class WrapperTests
 {
 	[Fact]

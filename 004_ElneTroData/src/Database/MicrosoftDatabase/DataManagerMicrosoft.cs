@@ -86,23 +86,28 @@ namespace ElneTro.Data.Database.MicrosoftDatabase
             }
         }
 
+        public override string GetDatabaseVersion()
+        {
+            return _context.DatabaseVersion.FirstOrDefault()?.Version;
+        }
+
         public override void UpgradeDatabase()
         {
-            if (Directory.Exists(AppDomain.CurrentDomain.BaseDirectory + @"\Database\MicrosoftDatabase\Script\Update"))
+            if (Directory.Exists(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Database", "MicrosoftDatabase", "Script", "Update")))
             {
                 // Directory.GetFiles gives no guaranteed order, so scripts run in whatever order
                 // the file system returns; a script must not depend on another from this folder
                 // having run first.
-                var files = Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory + @"\Database\MicrosoftDatabase\Script\Update");
+                var files = Directory.GetFiles(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Database", "MicrosoftDatabase", "Script", "Update"));
 
                 foreach (var file in files)
                 {
                     var query = File.ReadAllText(file);
                     var info = new FileInfo(file);
                     // The file name without its extension is the version the script belongs to,
-                    // e.g. a file named 2.4.0.sql is compared as "2.4.0"; only scripts that
-                    // IsNewVersion accepts against ApplicationVersion are executed.
-                    if (ADataManager.IsNewVersion(ApplicationVersion, info.Name.Replace(info.Extension, "")))
+                    // e.g. a file named 2.4.0.sql is compared as "2.4.0"; only scripts newer than
+                    // the version the database holds (the application's if none) are executed.
+                    if (ADataManager.IsNewVersion(GetDatabaseVersion() ?? ApplicationVersion, info.Name.Replace(info.Extension, "")))
                     {
                         if (!string.IsNullOrEmpty(query))
                         {
@@ -185,6 +190,8 @@ namespace ElneTro.Data.Database.MicrosoftDatabase
                  new Params { Key = "PRINTER_SPEED", Value = "115200", Description = "Vitesse d'impression de l'imprimante" },
                  new Params { Key = "PRINTER_TEMPLATE", Value = "[img]ticket.bmp[rc][br][rc][pl][date][rc][br][rc][h1][shop][rc][br][rc][h0][ticket][rc][br][rc][code128][rc][br][rc][h2]* COMMANDE *[rc][cart][br][rc][h2]*** TOTAL ***[rc][br][rc][h3][total] Euros" +
                                                               "[rc][br][rc][qrcode][website][rc][br][rc][br][rc]", Description = "Format du ticket" },
+                 new Params { Key = "PRINTER_TEMPLATE_TOP", Value = "", Description = "En-tête du ticket" },
+                 new Params { Key = "PRINTER_TEMPLATE_BOTTOM", Value = "", Description = "Pied du ticket" },
                  new Params { Key = "PRINTER_TEMPLATE_ERROR", Value = "[img]ticket.bmp[rc][br][rc][pl][date][rc][br][rc][h1][shop][rc][br][rc][br][rc][h2]* COMMANDE ANNULEE *[rc]", Description = "Format du ticket d'erreur" },
                  new Params { Key = "PRINTER_TYPE", Value = "SAM4S", Description = "Type ou nom de l'imprimante" },
                  new Params { Key = "PRINTER_WRITE_TAX", Value = "false", Description = "Indique si le TVA doit oui ou non être imprimée" },
@@ -198,6 +205,8 @@ namespace ElneTro.Data.Database.MicrosoftDatabase
                  new Params { Key = "PAYMENT_CASH_DISABLED", Value = "0", Description = "Désactive le paiement comptoir" },
                  new Params { Key = "PAYMENT_TPE_DISABLED", Value = "0", Description = "Désactive le paiement TPE" },
                  new Params { Key = "CONSUMPTION_CHOICE", Value = "1", Description = "Active le support des lieux de consommation" },
+                 new Params { Key = "CONSUMPTION_CHOICE_DEFAULT", Value = "", Description = "Lieu de consommation par défaut" },
+                 new Params { Key = "CONSUMPTION_HOT_CHOICE", Value = "0", Description = "Choix du lieu de consommation à chaud" },
                  new Params { Key = "DRAGANDDROP", Value = "0", Description = "Active le support du drag & drop" },
                  new Params { Key = "TRESTLE_MANAGEMENT", Value = "0", Description = "Choisis le type de gestion de chevalet" },
                  new Params { Key = "TRESTLE_ONLYONSPOT", Value = "0", Description = "Chevalet uniquement sur place" },
@@ -209,7 +218,7 @@ namespace ElneTro.Data.Database.MicrosoftDatabase
             };
 
             // Indexing Data["general"]["sharedFolderRoot"] requires both keys to exist in the
-            // local configuration; only a non-empty value adds ADS_ADDRESS.
+            // local configuration; only a non-empty value gives ADS_ADDRESS a file address.
             string pathFile = LocalConfig.Instance.Data["general"]["sharedFolderRoot"];
             if (!string.IsNullOrEmpty(pathFile))
             {
@@ -221,6 +230,10 @@ namespace ElneTro.Data.Database.MicrosoftDatabase
                         Description = "Adresse HTTP de la pub",
                     }
                 );
+            }
+            else
+            {
+                defaultParamList.Add(new Params { Key = "ADS_ADDRESS", Value = "", Description = "Adresse HTTP de la pub" });
             }
 
             defaultParamList.Add(new Params { Key = "DISPLAY_MODE_FRONT", Value = "1", Description = "Mode d'affichage du front" });
@@ -238,6 +251,7 @@ namespace ElneTro.Data.Database.MicrosoftDatabase
             defaultParamList.Add(new Params { Key = "LOYALTY_CLIENT", Value = "YOUR_LOYALTY_CLIENT_ID", Description = "Client Id" });
             defaultParamList.Add(new Params { Key = "LOYALTY_GLOBALDISCOUNT_PRODUCTS", Value = "", Description = "Réf produit pour la remise globale" });
             defaultParamList.Add(new Params { Key = "LOYALTY_CUSTOMER_ADD", Value = "0", Description = "Active l'ajout des consommateurs" });
+            defaultParamList.Add(new Params { Key = "LOYALTY_QRCODE", Value = "0", Description = "Active le QR code fidélité" });
 
             defaultParamList.Add(new Params { Key = "CGU", Value = "", Description = "CGU" });
             defaultParamList.Add(new Params { Key = "LOYALTY_RULES", Value = "", Description = "Règles de fidélité" });
@@ -260,6 +274,8 @@ namespace ElneTro.Data.Database.MicrosoftDatabase
             defaultParamList.Add(new Params { Key = "SECONDARY_COLOR", Value = "Black", Description = "Thème Bicouleur" });            
             defaultParamList.Add(new Params { Key = "FONT", Value = "1", Description = "Police" });
             defaultParamList.Add(new Params { Key = "MAINTENANCE_SCHEDULE", Value = "", Description = "Planning du mode maintenance" });
+            defaultParamList.Add(new Params { Key = "SHARED_FOLDER_ROOT", Value = "", Description = "Dossier partagé" });
+            defaultParamList.Add(new Params { Key = "AUTOSWITCH_PRODUCT", Value = "0", Description = "Passage automatique au produit suivant" });
             // This runs after every default is added and before anything is saved, so the values
             // it overrides are the ones that get stored.
             ImportDataGALVONEX(defaultParamList);
@@ -519,7 +535,7 @@ namespace ElneTro.Data.Database.MicrosoftDatabase
             // Create tables
             foreach (var table in Tables)
             {
-                _context.Database.ExecuteSqlRaw(File.ReadAllText(AppDomain.CurrentDomain.BaseDirectory + @"\Database\MicrosoftDatabase\Script\Tables\" + table + ".sql"));
+                _context.Database.ExecuteSqlRaw(File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Database", "MicrosoftDatabase", "Script", "Tables", table + ".sql")));
             }
         }
     }

@@ -21,7 +21,7 @@ namespace ElneTro.Data.Database.MicrosoftDatabase
 
         protected override void OnConfiguring(DbContextOptionsBuilder optionsBuilder) {
             // The provider is fixed to SQL Server here, whatever options a caller might pass.
-            optionsBuilder.UseSqlServer(_connectionString);
+            optionsBuilder.UseLazyLoadingProxies().UseSqlServer(_connectionString);
         }
 
         protected override void OnModelCreating(ModelBuilder builder) {
@@ -37,6 +37,11 @@ namespace ElneTro.Data.Database.MicrosoftDatabase
             builder.Entity<ProductAllergen>().HasKey(k => new {Product_Id = k.Product_Id, Allergen_Id = k.Allergen_Id});
             builder.Entity<CustomProduct>().HasKey(k => new {Product_Id = k.Product_Id, Custom_Id = k.Custom_Id}); 
             builder.Entity<GroupedProduct>().HasKey(k => new {ProductId = k.ProductId, GroupedProductId = k.GroupedProductId}); 
+            // Tax rates such as 0.055 keep six decimals, and MenuProduct rows already go with their
+            // Menu, so SQL Server gets no second cascade path from Product.
+            builder.Entity<Product>().Property(p => p.TaxRate).HasPrecision(18, 6);
+            builder.Entity<Product>().Property(p => p.TakeAwayTaxRate).HasPrecision(18, 6);
+            builder.Entity<MenuProduct>().HasOne(mp => mp.Product).WithMany(p => p.MenuProductList).OnDelete(DeleteBehavior.NoAction);
 
             // The base call runs after the keys are set, keeping the default model conventions as
             // well.

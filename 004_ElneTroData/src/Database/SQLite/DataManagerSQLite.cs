@@ -83,18 +83,23 @@ namespace ElneTro.Data.Database.SQLite
 
             return false;
         }
+        public override string GetDatabaseVersion()
+        {
+            return _context.DatabaseVersion.FirstOrDefault()?.Version;
+        }
+
         public override void UpgradeDatabase()
         {
             // execution des fichiers de mise a jour
-            foreach (string file in Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory + "\\Database\\SQLite\\Script\\Update"))
+            foreach (string file in Directory.GetFiles(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Database", "SQLite", "Script", "Update")))
             {
                 string content = File.ReadAllText(file);
                 var f = new FileInfo(file);
-                // Only update scripts whose file name, with the extension removed, passes
-                // IsNewVersion against ApplicationVersion are run. The file name must therefore be
-                // a version string, and an empty script is skipped because there is nothing to
-                // execute.
-                if (IsNewVersion(ApplicationVersion, f.Name.Replace(f.Extension, "")) && !string.IsNullOrEmpty(content))
+                // Only update scripts whose file name, with the extension removed, is a newer
+                // version than the one the database holds (the application's if none) are run. The
+                // file name must therefore be a version string, and an empty script is skipped
+                // because there is nothing to execute.
+                if (IsNewVersion(GetDatabaseVersion() ?? ApplicationVersion, f.Name.Replace(f.Extension, "")) && !string.IsNullOrEmpty(content))
                 {
                     // Each script runs as raw SQL with no transaction around the loop. If a script
                     // fails, the scripts before it stay applied, the stored version is not
@@ -185,6 +190,8 @@ namespace ElneTro.Data.Database.SQLite
                     new Params{Key="PRINTER_PORT",Value="COM4",Description="Port de l'imprimante"},
                     new Params{Key="PRINTER_SPEED",Value="115200",Description="Vitesse d'impression de l'imprimante"},
                     new Params{Key="PRINTER_TEMPLATE",Value="[img]ticket.bmp[rc][br][rc][pl][date][rc][br][rc][h1][shop][rc][br][rc][h0][ticket][rc][br][rc][code128][rc][br][rc][h2]* COMMANDE *[rc][cart][br][rc][h2]*** TOTAL ***[rc][br][rc][h3][total] Euros[rc][br][rc][qrcode][website][rc][br][rc][br][rc]",Description="Format du ticket"},
+                    new Params{Key="PRINTER_TEMPLATE_TOP",Value="",Description="En-tête du ticket"},
+                    new Params{Key="PRINTER_TEMPLATE_BOTTOM",Value="",Description="Pied du ticket"},
                     new Params{Key="PRINTER_TEMPLATE_ERROR",Value="[img]ticket.bmp[rc][br][rc][pl][date][rc][br][rc][h1][shop][rc][br][rc][br][rc][h2]* COMMANDE ANNULEE *[rc]",Description="Format du ticket d'erreur"},
                     new Params{Key="PRINTER_TYPE",Value="SAM4S",Description="Type ou nom de l'imprimante"},
                     new Params{Key="PRINTER_WRITE_TAX",Value="false",Description="Indique si le TVA doit oui ou non être imprimée"},
@@ -198,6 +205,8 @@ namespace ElneTro.Data.Database.SQLite
                     new Params{Key="PAYMENT_CASH_DISABLED",Value="0",Description="Désactive le paiement comptoir"},
                     new Params{Key="PAYMENT_TPE_DISABLED",Value="0",Description="Désactive le paiement TPE"},
                     new Params{Key="CONSUMPTION_CHOICE",Value="1",Description="Active le support des lieux de consommation"},
+                    new Params{Key="CONSUMPTION_CHOICE_DEFAULT",Value="",Description="Lieu de consommation par défaut"},
+                    new Params{Key="CONSUMPTION_HOT_CHOICE",Value="0",Description="Choix du lieu de consommation à chaud"},
                     new Params{Key="DRAGANDDROP",Value="0",Description="Active le support du drag & drop"},
                     new Params{Key="TRESTLE_MANAGEMENT",Value="0",Description="Choisis le type de gestion de chevalet"},
                     new Params{Key="TRESTLE_ONLYONSPOT",Value="0",Description="Chevalet uniquement sur place"},
@@ -205,6 +214,7 @@ namespace ElneTro.Data.Database.SQLite
                     new Params{Key="PRODUCT_BY_PAGE",Value="9",Description="Nombre de produits affichés sur une page"},
                     new Params{Key="CATEGORY_BY_PAGE",Value="9",Description="Nombre de catégories affichées sur une page"},
                     new Params{Key="ADS_TIME",Value="1",Description="Nombre de minutes avant l'apparition de la pub"},
+                    new Params{Key="PRODUCTS_DESC_REQUIRED",Value="0",Description="Permet d'afficher les descriptions lors de clic sur le produit"},
                 };
 
                 // Adresse HTTP de la pub
@@ -237,6 +247,7 @@ namespace ElneTro.Data.Database.SQLite
                     new Params{Key="LOYALTY_CLIENT",Value="<LOYALTY_CLIENT_ID>",Description="Client Id"},
                     new Params{Key="LOYALTY_GLOBALDISCOUNT_PRODUCTS",Value="",Description="Réf produit pour la remise globale"},
                     new Params{Key="LOYALTY_CUSTOMER_ADD",Value="0",Description="Active l'ajout des consommateurs"},
+                    new Params{Key="LOYALTY_QRCODE",Value="0",Description="Active le QR code fidélité"},
                     new Params{Key="CGU",Value="",Description="CGU"},
                     new Params{Key="LOYALTY_RULES",Value="",Description="Règles de fidélité"},
                     new Params{Key="HOME_RETURN",Value="1",Description="Active le retour à l'accueil après l'ajout au panier d'un produit composé"},
@@ -258,6 +269,8 @@ namespace ElneTro.Data.Database.SQLite
                     new Params{Key="SECONDARY_COLOR", Value="Black", Description="Thème Bicouleur"},
                     new Params{Key="FONT", Value="1", Description="Police"},
                     new Params{Key="MAINTENANCE_SCHEDULE", Value="", Description="Planning du mode maintenance"},
+                    new Params{Key="SHARED_FOLDER_ROOT", Value="", Description="Dossier partagé"},
+                    new Params{Key="AUTOSWITCH_PRODUCT", Value="0", Description="Passage automatique au produit suivant"},
                 });
 
                 // Params.Create is called one item at a time. A failure part way through leaves
@@ -511,9 +524,9 @@ namespace ElneTro.Data.Database.SQLite
             // Vérification de la base de donnée .
             foreach (string asset in Tables)
             {
-                // The path is built from the application base directory with Windows backslash
-                // separators, and the file name is the table name followed by ".sql".
-                string script = File.ReadAllText($"{AppDomain.CurrentDomain.BaseDirectory}\\Database\\SQLite\\Script\\Tables\\{asset}.sql");
+                // The path is built from the application base directory, and the file name is the
+                // table name followed by ".sql".
+                string script = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Database", "SQLite", "Script", "Tables", $"{asset}.sql"));
                 _context.Database.ExecuteSqlRaw(script);
             }
         }

@@ -30,7 +30,7 @@ namespace ElneTro.Data.Database.SQLite
 		/// </summary>
 		protected override void OnConfiguring(DbContextOptionsBuilder optionsBuilder)
 		{
-			optionsBuilder.UseSqlite(_connectionString);
+			optionsBuilder.UseLazyLoadingProxies().UseSqlite(_connectionString);
 		}
 		protected override void OnModelCreating(ModelBuilder builder)
 		{

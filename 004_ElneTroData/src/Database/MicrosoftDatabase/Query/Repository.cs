@@ -100,12 +100,8 @@ namespace ElneTro.Data.Database.MicrosoftDatabase.Query
             List<DAO.Custom> customList = _ctx.Custom.Select(c => c).ToList();
             if (customList.Count > 0 && customList != null)
             {
-                // Clearing the many-to-many collection removes the link rows to products before
-                // the Custom rows themselves are removed.
-                foreach (DAO.Custom custom in customList)
-                {
-                    custom.CustomProductList.Clear();
-                }
+                // The link rows to products are removed before the Custom rows themselves.
+                _ctx.CustomProduct.RemoveRange(_ctx.CustomProduct.ToList());
 
                 _ctx.Custom.RemoveRange(customList);
             }
@@ -147,12 +143,9 @@ namespace ElneTro.Data.Database.MicrosoftDatabase.Query
             List<DAO.Product> productList = _ctx.Product.Select(p => p).ToList();
             if (productList.Count > 0 && productList != null)
             {
-                // Allergen links are cleared first so deleting a product does not leave link rows
+                // Allergen links are removed first so deleting a product does not leave link rows
                 // behind.
-                foreach (DAO.Product product in productList)
-                {
-                    product.ProductAllergenList.Clear();
-                }
+                _ctx.ProductAllergen.RemoveRange(_ctx.ProductAllergen.ToList());
 
                 _ctx.Product.RemoveRange(productList);
             }

@@ -1,0 +1,37 @@
+IF OBJECT_ID(N'[Product]', N'U') IS NULL
+BEGIN
+    CREATE TABLE [Product] (
+        [Id] int NOT NULL IDENTITY,
+        [Name] nvarchar(max) NULL,
+        [Description] nvarchar(max) NULL,
+        [Resume] nvarchar(max) NULL,
+        [Price] decimal(18,2) NOT NULL,
+        [State] int NOT NULL,
+        [CategoryDefault] int NOT NULL,
+        [IsMenu] bit NOT NULL,
+        [Position] int NULL,
+        [CreatedAt] datetime2 NOT NULL,
+        [UpdatedAt] datetime2 NOT NULL,
+        [Reference] nvarchar(max) NULL,
+        [CategoryReference] nvarchar(max) NULL,
+        [TaxRate] decimal(18,6) NULL,
+        [TakeAwayTaxRate] decimal(18,6) NULL,
+        [PreparationTime] int NULL,
+        [HasReplacement] bit NULL,
+        [HasSuggestion] bit NULL,
+        [Stock] int NULL,
+        [StockAlert] int NULL,
+        [Composition] bit NULL,
+        [IsGroup] bit NULL,
+        [GroupedProductLimit] int NULL,
+        [IsFrozen] bit NULL,
+        [FetchLater] bit NULL,
+        [TakeAwayPrice] decimal(18,2) NULL,
+        [MinExtraQuantity] int NULL,
+        [IsFlagship] bit NULL,
+        [HourStart] datetime2 NULL,
+        [HourEnd] datetime2 NULL,
+        [IsRestricted] bit NULL,
+        CONSTRAINT [PK_Product] PRIMARY KEY ([Id])
+    );
+END

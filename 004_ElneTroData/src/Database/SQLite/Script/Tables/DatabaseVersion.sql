@@ -1,0 +1,6 @@
+CREATE TABLE IF NOT EXISTS "DatabaseVersion" (
+    "Id" INTEGER NOT NULL CONSTRAINT "PK_DatabaseVersion" PRIMARY KEY AUTOINCREMENT,
+    "Version" TEXT NULL,
+    "UpdatedAt" TEXT NOT NULL,
+    "IsNew" INTEGER NULL
+);
