@@ -1,3 +1,4 @@
+using System.Globalization;
 using ElneTro.Data;
 using ElneTro.Data.DAO;
 using Microsoft.Data.Sqlite;
@@ -17,8 +18,11 @@ public abstract class DataJobTests : IDisposable
 	protected abstract string Folder { get; }
 	protected abstract string DatabaseFile { get; }
 
+	private readonly CultureInfo _culture = CultureInfo.CurrentCulture;
+
 	public void Dispose()
 	{
+		CultureInfo.CurrentCulture = _culture;
 		SqliteConnection.ClearAllPools();
 		File.Delete(DatabaseFile);
 	}
@@ -267,4 +271,24 @@ public class SQLiteDataJobTests : DataJobTests
 	protected override string ConnectionString => $"Data Source={_file}";
 	protected override string Folder => "SQLite";
 	protected override string DatabaseFile => _file;
+}
+
+/// <summary>
+/// The HFSQL backend through the runtime stand-in, in the kiosk's French culture, in which a
+/// decimal prints as 5,5.
+/// </summary>
+public class HFSQLDataJobTests : DataJobTests
+{
+	private readonly string _name = $"kiosk{Guid.NewGuid():N}";
+
+	public HFSQLDataJobTests()
+	{
+		CultureInfo.CurrentCulture = new CultureInfo("fr-FR");
+	}
+
+	protected override string Type => "hfsql";
+	protected override string ConnectionString => $"user|pw|localhost|4900|{_name}";
+	protected override string Folder => "HFSQL";
+	protected override string Prefix => "Borne";
+	protected override string DatabaseFile => Path.Combine(Path.GetTempPath(), "hfsql-standin", $"localhost-{_name}.db");
 }

@@ -4,10 +4,13 @@
  * SQLite database (Microsoft.Data.Sqlite) named from the host and database name, one per process
  * as the runtime's static cHFSQL member is, runs each statement there and answers in the runtime's
  * JSON shape: codeResultat 0 and a record set of the real rows, or the engine's code and message.
+ * Only the server's own syntax is turned into SQLite's: GETDATE(), AUTO_INCREMENT and backslash
+ * escapes in quoted text.
  */
 using System;
 using System.Globalization;
 using System.IO;
+using System.Text;
 using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
 using Microsoft.Data.Sqlite;
@@ -49,8 +52,10 @@ namespace WLangage.Runtime.Classes
 				{
 					if (_connection == null) { throw new InvalidOperationException("No database is connected."); }
 					using var command = _connection.CreateCommand();
-					// GETDATE() is the server's clock, read back as a field named expr1.
-					command.CommandText = Regex.Replace(sql, @"SELECT\s+GETDATE\(\)", "SELECT strftime('%Y%m%d%H%M%S', 'now', 'localtime') AS expr1", RegexOptions.IgnoreCase);
+					// GETDATE() is the server's clock, read back as a field named expr1; AUTO_INCREMENT
+					// is SQLite's AUTOINCREMENT.
+					command.CommandText = Regex.Replace(Literals(sql), @"SELECT\s+GETDATE\(\)", "SELECT strftime('%Y%m%d%H%M%S', 'now', 'localtime') AS expr1", RegexOptions.IgnoreCase);
+					command.CommandText = Regex.Replace(command.CommandText, @"\bAUTO_INCREMENT\b", "AUTOINCREMENT", RegexOptions.IgnoreCase);
 					using var reader = command.ExecuteReader();
 					var records = new JsonObject();
 					var table = "";
@@ -85,13 +90,35 @@ namespace WLangage.Runtime.Classes
 		}
 
 		/// <summary>
+		/// Quoted text may escape a quote or a backslash with a backslash, as some query classes
+		/// write it; SQLite takes a doubled quote and a plain backslash.
+		/// </summary>
+		private static string Literals(string sql)
+		{
+			var text = new StringBuilder();
+			bool quoted = false;
+			for (int i = 0; i < sql.Length; i++)
+			{
+				if (quoted && sql[i] == '\\' && i + 1 < sql.Length && (sql[i + 1] == '\'' || sql[i + 1] == '\\'))
+				{
+					text.Append(sql[++i] == '\'' ? "''" : "\\");
+					continue;
+				}
+				quoted ^= sql[i] == '\'';
+				text.Append(sql[i]);
+			}
+			return text.ToString();
+		}
+
+		/// <summary>
 		/// Values are typed by the column's declared type, as the runtime types them: booleans as
-		/// JSON booleans, an empty date as null, everything else as text, "" for NULL.
+		/// JSON booleans, an empty or NULL date as null, everything else as text, "" for NULL.
 		/// </summary>
 		private static JsonNode Value(SqliteDataReader reader, int i)
 		{
 			var type = reader.GetDataTypeName(i).ToUpperInvariant();
-			if (reader.IsDBNull(i)) { return type.StartsWith("DATE") ? null : JsonValue.Create(""); }
+			if (type.StartsWith("DATE") && (reader.IsDBNull(i) || reader.GetValue(i) as string == "")) { return null; }
+			if (reader.IsDBNull(i)) { return JsonValue.Create(""); }
 			if (type.StartsWith("BOOL")) { return JsonValue.Create(reader.GetInt64(i) != 0); }
 			return JsonValue.Create(Convert.ToString(reader.GetValue(i), CultureInfo.InvariantCulture));
 		}

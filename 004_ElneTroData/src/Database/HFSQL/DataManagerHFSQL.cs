@@ -1,4 +1,5 @@
 using ElneTro.Common;
+using ElneTro.Data.Database.HFSQL.Mapper;
 using ElneTro.Data.Query;
 using System;
 using System.IO;
@@ -81,13 +82,13 @@ namespace ElneTro.Data.Database.HFSQL
             {
                 if (!(Allergen.GetAll()?.Count > 0))
                 {
-                    string sql = File.ReadAllText(AppDomain.CurrentDomain.BaseDirectory + $@"\Database\HFSQL\Script\ImportAllergens.sql");
+                    string sql = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Database", "HFSQL", "Script", "ImportAllergens.sql"));
                     _context.Execute(sql);
                 }
 
                 if (!(Params.Get()?.Count > 0))
                 {
-                    string sql = File.ReadAllText(AppDomain.CurrentDomain.BaseDirectory + $@"\Database\HFSQL\Script\ImportParams.sql");
+                    string sql = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Database", "HFSQL", "Script", "ImportParams.sql"));
                     _context.Execute(sql);
                 }
             }
@@ -102,7 +103,7 @@ namespace ElneTro.Data.Database.HFSQL
         {
             try
             {
-                string sql = File.ReadAllText(AppDomain.CurrentDomain.BaseDirectory + $@"\Database\HFSQL\Script\Demo.sql");
+                string sql = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Database", "HFSQL", "Script", "Demo.sql"));
                 _context.Execute(sql);
             }
             catch (Error.DatabaseCreationException exception)
@@ -112,45 +113,52 @@ namespace ElneTro.Data.Database.HFSQL
         }
 
         /// <inheritdoc />
+        public override string GetDatabaseVersion()
+        {
+            dynamic data = _context.FirstOrDefault("SELECT * FROM BorneDatabaseVersion");
+            return data != null ? MapperDatabaseVersion.Map(data).Version : null;
+        }
+
+        /// <inheritdoc />
         public override void UpgradeDatabase()
         {
-            string[] files = Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory + $@"\Database\HFSQL\Script\Update");
+            string[] files = Directory.GetFiles(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Database", "HFSQL", "Script", "Update"));
             foreach (string file in files)
             {
                 string script = File.ReadAllText(file);
                 FileInfo fileInfo = new FileInfo(file);
                 string fileName = fileInfo.Name.Replace(fileInfo.Extension, "");
 
-                if (ADataManager.IsNewVersion(ApplicationVersion, fileName) && !string.IsNullOrEmpty(script))
+                if (ADataManager.IsNewVersion(GetDatabaseVersion() ?? ApplicationVersion, fileName) && !string.IsNullOrEmpty(script))
                 {
                     _context.Execute(script);
                 }
             }
 
-            dynamic data = _context.FirstOrDefault("SELECT * FROM BorneDatabaseVersion WHERE Id = {id}");
+            dynamic data = _context.FirstOrDefault("SELECT * FROM BorneDatabaseVersion");
 
             if (data != null)
             {
-                _context.Execute($"UPDATE BorneDatabaseVersion SET UpdatedAt = {DateTime.Now}, Version = {ApplicationVersion}, IsNew = FALSE");
+                _context.Execute($"UPDATE BorneDatabaseVersion SET UpdatedAt = '{DateTime.Now:yyyyMMddHHmmss}', Version = '{ApplicationVersion}', IsNew = FALSE");
             }
             else
             {
-                _context.Execute($"INSERT INTO BorneDatabaseVersion (UpdatedAt, Version, IsNew) VALUES ({DateTime.Now}, {ApplicationVersion}, FALSE)");
+                _context.Execute($"INSERT INTO BorneDatabaseVersion (UpdatedAt, Version, IsNew) VALUES ('{DateTime.Now:yyyyMMddHHmmss}', '{ApplicationVersion}', FALSE)");
             }
         }
 
         /// <inheritdoc />
         public override void UpdateVersion(bool isNew)
         {
-            dynamic data = _context.FirstOrDefault("SELECT * FROM BorneDatabaseVersion WHERE Id = {id}");
+            dynamic data = _context.FirstOrDefault("SELECT * FROM BorneDatabaseVersion");
 
             if (data != null)
             {
-                _context.Execute($"UPDATE BorneDatabaseVersion SET UpdatedAt = {DateTime.Now}, IsNew = {isNew}");
+                _context.Execute($"UPDATE BorneDatabaseVersion SET UpdatedAt = '{DateTime.Now:yyyyMMddHHmmss}', IsNew = {isNew}");
             }
             else
             {
-                _context.Execute($"INSERT INTO BorneDatabaseVersion (UpdatedAt, Version, IsNew) VALUES ({DateTime.Now}, {ApplicationVersion}, {isNew})");
+                _context.Execute($"INSERT INTO BorneDatabaseVersion (UpdatedAt, Version, IsNew) VALUES ('{DateTime.Now:yyyyMMddHHmmss}', '{ApplicationVersion}', {isNew})");
             }
         }
 
@@ -159,7 +167,7 @@ namespace ElneTro.Data.Database.HFSQL
         {
             foreach (string table in Tables)
             {
-                string sql = File.ReadAllText(AppDomain.CurrentDomain.BaseDirectory + $@"\Database\HFSQL\Script\Tables\{table}.sql");
+                string sql = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Database", "HFSQL", "Script", "Tables", $"{table}.sql"));
                 _context.Execute(sql);
             }
         }

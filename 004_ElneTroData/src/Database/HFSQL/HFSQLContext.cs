@@ -3,6 +3,7 @@ using ElneTro.Data.DAO;
 using ElneTro.Data.Error;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using Microsoft.EntityFrameworkCore;
 using Newtonsoft.Json;
 using System.Linq;
@@ -94,6 +95,15 @@ namespace ElneTro.Data.Database.HFSQL
         public List<object> ToList(string query)
         {
             return ResultOrError(query);
+        }
+
+        /// <summary>
+        /// A value as SQL text: NULL for null, and numbers in the invariant culture, so 0.055 is
+        /// never written 0,055.
+        /// </summary>
+        public static string SqlValue(object value)
+        {
+            return value == null ? "NULL" : Convert.ToString(value, CultureInfo.InvariantCulture);
         }
 
         /// <summary>

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Data.SqlClient;
 using ElneTro.Data.Database.HFSQL;
 
@@ -35,6 +36,15 @@ namespace ElneTro.Data.Database.HFSQL.Mapper
             // An empty string or the literal text "null" counts as missing; anything else goes to
             // Convert.ToInt32.
             return value == "" || value == "null" ? null : Convert.ToInt32(value);
+        }
+
+        /// <summary>
+        /// Like MapInt for decimals, read in the invariant culture in which they are written, so
+        /// "0.055" is 0.055 whatever the machine's culture.
+        /// </summary>
+        public static decimal? MapDecimal(dynamic value)
+        {
+            return value == "" || value == "null" ? null : Convert.ToDecimal(value, CultureInfo.InvariantCulture);
         }
     }
 }

@@ -14,7 +14,7 @@ namespace ElneTro.Data.Database.HFSQL.Mapper
             return new Cart
             {
                 Id = Convert.ToInt16(model.id),
-                Amount = Convert.ToDecimal(model.amount),
+                Amount = MapDecimal(model.amount),
                 CartContent = model.cartcontent,
                 ConsumptionType = model.consumptiontype,
                 CreatedAt = MapDateTime(model.createdat),

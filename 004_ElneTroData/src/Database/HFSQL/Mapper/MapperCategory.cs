@@ -21,7 +21,7 @@ namespace ElneTro.Data.Database.HFSQL.Mapper
                 UpdatedAt = MapDateTime(model.updatedat),
                 CategoryParentId = MapInt(model.categoryparentid),
                 HourStart = MapDateTime(model.hourstart),
-                HourEnd = MapDateTime(model.hoursend),
+                HourEnd = MapDateTime(model.hourend),
             };
 
         /// <summary>

@@ -11,8 +11,8 @@ namespace ElneTro.Data.Database.HFSQL.Mapper
     public class MapperCustomValue
     {
         /// <summary>
-        /// Convert.ToInt16 throws on ids outside the Int16 range. Convert.ToDecimal turns a null
-        /// priceextra into 0.
+        /// Convert.ToInt16 throws on ids outside the Int16 range. An empty priceextra reads as
+        /// null.
         /// </summary>
         public static CustomValue Map(dynamic model)
         {
@@ -21,7 +21,7 @@ namespace ElneTro.Data.Database.HFSQL.Mapper
                 Id = Convert.ToInt16(model.id),
                 Name = model.name,
                 Description = model.description,
-                PriceExtra = Convert.ToDecimal(model.priceextra),
+                PriceExtra = AMapper.MapDecimal(model.priceextra),
                 CustomId = Convert.ToInt16(model.customid)
             };
         }

@@ -11,8 +11,8 @@ public class MapperLicense : AMapper
 {
 	/// <summary>
 	/// Fields are read through dynamic, so a missing column or a wrong type fails only at run time.
-	/// State and ActivationFail go through Convert.ToInt16, which throws when the value exceeds the
-	/// Int16 range.
+	/// State goes through Convert.ToInt16, which throws when the value exceeds the Int16 range, and
+	/// an empty ActivationFail reads as null.
 	/// </summary>
 	public static new License Map(dynamic model)
 	{
@@ -24,7 +24,7 @@ public class MapperLicense : AMapper
 			DateEnd			= MapDateTime((dynamic)model.dateend),
 			SecureKey		= (string)model.securekey,
             DateLastConnection = MapDateTime((dynamic)model.datelastconnection),
-            ActivationFail      = Convert.ToInt16(model.activationfail)
+            ActivationFail      = MapInt(model.activationfail)
         };
 	}
 

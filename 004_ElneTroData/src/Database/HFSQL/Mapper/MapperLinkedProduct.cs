@@ -14,7 +14,7 @@ namespace ElneTro.Data.Database.HFSQL.Mapper
             // on non-numeric text; a null column becomes 0.
             p.LinkedId = Convert.ToInt16(model.linkedid);
             p.ProductId = Convert.ToInt16(model.productid);
-            p.Required = Convert.ToInt16(model.required);
+            p.Required = AMapper.MapInt(model.required);
 
             return p;
         }

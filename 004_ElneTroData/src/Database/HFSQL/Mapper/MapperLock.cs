@@ -19,7 +19,7 @@ namespace ElneTro.Data.Database.HFSQL.Mapper
                 CreatedAt = MapDateTime(model.createdat),
                 Key = (string)model.key,
                 Value = (string)model.value,
-                LifeTime = Convert.ToInt16(model.lifetime),
+                LifeTime = Convert.ToDouble(model.lifetime, System.Globalization.CultureInfo.InvariantCulture),
             };
         }
 

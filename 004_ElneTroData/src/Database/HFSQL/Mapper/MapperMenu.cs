@@ -13,7 +13,7 @@ public class MapperMenu: AMapper
     public static Menu Map(dynamic model)
     {
 
-        // Id and Filter pass through Convert.ToInt16, so values outside the 16-bit range throw
+        // Id passes through Convert.ToInt16, so values outside the 16-bit range throw
         // OverflowException.
         Menu result = new Menu
         {
@@ -26,7 +26,7 @@ public class MapperMenu: AMapper
             ExcludeFromComposition = (model.excludefromcomposition == 1), 
             ProductId = (int)Convert.ToInt32(model.productid), 
             JsonCondition = (string)model.jsoncondition, 
-            Filter = (int?)Convert.ToInt16(model.filter)
+            Filter = (int?)MapInt(model.filter)
         };
 
         

@@ -13,7 +13,7 @@ namespace ElneTro.Data.Database.HFSQL.Mapper
             // rounds fractional values, e.g. 2.5 becomes 2; a null value yields 0.
             p.MenuId = Convert.ToInt16(model.menuid);
             p.ProductId = Convert.ToInt16(model.productid);
-            p.PriceExtra = Convert.ToDecimal(model.priceextra);
+            p.PriceExtra = MapDecimal(model.priceextra);
             // Quantities and position go through the inherited MapInt rather than Convert.
             p.DefaultQuantity = MapInt(model.defaultquantity);
             p.Position = MapInt(model.position);

@@ -18,7 +18,7 @@ namespace ElneTro.Data.Database.HFSQL.Mapper
             p.Id = Convert.ToInt16(model.id);
             p.Name = model.name;
             p.Description = model.description;
-            p.Price = Convert.ToDecimal(model.price);
+            p.Price = MapDecimal(model.price);
             p.State = Convert.ToInt16(model.state);
             p.CategoryDefault = Convert.ToInt32(model.categorydefault);
             // Flags are true only when the column equals 1. Any other value, including 2, reads as
@@ -31,8 +31,8 @@ namespace ElneTro.Data.Database.HFSQL.Mapper
             p.UpdatedAt = MapDateTime(model.updatedat);
             p.Reference = model.reference;
             p.CategoryReference = model.categoryreference;
-            p.TaxRate = Convert.ToDecimal(model.taxrate);
-            p.TakeAwayTaxRate = Convert.ToDecimal(model.takeawaytaxrate);
+            p.TaxRate = MapDecimal(model.taxrate);
+            p.TakeAwayTaxRate = MapDecimal(model.takeawaytaxrate);
             p.PreparationTime = MapInt(model.preparationtime);
             p.HasReplacement = model.hasreplacement == 1 ? true: false;
             p.HasSuggestion = model.hassuggestion == 1 ? true : false;
@@ -41,7 +41,7 @@ namespace ElneTro.Data.Database.HFSQL.Mapper
             p.Composition = model.composition == 1 ? true : false;
             p.IsFrozen = model.isfrozen == 1 ? true : false;
             p.FetchLater = model.fetchlater == 1 ? true : false;
-            p.TakeAwayPrice = Convert.ToDecimal(model.takeawayprice);
+            p.TakeAwayPrice = MapDecimal(model.takeawayprice);
             p.Resume = model.resume;
             p.MinExtraQuantity = MapInt(model.minextraquantity);
             p.IsFlagship = model.isflagship == 1 ? true : false;

@@ -2,6 +2,7 @@ using ElneTro.Data.DAO;
 using ElneTro.Data.Database.HFSQL.Mapper;
 using ElneTro.Data.Query;
 using System.Linq;
+using static ElneTro.Data.Database.HFSQL.DatabaseContext;
 
 namespace ElneTro.Data.Database.HFSQL.Query
 {
@@ -18,7 +19,7 @@ namespace ElneTro.Data.Database.HFSQL.Query
         public void Add(DAO.Cart cart)
         {
             string query = $"INSERT INTO BorneCart (CreatedAt, Reference, PaymentType, Amount, ConsumptionType, State, CartContent, " +
-                $"PaymentInfo) VALUES ('{cart.CreatedAt.ToString("yyyyMMddHHmmss")}', '{Escape(cart.Reference)}', '{Escape(cart.PaymentType)}', {cart.Amount}, '{Escape(cart.ConsumptionType)}', " +
+                $"PaymentInfo) VALUES ('{cart.CreatedAt.ToString("yyyyMMddHHmmss")}', '{Escape(cart.Reference)}', '{Escape(cart.PaymentType)}', {SqlValue(cart.Amount)}, '{Escape(cart.ConsumptionType)}', " +
                 $"{cart.State}, '{Escape(cart.CartContent)}', '{Escape(cart.PaymentInfo)}')";
             _ctx.Execute(query);
         }
@@ -35,7 +36,7 @@ namespace ElneTro.Data.Database.HFSQL.Query
         public DAO.Cart Get(int id)
         {
             string query = $"SELECT * FROM BorneCart WHERE Id = {id}";
-            DAO.Cart cart = new DAO.Cart();
+            DAO.Cart cart = null;
             dynamic data = _ctx.FirstOrDefault(query);
 
             if (data != null)

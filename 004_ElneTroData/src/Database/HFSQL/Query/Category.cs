@@ -1,6 +1,7 @@
 using ElneTro.Data.DAO;
 using ElneTro.Data.Database.HFSQL.Mapper;
 using ElneTro.Data.Query;
+using static ElneTro.Data.Database.HFSQL.DatabaseContext;
 
 namespace ElneTro.Data.Database.HFSQL.Query
 {
@@ -94,13 +95,12 @@ namespace ElneTro.Data.Database.HFSQL.Query
         }
 
         /// <summary>
-        /// Returns an empty Category instead of null when the id is not found. Callers must check
-        /// the fields to tell the two apart.
+        /// Returns null when the id is not found.
         /// </summary>
         public DAO.Category Get(int id)
         {
             string request = $"SELECT * FROM BorneCategory WHERE Id = {id}";
-            DAO.Category item = new();
+            DAO.Category item = null;
             var result = _ctx.FirstOrDefault(request);
             if (result != null)
             {
@@ -111,12 +111,12 @@ namespace ElneTro.Data.Database.HFSQL.Query
         }
 
         /// <summary>
-        /// Like Get(int), returns an empty Category when no row has this reference.
+        /// Like Get(int), returns null when no row has this reference.
         /// </summary>
         public DAO.Category Get(string reference)
         {
             string request = "SELECT * FROM BorneCategory WHERE Reference = '" + EscapeLiteral(reference) + "'";
-            DAO.Category item = new();
+            DAO.Category item = null;
             var result = _ctx.FirstOrDefault(request);
             if (result != null)
             {
@@ -150,7 +150,7 @@ namespace ElneTro.Data.Database.HFSQL.Query
         {
             // Removes the product links before the category row, so no BorneProductCategory row is
             // left pointing at the deleted category.
-            string request = $"DELETE FROM BorneProductCategory WHERE CategoryId = {id} " +
+            string request = $"DELETE FROM BorneProductCategory WHERE CategoryId = {id}; " +
                              $"DELETE FROM BorneCategory WHERE Id = {id}";
             _ctx.Execute(request);
         }
@@ -187,11 +187,11 @@ namespace ElneTro.Data.Database.HFSQL.Query
         public void Create(DAO.Category model)
         {
             // Dates are written as yyyyMMddHHmmss text, so 2 March 2024 at 14:05:09 becomes
-            // 20240302140509. A null HourStart or HourEnd becomes an empty quoted string, not SQL
-            // NULL.
+            // 20240302140509. A null HourStart or HourEnd becomes an empty quoted string, which
+            // reads back as no date, and a null CategoryParentId is written NULL.
             string request = $"INSERT INTO BorneCategory (Name, State, Reference, Position, CreatedAt, UpdatedAt, CategoryParentId, HourStart, HourEnd) " +
                              $"VALUES ('{EscapeLiteral(model.Name)}', {model.State}, '{EscapeLiteral(model.Reference)}', '{model.Position}', '{model.CreatedAt:yyyyMMddHHmmss}', '{model.UpdatedAt:yyyyMMddHHmmss}', " +
-                             $"'{model.CategoryParentId}', '{model.HourStart?.ToString("yyyyMMddHHmmss")}', '{model.HourEnd?.ToString("yyyyMMddHHmmss")}')";
+                             $"{SqlValue(model.CategoryParentId)}, '{model.HourStart?.ToString("yyyyMMddHHmmss")}', '{model.HourEnd?.ToString("yyyyMMddHHmmss")}')";
             _ctx.Execute(request);
         }
 
@@ -200,7 +200,7 @@ namespace ElneTro.Data.Database.HFSQL.Query
             // CreatedAt is left out so the original creation time is kept, and only UpdatedAt is
             // rewritten. It uses the same date format and empty-string handling as Create.
             string request = $"UPDATE BorneCategory SET Name = '{EscapeLiteral(model.Name)}', State = {model.State}, Reference = '{EscapeLiteral(model.Reference)}', Position = '{model.Position}', " +
-                             $"UpdatedAt = '{model.UpdatedAt:yyyyMMddHHmmss}', CategoryParentId = '{model.CategoryParentId}', HourStart = '{model.HourStart?.ToString("yyyyMMddHHmmss")}', HourEnd = '{model.HourEnd?.ToString("yyyyMMddHHmmss")}' WHERE Id = {model.Id}";
+                             $"UpdatedAt = '{model.UpdatedAt:yyyyMMddHHmmss}', CategoryParentId = {SqlValue(model.CategoryParentId)}, HourStart = '{model.HourStart?.ToString("yyyyMMddHHmmss")}', HourEnd = '{model.HourEnd?.ToString("yyyyMMddHHmmss")}' WHERE Id = {model.Id}";
             _ctx.Execute(request);
         }
         /// <summary>
@@ -223,8 +223,7 @@ namespace ElneTro.Data.Database.HFSQL.Query
             return item;
         }
        /// <summary>
-       /// The parent id is compared as a quoted value, matching the quoted form written by Create
-       /// and Update.
+       /// The parent id is compared as a quoted value.
        /// </summary>
        public List<DAO.Category> GetChild(int id)
        {

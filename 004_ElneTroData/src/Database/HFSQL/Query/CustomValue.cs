@@ -4,6 +4,7 @@ using System.Linq;
 using ElneTro.Data.DAO;
 using ElneTro.Data.Query;
 using ElneTro.Data.Database.HFSQL.Mapper;
+using static ElneTro.Data.Database.HFSQL.DatabaseContext;
 
 namespace ElneTro.Data.Database.HFSQL.Query
 {
@@ -59,7 +60,7 @@ namespace ElneTro.Data.Database.HFSQL.Query
         public void Create(DAO.CustomValue model)
         {
 
-            string sql = $"INSERT INTO BorneCustomValue (Name, Description, PriceExtra, CustomId) " + $"VALUES ('{model.Name.Replace("'", "\\'")}', '{model.Description.Replace("'", "\\'")}', {model.PriceExtra}, {model.CustomId})";
+            string sql = $"INSERT INTO BorneCustomValue (Name, Description, PriceExtra, CustomId) " + $"VALUES ('{model.Name?.Replace("'", "\\'")}', '{model.Description?.Replace("'", "\\'")}', {SqlValue(model.PriceExtra)}, {model.CustomId})";
 
             _ctx.Execute(sql);
         }
@@ -68,7 +69,7 @@ namespace ElneTro.Data.Database.HFSQL.Query
         public void Update(DAO.CustomValue model)
         {
 
-            string sql = $"UPDATE BorneCustomValue SET Name = '{model.Name.Replace("'", "\\'")}', Description = '{model.Description.Replace("'", "\\'")}', PriceExtra = {model.PriceExtra}, CustomId = {model.CustomId} WHERE Id = {model.Id}";
+            string sql = $"UPDATE BorneCustomValue SET Name = '{model.Name?.Replace("'", "\\'")}', Description = '{model.Description?.Replace("'", "\\'")}', PriceExtra = {SqlValue(model.PriceExtra)}, CustomId = {model.CustomId} WHERE Id = {model.Id}";
 
             _ctx.Execute(sql);
         }

@@ -39,7 +39,7 @@ namespace ElneTro.Data.Database.HFSQL.Query
         {
 
             string sql = $"SELECT * FROM BorneLang WHERE Id = {id}";
-            DAO.Lang lang = new DAO.Lang();
+            DAO.Lang lang = null;
             var result = _ctx.FirstOrDefault(sql);
 
             if (result != null)
@@ -83,14 +83,14 @@ namespace ElneTro.Data.Database.HFSQL.Query
         public void Update(DAO.Lang model)
         {
 
-            string sql = $"UPDATE BorneLang SET ISO = '{model.ISO?.Replace("'", "\\'")}', EntityType = {model.EntityType}, EntityId = {model.EntityId}, Name = '{model.Name.Replace("'", "\\'")}', [Value] = '{model.Value.Replace("'", "\\'")}' WHERE Id = {model.Id}";
+            string sql = $"UPDATE BorneLang SET ISO = '{model.ISO?.Replace("'", "\\'")}', EntityType = {model.EntityType}, EntityId = {model.EntityId}, Name = '{model.Name?.Replace("'", "\\'")}', [Value] = '{model.Value?.Replace("'", "\\'")}' WHERE Id = {model.Id}";
 
             _ctx.Execute(sql);
         }
         public void Create(DAO.Lang model)
         {
 
-            string sql = $"INSERT INTO BorneLang (ISO, EntityType, EntityId, Name, [Value]) " + $"VALUES ('{model.ISO?.Replace("'", "\\'")}', {model.EntityType}, {model.EntityId}, '{model.Name.Replace("'", "\\'")}', '{model.Value.Replace("'", "\\'")}')";
+            string sql = $"INSERT INTO BorneLang (ISO, EntityType, EntityId, Name, [Value]) " + $"VALUES ('{model.ISO?.Replace("'", "\\'")}', {model.EntityType}, {model.EntityId}, '{model.Name?.Replace("'", "\\'")}', '{model.Value?.Replace("'", "\\'")}')";
 
             _ctx.Execute(sql);
         }

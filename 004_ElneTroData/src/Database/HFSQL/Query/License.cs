@@ -4,6 +4,7 @@ using Microsoft.EntityFrameworkCore;
 using ElneTro.Data.DAO;
 using ElneTro.Data.Database.HFSQL.Mapper;
 using ElneTro.Data.Query;
+using static ElneTro.Data.Database.HFSQL.DatabaseContext;
 
 namespace ElneTro.Data.Database.HFSQL.Query
 {
@@ -65,21 +66,21 @@ namespace ElneTro.Data.Database.HFSQL.Query
         {
             // Dates are written as yyyyMMddHHmmss text, e.g. 14:05:09 on 3 March 2024 becomes
             // 20240303140509; Reference is only the filter and is never changed.
-            string str = $"UPDATE BorneLicense SET State = {license.State}, DateStart = '" + license.DateStart.ToString("yyyyMMddHHmmss") + "', DateEnd = '" + license.DateEnd.ToString("yyyyMMddHHmmss") + "', " + $"SecureKey = '{Escape(license.SecureKey)}', DateLastConnection = '" + license.DateLastConnection.ToString("yyyyMMddHHmmss") + "', ActivationFail = " + license.ActivationFail + $" WHERE Reference = '{Escape(license.Reference)}'";
+            string str = $"UPDATE BorneLicense SET State = {license.State}, DateStart = '" + license.DateStart.ToString("yyyyMMddHHmmss") + "', DateEnd = '" + license.DateEnd.ToString("yyyyMMddHHmmss") + "', " + $"SecureKey = '{Escape(license.SecureKey)}', DateLastConnection = '" + license.DateLastConnection.ToString("yyyyMMddHHmmss") + "', ActivationFail = " + SqlValue(license.ActivationFail) + $" WHERE Reference = '{Escape(license.Reference)}'";
             _ctx.Execute(str);
         }
 
         public void UpdateState(DAO.License license)
         {
-            // The value written is the text of the Entity Framework EntityState.Deleted enum
-            // member, not anything taken from the license argument; only its Reference is used.
-            string sql = $"UPDATE BorneLicense SET State = {EntityState.Deleted} WHERE Reference = '{Escape(license.Reference)}'";
+            // As with the other backends, which mark the entity Deleted, the row is removed; only
+            // its Reference is used.
+            string sql = $"DELETE FROM BorneLicense WHERE Reference = '{Escape(license.Reference)}'";
             _ctx.Execute(sql);
         }
 
         public void Create(DAO.License model)
         {
-            string str = $"INSERT INTO BorneLicense (Reference, State, DateStart, DateEnd, SecureKey, DateLastConnection, ActivationFail) " + $"VALUES ('{Escape(model.Reference)}', {model.State}, '" + model.DateStart.ToString("yyyyMMddHHmmss") + "', '" + model.DateEnd.ToString("yyyyMMddHHmmss") + "', " + $"'{Escape(model.SecureKey)}', '" + model.DateLastConnection.ToString("yyyyMMddHHmmss") + "', " + model.ActivationFail + ")";
+            string str = $"INSERT INTO BorneLicense (Reference, State, DateStart, DateEnd, SecureKey, DateLastConnection, ActivationFail) " + $"VALUES ('{Escape(model.Reference)}', {model.State}, '" + model.DateStart.ToString("yyyyMMddHHmmss") + "', '" + model.DateEnd.ToString("yyyyMMddHHmmss") + "', " + $"'{Escape(model.SecureKey)}', '" + model.DateLastConnection.ToString("yyyyMMddHHmmss") + "', " + SqlValue(model.ActivationFail) + ")";
             _ctx.Execute(str);
         }
 

@@ -3,6 +3,7 @@ using System.Linq;
 using ElneTro.Data.DAO;
 using ElneTro.Data.Database.HFSQL.Mapper;
 using ElneTro.Data.Query;
+using static ElneTro.Data.Database.HFSQL.DatabaseContext;
 
 namespace ElneTro.Data.Database.HFSQL.Query
 {
@@ -21,15 +22,14 @@ namespace ElneTro.Data.Database.HFSQL.Query
         }
 
         /// <summary>
-        /// A missing lock comes back as an empty Lock, never null, so callers must test its fields
-        /// to tell that no row matched.
+        /// A missing lock comes back as null.
         /// </summary>
         public DAO.Lock Get(string type, string value)
         {
             // Key and Value are bracketed in SQL, and both must match exactly for a row to be
             // returned.
             string str = string.Format("SELECT * FROM BorneLock WHERE [Key] = '{0}' AND [Value] = '{1}'", Escape(type), Escape(value));
-            DAO.Lock result = new();
+            DAO.Lock result = null;
             var l = _ctx.FirstOrDefault(str);
             if (l != null)
             {
@@ -48,7 +48,7 @@ namespace ElneTro.Data.Database.HFSQL.Query
         {
             // Id is left for the database to assign; CreatedAt uses the same yyyyMMddHHmmss text
             // as the other dates.
-            string str = "INSERT INTO BorneLock (CreatedAt, [Key], [Value], LifeTime) " + $"VALUES ('" + model.CreatedAt.ToString("yyyyMMddHHmmss") + "', " + $"'{Escape(model.Key)}', '{Escape(model.Value)}', {model.LifeTime})";
+            string str = "INSERT INTO BorneLock (CreatedAt, [Key], [Value], LifeTime) " + $"VALUES ('" + model.CreatedAt.ToString("yyyyMMddHHmmss") + "', " + $"'{Escape(model.Key)}', '{Escape(model.Value)}', {SqlValue(model.LifeTime)})";
             _ctx.Execute(str);
         }
 
@@ -56,7 +56,7 @@ namespace ElneTro.Data.Database.HFSQL.Query
         {
             // Rows are matched by Id, so Key and Value can be rewritten here, unlike Delete, which
             // matches on them.
-            string str = $"UPDATE BorneLock SET CreatedAt = '" + model.CreatedAt.ToString("yyyyMMddHHmmss") + $"', [Key] = '{Escape(model.Key)}', [Value] = '{Escape(model.Value)}', " + $"LifeTime = {model.LifeTime} WHERE Id = {model.Id}";
+            string str = $"UPDATE BorneLock SET CreatedAt = '" + model.CreatedAt.ToString("yyyyMMddHHmmss") + $"', [Key] = '{Escape(model.Key)}', [Value] = '{Escape(model.Value)}', " + $"LifeTime = {SqlValue(model.LifeTime)} WHERE Id = {model.Id}";
             _ctx.Execute(str);
         }
 

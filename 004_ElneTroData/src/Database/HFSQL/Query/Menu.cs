@@ -4,6 +4,7 @@ using System.Linq;
 using ElneTro.Data.DAO;
 using ElneTro.Data.Database.HFSQL.Mapper;
 using ElneTro.Data.Query;
+using static ElneTro.Data.Database.HFSQL.DatabaseContext;
 
 namespace ElneTro.Data.Database.HFSQL.Query
 {
@@ -38,7 +39,7 @@ namespace ElneTro.Data.Database.HFSQL.Query
         public DAO.Menu Get(int id)
         {
             string str = $"SELECT * FROM BorneMenu WHERE Id = {id}";
-            DAO.Menu result = new();
+            DAO.Menu result = null;
             var l = _ctx.FirstOrDefault(str);
             if (l != null)
             {
@@ -51,13 +52,13 @@ namespace ElneTro.Data.Database.HFSQL.Query
         {
             // The quantity values are written inside quotes while Position and ProductId are not;
             // column order must match the VALUES list exactly.
-            string str = $"INSERT INTO BorneMenu (Title, Position, MaxQuantity, MinQuantity, ExtraQuantity, ExcludeFromComposition, ProductId, JsonCondition, Filter) " + $"VALUES ('{Escape(model.Title)}', {model.Position}, '{model.MaxQuantity}', '{model.MinQuantity}', '{model.ExtraQuantity}', {model.ExcludeFromComposition}, {model.ProductId}, " + $"'{Escape(model.JsonCondition)}', {model.Filter})";
+            string str = $"INSERT INTO BorneMenu (Title, Position, MaxQuantity, MinQuantity, ExtraQuantity, ExcludeFromComposition, ProductId, JsonCondition, Filter) " + $"VALUES ('{Escape(model.Title)}', {model.Position}, '{model.MaxQuantity}', '{model.MinQuantity}', '{model.ExtraQuantity}', {SqlValue(model.ExcludeFromComposition)}, {model.ProductId}, " + $"'{Escape(model.JsonCondition)}', {SqlValue(model.Filter)})";
             _ctx.Execute(str);
         }
 
         public void Update(DAO.Menu model)
         {
-            string str = $"UPDATE BorneMenu SET Title = '{Escape(model.Title)}', Position = {model.Position}, MaxQuantity = '{model.MaxQuantity}', MinQuantity = '{model.MinQuantity}', " + $"ExtraQuantity = '{model.ExtraQuantity}', ExcludeFromComposition = {model.ExcludeFromComposition}, ProductId = {model.ProductId}, " + $"JsonCondition = '{Escape(model.JsonCondition)}', Filter = {model.Filter} " + $"WHERE Id = {model.Id}";
+            string str = $"UPDATE BorneMenu SET Title = '{Escape(model.Title)}', Position = {model.Position}, MaxQuantity = '{model.MaxQuantity}', MinQuantity = '{model.MinQuantity}', " + $"ExtraQuantity = '{model.ExtraQuantity}', ExcludeFromComposition = {SqlValue(model.ExcludeFromComposition)}, ProductId = {model.ProductId}, " + $"JsonCondition = '{Escape(model.JsonCondition)}', Filter = {SqlValue(model.Filter)} " + $"WHERE Id = {model.Id}";
             _ctx.Execute(str);
         }
 
@@ -65,7 +66,7 @@ namespace ElneTro.Data.Database.HFSQL.Query
         {
             // Two statements go in one batch: the linked product rows are removed before the menu
             // itself, so no BorneMenuProduct row is left pointing at a deleted menu.
-            string sql = $"DELETE FROM BorneMenuProduct WHERE MenuId = {id} " + $"DELETE FROM BorneMenu WHERE Id = {id}";
+            string sql = $"DELETE FROM BorneMenuProduct WHERE MenuId = {id}; " + $"DELETE FROM BorneMenu WHERE Id = {id}";
             _ctx.Execute(sql);
         }
 

@@ -1,6 +1,7 @@
 using ElneTro.Data.Database.HFSQL.Mapper;
 using ElneTro.Data.DAO;
 using ElneTro.Data.Query;
+using static ElneTro.Data.Database.HFSQL.DatabaseContext;
 
 namespace ElneTro.Data.Database.HFSQL.Query
 {
@@ -16,7 +17,7 @@ namespace ElneTro.Data.Database.HFSQL.Query
         public void Create(DAO.MenuProduct model)
         {
             var query = $"INSERT INTO BorneMenuProduct (ProductId, MenuId, PriceExtra, DefaultQuantity, MaxQuantity, ExtraQuantity, MinQuantity, Position) " +
-                $"VALUES ({model.ProductId}, {model.MenuId}, {model.PriceExtra}, '{model.DefaultQuantity}', '{model.MaxQuantity}', '{model.ExtraQuantity}', " +
+                $"VALUES ({model.ProductId}, {model.MenuId}, {SqlValue(model.PriceExtra)}, '{model.DefaultQuantity}', '{model.MaxQuantity}', '{model.ExtraQuantity}', " +
                 $"'{model.MinQuantity}', '{model.Position}')";
 
             _ctx.Execute(query);
@@ -24,7 +25,7 @@ namespace ElneTro.Data.Database.HFSQL.Query
 
         public void Update(DAO.MenuProduct model)
         {
-            var query = $"UPDATE BorneMenuProduct SET PriceExtra = {model.PriceExtra}, DefaultQuantity = '{model.DefaultQuantity}', MaxQuantity = '{model.MaxQuantity}', " +
+            var query = $"UPDATE BorneMenuProduct SET PriceExtra = {SqlValue(model.PriceExtra)}, DefaultQuantity = '{model.DefaultQuantity}', MaxQuantity = '{model.MaxQuantity}', " +
                 $"ExtraQuantity = '{model.ExtraQuantity}', MinQuantity = '{model.MinQuantity}', Position = '{model.Position}' WHERE ProductId = {model.ProductId} AND MenuId = {model.MenuId}";
 
             _ctx.Execute(query);
@@ -40,7 +41,7 @@ namespace ElneTro.Data.Database.HFSQL.Query
         public DAO.MenuProduct Get(int menuId, int productId)
         {
             var query = $"SELECT * FROM BorneMenuProduct WHERE MenuId = {menuId} AND ProductId = {productId}";
-            var ret = new DAO.MenuProduct();
+            DAO.MenuProduct ret = null;
 
             dynamic? _rows = _ctx.FirstOrDefault(query);
 

@@ -2,6 +2,7 @@ using ElneTro.Common;
 using ElneTro.Data.DAO;
 using ElneTro.Data.Database.HFSQL.Mapper;
 using ElneTro.Data.Query;
+using static ElneTro.Data.Database.HFSQL.DatabaseContext;
 
 namespace ElneTro.Data.Database.HFSQL.Query
 {
@@ -23,7 +24,7 @@ namespace ElneTro.Data.Database.HFSQL.Query
         {
             var sqlquery = $"SELECT * FROM BorneProduct WHERE Id = {id}";
 
-            ElneTro.Data.DAO.Product model = new();
+            ElneTro.Data.DAO.Product model = null;
 
             var result = _ctx.FirstOrDefault(sqlquery);
             if (result != null)
@@ -38,7 +39,7 @@ namespace ElneTro.Data.Database.HFSQL.Query
         {
             var sqlquery = "SELECT * FROM BorneProduct WHERE Reference = '" + EscapeLiteral(reference) + "'";
 
-            ElneTro.Data.DAO.Product model = new();
+            ElneTro.Data.DAO.Product model = null;
 
             var result = _ctx.FirstOrDefault(sqlquery);
             if (result != null)
@@ -113,7 +114,7 @@ namespace ElneTro.Data.Database.HFSQL.Query
 
         public List<ElneTro.Data.DAO.Product>? GetByCategory(int categoryId)
         {
-            var sqlquery = $"SELECT * FROM BorneProduct WHERE CategoryId = {categoryId} ORDER BY Position, Name";
+            var sqlquery = $"SELECT * FROM BorneProduct JOIN BorneProductCategory ON BorneProduct.Id = BorneProductCategory.ProductId WHERE BorneProductCategory.CategoryId = {categoryId} ORDER BY BorneProduct.Position, BorneProduct.Name";
 
             List<ElneTro.Data.DAO.Product> resultList = new();
 
@@ -184,7 +185,7 @@ namespace ElneTro.Data.Database.HFSQL.Query
 
         public List<ElneTro.Data.DAO.Product>? GetAllergen()
         {
-            var sqlquery = "SELECT * FROM BorneProduct JOIN BorneProductAllergen ON BorneProduct.Id = BorneProductAllergen.ProductId";
+            var sqlquery = "SELECT * FROM BorneProduct JOIN BorneProductAllergen ON BorneProduct.Id = BorneProductAllergen.Product_Id";
 
             List<ElneTro.Data.DAO.Product> resultList = new();
 
@@ -199,8 +200,8 @@ namespace ElneTro.Data.Database.HFSQL.Query
 
         public void Delete(int id)
         {
-            var sqlquery = $"DELETE FROM BorneProductCategory WHERE ProductId = {id} " +
-                            $"DELETE FROM BorneMenuProduct WHERE ProductId = {id} " +
+            var sqlquery = $"DELETE FROM BorneProductCategory WHERE ProductId = {id}; " +
+                            $"DELETE FROM BorneMenuProduct WHERE ProductId = {id}; " +
                             $"DELETE FROM BorneProduct WHERE Id = {id}";
             _ctx.Execute(sqlquery);
         }
@@ -242,13 +243,13 @@ namespace ElneTro.Data.Database.HFSQL.Query
             var sqlquery = $@"INSERT INTO BorneProduct (Name, Description, Price, State, CategoryDefault, IsMenu, Position, CreatedAt, UpdatedAt, Reference, " +
                     $"CategoryReference, TaxRate, TakeAwayTaxRate, PreparationTime, HasReplacement, HasSuggestion, Stock, StockAlert, Composition, IsFrozen, " +
                     $"FetchLater, TakeAwayPrice, Resume, MinExtraQuantity, IsFlagship, HourStart, HourEnd, IsRestricted) " +
-                    $"VALUES ('{EscapeLiteral(model.Name)}', '{EscapeLiteral(model.Description)}', {model.Price}, {model.State}, {model.CategoryDefault}, {model.IsMenu}, " +
+                    $"VALUES ('{EscapeLiteral(model.Name)}', '{EscapeLiteral(model.Description)}', {SqlValue(model.Price)}, {model.State}, {model.CategoryDefault}, {model.IsMenu}, " +
                     $"'{model.Position}', " +
                     $"'{model.CreatedAt:yyyyMMddHHmmss}', '{model.UpdatedAt:yyyyMMddHHmmss}', '{EscapeLiteral(model.Reference)}', '{EscapeLiteral(model.CategoryReference)}', " +
-                    $"{model.TaxRate}, {model.TakeAwayTaxRate}, '{model.PreparationTime}', " +
-                    $"{model.HasReplacement}, {model.HasSuggestion}, '{model.Stock}', '{model.StockAlert}', {model.Composition}, {model.IsFrozen}, " +
-                    $"{model.FetchLater}, {model.TakeAwayPrice}, '{EscapeLiteral(model.Resume)}', '{model.MinExtraQuantity}', {model.IsFlagship}, " +
-                    $"'{model.HourStart:yyyyMMddHHmmss}', '{model.HourEnd:yyyyMMddHHmmss}', {model.IsRestricted})";
+                    $"{SqlValue(model.TaxRate)}, {SqlValue(model.TakeAwayTaxRate)}, '{model.PreparationTime}', " +
+                    $"{SqlValue(model.HasReplacement)}, {SqlValue(model.HasSuggestion)}, '{model.Stock}', '{model.StockAlert}', {SqlValue(model.Composition)}, {SqlValue(model.IsFrozen)}, " +
+                    $"{SqlValue(model.FetchLater)}, {SqlValue(model.TakeAwayPrice)}, '{EscapeLiteral(model.Resume)}', '{model.MinExtraQuantity}', {SqlValue(model.IsFlagship)}, " +
+                    $"'{model.HourStart:yyyyMMddHHmmss}', '{model.HourEnd:yyyyMMddHHmmss}', {SqlValue(model.IsRestricted)})";
 
             _ctx.Execute(sqlquery);
         }
@@ -273,21 +274,21 @@ namespace ElneTro.Data.Database.HFSQL.Query
 
         public void AddAllergen(ElneTro.Data.DAO.Product model, int allergenId)
         {
-            var sqlquery = $@"SELECT * FROM BorneAllergen WHERE Id = {allergenId}";
+            var sqlquery = $"INSERT INTO BorneProductAllergen (Product_Id, Allergen_Id) VALUES ({model.Id}, {allergenId})";
 
             _ctx.Execute(sqlquery);
         }
 
         public void Update(ElneTro.Data.DAO.Product model)
         {
-            var sqlquery = $"UPDATE BorneProduct SET Name = '{EscapeLiteral(model.Name)}', Description = '{EscapeLiteral(model.Description)}', Price = {model.Price}, " +
+            var sqlquery = $"UPDATE BorneProduct SET Name = '{EscapeLiteral(model.Name)}', Description = '{EscapeLiteral(model.Description)}', Price = {SqlValue(model.Price)}, " +
                             $"State = {model.State}, CategoryDefault = {model.CategoryDefault}, IsMenu = {model.IsMenu}, Position = '{model.Position}', " +
                             $"CreatedAt = '{model.CreatedAt:yyyyMMddHHmmss}', UpdatedAt = '{model.UpdatedAt:yyyyMMddHHmmss}', " +
-                            $"Reference = '{EscapeLiteral(model.Reference)}', CategoryReference = '{EscapeLiteral(model.CategoryReference)}', TaxRate = {model.TaxRate}, TakeAwayTaxRate = {model.TakeAwayTaxRate}, " +
-                            $"PreparationTime = '{model.PreparationTime}', HasReplacement = {model.HasReplacement}, HasSuggestion = {model.HasSuggestion}, Stock = '{model.Stock}', " +
-                            $"StockAlert = '{model.StockAlert}', Composition = {model.Composition}, IsFrozen = {model.IsFrozen}, FetchLater = {model.FetchLater}, " +
-                            $"TakeAwayPrice = {model.TakeAwayPrice}, Resume = '{EscapeLiteral(model.Resume)}', MinExtraQuantity = '{model.MinExtraQuantity}', IsFlagship = {model.IsFlagship}, " +
-                            $"HourStart = '{model.HourStart?.ToString("yyyyMMddHHmmss")}', HourEnd = '{model.HourEnd?.ToString("yyyyMMddHHmmss")}', IsRestricted = {model.IsRestricted} " +
+                            $"Reference = '{EscapeLiteral(model.Reference)}', CategoryReference = '{EscapeLiteral(model.CategoryReference)}', TaxRate = {SqlValue(model.TaxRate)}, TakeAwayTaxRate = {SqlValue(model.TakeAwayTaxRate)}, " +
+                            $"PreparationTime = '{model.PreparationTime}', HasReplacement = {SqlValue(model.HasReplacement)}, HasSuggestion = {SqlValue(model.HasSuggestion)}, Stock = '{model.Stock}', " +
+                            $"StockAlert = '{model.StockAlert}', Composition = {SqlValue(model.Composition)}, IsFrozen = {SqlValue(model.IsFrozen)}, FetchLater = {SqlValue(model.FetchLater)}, " +
+                            $"TakeAwayPrice = {SqlValue(model.TakeAwayPrice)}, Resume = '{EscapeLiteral(model.Resume)}', MinExtraQuantity = '{model.MinExtraQuantity}', IsFlagship = {SqlValue(model.IsFlagship)}, " +
+                            $"HourStart = '{model.HourStart?.ToString("yyyyMMddHHmmss")}', HourEnd = '{model.HourEnd?.ToString("yyyyMMddHHmmss")}', IsRestricted = {SqlValue(model.IsRestricted)} " +
                             $"WHERE Id = {model.Id}";
 
             _ctx.Execute(sqlquery);
@@ -310,7 +311,7 @@ namespace ElneTro.Data.Database.HFSQL.Query
 
         public void CreateReplacementProduct(ReplacementProduct entity)
         {
-            var sqlquery = $"INSERT INTO BorneReplacementProduct (ProductId, ReplacementId) VALUE ({entity.ProductId}, {entity.ReplacementId})";
+            var sqlquery = $"INSERT INTO BorneReplacementProduct (ProductId, ReplacementId) VALUES ({entity.ProductId}, {entity.ReplacementId})";
 
             _ctx.Execute(sqlquery);
         }
@@ -348,7 +349,7 @@ namespace ElneTro.Data.Database.HFSQL.Query
 
         public void CreateSuggestionProduct(SuggestionProduct entity)
         {
-            var sqlquery = $"INSERT INTO BorneSuggestionProduct (ProductId, SuggestionId) VALUE ({entity.ProductId}, {entity.SuggestionId})";
+            var sqlquery = $"INSERT INTO BorneSuggestionProduct (ProductId, SuggestionId) VALUES ({entity.ProductId}, {entity.SuggestionId})";
 
             _ctx.Execute(sqlquery);
         }
@@ -401,7 +402,7 @@ namespace ElneTro.Data.Database.HFSQL.Query
 
         public List<ProductAllergen>? GetProductAllergenList(int productId)
         {
-            var sqlquery = $"SELECT * FROM BorneProductAllergen WHERE ProductId = {productId}";
+            var sqlquery = $"SELECT * FROM BorneProductAllergen WHERE Product_Id = {productId}";
 
             List<ElneTro.Data.DAO.ProductAllergen> resultList = new();
 
@@ -416,7 +417,7 @@ namespace ElneTro.Data.Database.HFSQL.Query
 
         public List<ElneTro.Data.DAO.CustomProduct>? GetCustomProductList(int productId)
         {
-            var sqlquery = $"SELECT * FROM BorneCustomProduct WHERE ProductId = {productId}";
+            var sqlquery = $"SELECT * FROM BorneCustomProduct WHERE Product_Id = {productId}";
 
             List<ElneTro.Data.DAO.CustomProduct> resultList = new();
 
@@ -431,7 +432,7 @@ namespace ElneTro.Data.Database.HFSQL.Query
 
         public void CreateCustomProduct(ElneTro.Data.DAO.CustomProduct entity)
         {
-            var sqlquery = $"INSERT INTO BorneCustomProduct (Product_Id, Custom_Id) VALUE ({entity.Product_Id}, {entity.Custom_Id})";
+            var sqlquery = $"INSERT INTO BorneCustomProduct (Product_Id, Custom_Id) VALUES ({entity.Product_Id}, {entity.Custom_Id})";
 
             _ctx.Execute(sqlquery);
         }

@@ -94,7 +94,7 @@ namespace ElneTro.Data.Database.HFSQL.Query
         {
             // Runs twelve DELETE statements as one batch. The tables are listed in a fixed order,
             // and BorneProduct comes last.
-            string query = @"DELETE FROM BorneTicket DELETE FROM BorneProductCategory DELETE FROM BorneCategory DELETE FROM BorneCustomProduct DELETE FROM BorneCustomValue DELETE FROM BorneCustom DELETE FROM BorneLinkedProduct DELETE FROM BorneMenuProduct DELETE FROM BorneMenu DELETE FROM BorneReplacementProduct DELETE FROM BorneSuggestionProduct DELETE FROM BorneProduct";
+            string query = @"DELETE FROM BorneCart; DELETE FROM BorneProductCategory; DELETE FROM BorneCategory; DELETE FROM BorneCustomProduct; DELETE FROM BorneCustomValue; DELETE FROM BorneCustom; DELETE FROM BorneLinkedProduct; DELETE FROM BorneMenuProduct; DELETE FROM BorneMenu; DELETE FROM BorneReplacementProduct; DELETE FROM BorneSuggestionProduct; DELETE FROM BorneProduct";
 
             _ctx.Execute(query);
         }

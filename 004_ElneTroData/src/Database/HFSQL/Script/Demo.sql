@@ -1,0 +1,77 @@
+INSERT INTO BorneCategory (Id, Name, State, Reference, Position, CreatedAt, UpdatedAt) VALUES
+(1, 'Nos menus', 1, 'REF1', 0, '20240101000000', '20240101000000'),
+(2, 'Salades', 1, 'REF2', 0, '20240101000000', '20240101000000'),
+(3, 'Sandwichs', 1, 'REF3', 0, '20240101000000', '20240101000000'),
+(4, 'Desserts', 1, 'REF4', 0, '20240101000000', '20240101000000'),
+(5, 'Boissons', 1, 'REF5', 0, '20240101000000', '20240101000000'),
+(6, 'Petites Faims', 1, 'REF6', 0, '20240101000000', '20240101000000');
+INSERT INTO BorneProduct (Id, Reference, Name, Price, State, IsMenu, Description, CategoryDefault, TaxRate, TakeAwayTaxRate, CreatedAt, UpdatedAt, CategoryReference, Position) VALUES
+(1, '101', 'Menu Maxi BestOf', 5, 1, TRUE, '', 2, 0.1, 0.1, '20240101000000', '20240101000000', '2', 0),
+(2, '102', 'Menu suprême de poulet tandoori', 5, 1, FALSE, '', 2, 0.1, 0.1, '20240101000000', '20240101000000', '2', 0),
+(3, '103', 'Menu tagliatelles au saumon fumé', 5, 1, FALSE, '', 2, 0.1, 0.1, '20240101000000', '20240101000000', '2', 0),
+(4, '104', 'Menu quiche Lorraine', 5, 1, FALSE, '', 2, 0.1, 0.1, '20240101000000', '20240101000000', '2', 0),
+(5, '201', 'La salade basque', 5, 1, FALSE, '', 2, 0.1, 0.1, '20240101000000', '20240101000000', '2', 0),
+(6, '202', 'La salade de légumes', 5, 1, FALSE, '', 2, 0.1, 0.1, '20240101000000', '20240101000000', '2', 0),
+(7, '203', 'La salade italienne', 5, 1, FALSE, '', 2, 0.1, 0.1, '20240101000000', '20240101000000', '2', 0),
+(8, '204', 'La salade tomates concombres', 5, 1, FALSE, '', 2, 0.1, 0.1, '20240101000000', '20240101000000', '2', 0),
+(9, '205', 'La salade tomates Mozzarella', 5, 1, FALSE, '', 2, 0.1, 0.1, '20240101000000', '20240101000000', '2', 0),
+(10, '301', 'Le sandwich charcuterie', 5, 1, FALSE, '', 2, 0.1, 0.1, '20240101000000', '20240101000000', '2', 0),
+(11, '302', 'Le sandwich jambon tomates', 5, 1, FALSE, '', 2, 0.1, 0.1, '20240101000000', '20240101000000', '2', 0),
+(12, '303', 'Le hamburger bacon', 5, 1, FALSE, '', 2, 0.1, 0.1, '20240101000000', '20240101000000', '2', 0),
+(13, '401', 'Café', 5, 1, FALSE, '', 2, 0.1, 0.1, '20240101000000', '20240101000000', '2', 0),
+(14, '402', 'Le donuts', 5, 1, FALSE, '', 2, 0.1, 0.1, '20240101000000', '20240101000000', '2', 0),
+(15, '403', 'Le milkshake au chocolat', 5, 1, FALSE, '', 2, 0.1, 0.1, '20240101000000', '20240101000000', '2', 0),
+(16, '404', 'Le muffin coeur fondant', 5, 1, FALSE, '', 2, 0.1, 0.1, '20240101000000', '20240101000000', '2', 0),
+(17, '501', 'Coca Cola', 5, 1, FALSE, '', 2, 0.1, 0.1, '20240101000000', '20240101000000', '2', 0),
+(18, '502', 'Oasis', 5, 1, FALSE, '', 2, 0.1, 0.1, '20240101000000', '20240101000000', '2', 0),
+(19, '503', 'Perrier', 5, 1, FALSE, '', 2, 0.1, 0.1, '20240101000000', '20240101000000', '2', 0),
+(20, '601', 'Les frites', 5, 1, FALSE, '', 2, 0.1, 0.1, '20240101000000', '20240101000000', '2', 0),
+(21, '602', 'Les nuggets', 5, 1, FALSE, '', 2, 0.1, 0.1, '20240101000000', '20240101000000', '2', 0),
+(22, '603', 'Le wrap poulet', 5, 1, FALSE, '', 2, 0.1, 0.1, '20240101000000', '20240101000000', '2', 0);
+INSERT INTO BorneProductCategory (CategoryId, ProductId) VALUES
+(1, 1),
+(1, 2),
+(1, 3),
+(1, 4),
+(2, 5),
+(2, 6),
+(2, 7),
+(2, 8),
+(2, 9),
+(3, 10),
+(3, 11),
+(3, 12),
+(4, 13),
+(4, 14),
+(4, 15),
+(4, 16),
+(5, 17),
+(5, 18),
+(5, 19),
+(6, 20),
+(6, 21),
+(6, 22);
+INSERT INTO BorneMenu (Id, Title, Position, ProductId) VALUES
+(1, 'Choisissez votre burger', 1, 1),
+(2, 'Choisissez votre accompagnement', 2, 1),
+(3, 'Choisissez votre boisson', 3, 1);
+INSERT INTO BorneMenuProduct (MenuId, ProductId, PriceExtra) VALUES
+(1, 10, 0),
+(1, 11, 0),
+(1, 12, 0),
+(2, 20, 0),
+(2, 21, 0),
+(2, 22, 2.50),
+(3, 17, 0),
+(3, 18, 0),
+(3, 19, 0);
+INSERT INTO BorneCustom (Id, Name, State, Type, Required) VALUES
+(1, 'Cuisson', 1, 1, FALSE),
+(2, 'Epice', 1, 1, FALSE);
+INSERT INTO BorneCustomValue (CustomId, Name) VALUES
+(1, 'Saignant'),
+(1, 'Bleu'),
+(1, 'A point'),
+(1, 'Bien cuit'),
+(2, 'HOT'),
+(2, 'Doux');

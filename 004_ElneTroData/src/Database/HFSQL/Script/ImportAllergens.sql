@@ -1,0 +1,15 @@
+INSERT INTO BorneAllergen (Name, Color) VALUES
+('Anhydride sulfureux et sulfites', '#570662'),
+('Arachides', '#8f624a'),
+('Céleri', '#0b9a3f'),
+('Crustacés', '#0088cf'),
+('Fruits à coques', '#e98bb2'),
+('Gluten', '#d03713'),
+('Graine de sésame', '#8d837b'),
+('Lait', '#00bef2'),
+('Lupin', '#c36520'),
+('Mollusques', '#00b49d'),
+('Moutarde', '#e4992c'),
+('Oeufs', '#f8cf75'),
+('Poissons', '#024d8b'),
+('Soja', '#26622f');

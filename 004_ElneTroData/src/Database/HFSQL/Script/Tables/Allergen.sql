@@ -1,0 +1,5 @@
+CREATE TABLE IF NOT EXISTS BorneAllergen (
+    Id INTEGER PRIMARY KEY AUTO_INCREMENT,
+    Name TEXT,
+    Color TEXT
+);

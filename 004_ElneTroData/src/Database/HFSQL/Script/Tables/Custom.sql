@@ -1,0 +1,7 @@
+CREATE TABLE IF NOT EXISTS BorneCustom (
+    Id INTEGER PRIMARY KEY AUTO_INCREMENT,
+    Name TEXT,
+    Type INTEGER,
+    State INTEGER,
+    Required BOOLEAN
+);

@@ -1,0 +1,6 @@
+CREATE TABLE IF NOT EXISTS BorneDatabaseVersion (
+    Id INTEGER PRIMARY KEY AUTO_INCREMENT,
+    Version TEXT,
+    UpdatedAt DATETIME,
+    IsNew BOOLEAN
+);

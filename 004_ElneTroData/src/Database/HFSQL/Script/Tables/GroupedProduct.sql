@@ -1,0 +1,5 @@
+CREATE TABLE IF NOT EXISTS BorneGroupedProduct (
+    ProductId INTEGER,
+    GroupedProductId INTEGER,
+    PRIMARY KEY (ProductId, GroupedProductId)
+);

@@ -1,0 +1,8 @@
+CREATE TABLE IF NOT EXISTS BorneLang (
+    Id INTEGER PRIMARY KEY AUTO_INCREMENT,
+    ISO TEXT,
+    EntityType INTEGER,
+    EntityId INTEGER,
+    Name TEXT,
+    [Value] TEXT
+);

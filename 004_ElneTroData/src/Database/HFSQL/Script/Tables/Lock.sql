@@ -1,0 +1,7 @@
+CREATE TABLE IF NOT EXISTS BorneLock (
+    Id INTEGER PRIMARY KEY AUTO_INCREMENT,
+    CreatedAt DATETIME,
+    [Key] TEXT,
+    [Value] TEXT,
+    LifeTime DOUBLE
+);

@@ -1,0 +1,5 @@
+CREATE TABLE IF NOT EXISTS BorneParams (
+    [Key] TEXT PRIMARY KEY,
+    [Value] TEXT,
+    Description TEXT
+);
