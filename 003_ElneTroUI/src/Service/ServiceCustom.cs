@@ -25,7 +25,8 @@ namespace ElneTro.UI.Service
                                                                                                                                                     Id = cv.Id,
                                                                                                                                                     Name = cv.Name,
                                                                                                                                                     Selected = false,
-                                                                                                                                                    CustomId = cv.CustomId
+                                                                                                                                                    CustomId = cv.CustomId,
+                                                                                                                                                    PriceExtra = cv.PriceExtra
                                                                                                                                                 }).ToList()
                                                     }).ToList();
         }

@@ -1,5 +1,4 @@
 using ElneTro.Data.DAO;
-using ElneTro.Data.Repository;
 using ElneTro.UI.ViewModel;
 using System;
 using System.Collections.Generic;
@@ -31,6 +30,8 @@ namespace ElneTro.UI.Service
                     MaxQuantity = m.MaxQuantity,
                     MinQuantity = m.MinQuantity,
                     ExtraQuantity = m.ExtraQuantity,
+                    MenuCondition = m.JsonCondition,
+                    Filter = m.Filter,
                     ProductList = m.MenuProduct.Select(mp => new Product
                     {
                         Id = mp.Product.Id,

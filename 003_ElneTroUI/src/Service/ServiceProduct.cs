@@ -8,7 +8,6 @@ using System.IO;
 using System.IO.Compression;
 using ElneTro.Data.DAO;
 using Microsoft.IO;
-using ElneTro.Library;
 
 namespace ElneTro.UI.Service
 {
@@ -306,6 +305,10 @@ namespace ElneTro.UI.Service
                 IsRestricted = model.IsRestricted
             };
 
+            // The product row must exist before its category links and the menus below are
+            // created, because they point to daoProduct.
+            _db.Product.Create(daoProduct);
+
             // A category is matched by its Id when the Id is positive, and otherwise by its
             // Reference. Entries with neither are ignored.
             foreach (var c in model.CategoryList)
@@ -321,9 +324,6 @@ namespace ElneTro.UI.Service
             }
             daoProduct.CustomProductList = _db.Product.GetCustomProductList(model.Id);
             daoProduct.ProductAllergenList = _db.Product.GetProductAllergenList(model.Id);
-            // The product row must exist before the menus below are created, because each menu
-            // points to daoProduct.
-            _db.Product.Create(daoProduct);
 
             // Menus are created only for a product added with a non-empty MenuList. A null list
             // and an empty list are both treated as having no menus.

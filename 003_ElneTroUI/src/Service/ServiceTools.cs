@@ -5,7 +5,6 @@
  * directory, so it should run after the download. The other methods turn a WPF key into text, test
  * for a running network interface, clear the local database and fetch a URI into a file.
  */
-using AutoUpdaterDotNET;
 using ElneTro.Data;
 using System;
 using System.ComponentModel.Design;
@@ -16,12 +15,7 @@ using System.Net.Http;
 using System.Windows;
 using System.Windows.Input;
 using Newtonsoft.Json;
-using ElneTro.Library;
-using ElneTro.Library.Models;
 using System.Net.NetworkInformation;
-using ElneTro.Data.Sync;
-using ElneTro.Library.Resources.Properties;
-using ElneTro.Library.Common;
 using ElneTro.UI.Component.CustomLoader;
 using ElneTro.Common;
 using System.Text.Json;
@@ -42,9 +36,9 @@ namespace ElneTro.UI.Service
             if (loader != null)
             {
                 // LoadLibrary only starts the work. The empty loop after it spins on State and
-                // keeps the calling thread busy until the loader leaves Loading.
+                // keeps the calling thread busy until the loader leaves Pending.
                 loader.LoadLibrary();
-                while (loader.State == eCustomLoaderState.Loading);
+                while (loader.State == CustomLoaderState.Pending);
             }
         }       
 

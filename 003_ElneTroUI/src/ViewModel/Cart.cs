@@ -766,27 +766,27 @@ public class Cart : INotifyPropertyChanged
     }
 
     /// <summary>
-    /// Opens one database context per call and runs one query per line, or per component for menus.
-    /// A menu refreshes only its components, not the menu line itself. Every Id is expected to
-    /// exist in the Product table.
+    /// Reads through the program's data manager and runs one query per line, or per component for
+    /// menus. A menu refreshes only its components, not the menu line itself. Every Id is expected
+    /// to exist in the Product table.
     /// </summary>
     public void StockUpdate()
     {
-        var context = new ElneTro.Data.Configuration.DatabaseEntities();
+        var context = ElneTro.Data.DataManagerFactory.Instance;
         foreach (Product product in this.ProductList)
         {
             if (product.IsMenu)
             {
                 foreach (Product productMenu in product.ProductList)
                 {
-                    ElneTro.Data.DAO.Product prod = context.Product.Where(p => p.Id == productMenu.Id).FirstOrDefault();
+                    ElneTro.Data.DAO.Product prod = context.Product.Get(productMenu.Id);
                     productMenu.StockAlert = prod.StockAlert;
                     productMenu.StockQuantity = prod.Stock;
                 }
             }
             else
             {
-                ElneTro.Data.DAO.Product prod = context.Product.Where(p => p.Id == product.Id).FirstOrDefault();
+                ElneTro.Data.DAO.Product prod = context.Product.Get(product.Id);
                 product.StockAlert = prod.StockAlert;
                 product.StockQuantity = prod.Stock;
             }

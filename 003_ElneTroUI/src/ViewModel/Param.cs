@@ -3,7 +3,7 @@ using System.Linq;
 using System.Threading;
 using ElneTro.Data;
 
-namespace ElneTro.UI.ViewModel
+namespace ElneTro.Common
 {
     public class Param
     {

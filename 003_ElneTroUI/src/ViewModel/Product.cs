@@ -107,7 +107,7 @@ namespace ElneTro.UI.ViewModel
         {
             set
             {
-                TaxValue = Tax.Rate;
+                TaxValue = (decimal)Tax.Rate;
                 if (PropertyChanged != null)
                     PropertyChanged(this, new PropertyChangedEventArgs("TaxFormat"));
             }
@@ -116,7 +116,7 @@ namespace ElneTro.UI.ViewModel
         {
             set
             {
-                TaxValue = TakeAwayTax.Rate;
+                TaxValue = (decimal)TakeAwayTax.Rate;
                 if (PropertyChanged != null)
                     PropertyChanged(this, new PropertyChangedEventArgs("TaxFormat"));
             }

@@ -1,14 +1,5 @@
 namespace ElneTro.UI.ViewModel
 {
-    #region using
-
-    using ElneTro.Data.Entities;
-    using ElneTro.Library;
-    using ElneTro.UI.Setting;
-    using ElneTro.UI.ViewModel.Export;
-
-    #endregion
-
     /// <summary>
     /// StockAction
     /// </summary>

@@ -5,6 +5,7 @@
 using IniParser;
 using IniParser.Model;
 using System;
+using System.Collections.Generic;
 using System.IO;
 
 namespace ElneTro.Common
@@ -28,6 +29,24 @@ namespace ElneTro.Common
 		public string UserFolderRoot { get; }
 
 		/// <summary>
+		/// The machine values below are set from the [general] section by ServiceParameter.Merge.
+		/// </summary>
+		public string SharedFolderRoot { get; set; }
+
+		public bool Debug { get; set; }
+
+		public bool BetaMode { get; set; }
+
+		public string MessageOrderSuccess { get; set; }
+
+		public decimal? RepositoryTimer { get; set; }
+
+		/// <summary>
+		/// The [design] colours, filled once by ServiceParameter.Merge.
+		/// </summary>
+		public List<Parameter> DesignParamList { get; } = new List<Parameter>();
+
+		/// <summary>
 		/// Sets one value and saves the whole file.
 		/// </summary>
 		public void Write(string section, string key, string value)
@@ -35,6 +54,15 @@ namespace ElneTro.Common
 			Data[section][key] = value;
 			Directory.CreateDirectory(UserFolderRoot);
 			new FileIniDataParser().WriteFile(FilePath, Data);
+		}
+
+		/// <summary>
+		/// Deletes config.ini; the settings read as empty until the install writes it again.
+		/// </summary>
+		public void Remove()
+		{
+			File.Delete(FilePath);
+			Data = new IniData();
 		}
 	}
 }

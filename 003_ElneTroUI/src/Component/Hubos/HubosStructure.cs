@@ -4,8 +4,6 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using ElneTro.UI;
 using ElneTro.UI.Component;
-using ElneTro.UI.Config;
-using ElneTro.UI.Persistence;
 using ElneTro.UI.ViewModel;
 
 namespace ElneTro.UI.Component.Hubos
