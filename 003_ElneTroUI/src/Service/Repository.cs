@@ -222,17 +222,17 @@ namespace ElneTro.UI.Service
         }
 
         /// <summary>
-        /// Drops the cached images; the next Instance builds the cache again.
+        /// Lets the next Instance build the cache again, then drops the cached images.
         /// </summary>
         public void Dispose()
         {
             lock (_locker)
             {
-                foreach (var product in _productDictionary.Values)
-                {
-                    product.Dispose();
-                }
                 _instance = null;
+            }
+            foreach (var product in _productDictionary.Values)
+            {
+                product.Dispose();
             }
         }
     }
