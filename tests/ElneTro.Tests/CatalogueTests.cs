@@ -1,0 +1,155 @@
+using ElneTro.UI.Service;
+using ElneTro.UI.ViewModel;
+using Newtonsoft.Json;
+
+namespace ElneTro.Tests;
+
+/// <summary>
+/// The catalogue as the management pages keep it (categories, products, menu steps, options) and
+/// as the kiosk screens read it (Repository).
+/// </summary>
+[Collection("Database")]
+public class CatalogueTests
+{
+	private static Product NewProduct(string reference, params Category[] categoryList) => new Product
+	{
+		Reference = reference,
+		Name = "Product " + reference,
+		Price = 4.5m,
+		Tax = new Tax { Rate = 0.1 },
+		TakeAwayTax = new Tax { Rate = 0.055 },
+		Data = new ProductData { State = 1 },
+		CategoryList = categoryList.ToList()
+	};
+
+	[Fact]
+	public void CategoriesAndProductsAreAdministered()
+	{
+		using var database = new KioskDatabase();
+		var categories = new ServiceCategory();
+		var products = new ServiceProduct();
+
+		Category parent = categories.Add(new Category { Name = "Boissons", State = 1, Reference = "C1" });
+		Category child = categories.Add(new Category { Name = "Sodas", State = 1, Reference = "C2", CategoryParent = parent });
+		Assert.Equal(parent.Id, categories.Get(child.Id).CategoryParent.Id);
+		child.Name = "Sodas frais";
+		categories.Update(child);
+		Assert.Equal("Sodas frais", categories.Get(child.Id).Name);
+		Assert.Equal(0, categories.SwitchState(child.Id));
+		Assert.Equal(new[] { "Boissons" }, categories.Get().Select(c => c.Name));
+
+		// A category is given by its Id or by its Reference.
+		Product product = products.Add(NewProduct("P1", new Category { Id = parent.Id }, new Category { Reference = "C2" }));
+		Product read = products.Get(product.Id);
+		Assert.Equal(new[] { parent.Id, child.Id }, read.CategoryList.Select(c => c.Id).Order());
+		Assert.Equal((0.1, 0.055), (read.Tax.Rate, read.TakeAwayTax.Rate));
+
+		read.Name = "Cola";
+		read.CategoryList = new List<Category> { new Category { Id = child.Id } };
+		products.Update(read);
+		read = products.Get(product.Id);
+		Assert.Equal("Cola", read.Name);
+		Assert.Equal(new[] { child.Id }, read.CategoryList.Select(c => c.Id));
+		Assert.Equal(0, products.SwitchState(product.Id));
+		Assert.Equal(0, products.Get(product.Id).Data.State);
+
+		products.Delete(product.Id);
+		categories.Delete(new List<int> { child.Id, parent.Id });
+		Assert.Null(database.Db.Product.Get(product.Id));
+		Assert.Empty(categories.GetAll());
+	}
+
+	[Fact]
+	public void MenuStepsAreAdministered()
+	{
+		using var database = new KioskDatabase();
+		var products = new ServiceProduct();
+		var menus = new ServiceMenu();
+		Product menuProduct = products.Add(NewProduct("M1"));
+		Product cola = products.Add(NewProduct("P1"));
+		Product water = products.Add(NewProduct("P2"));
+
+		Menu step = menus.Add(new Menu { Title = "Boisson", Product = menuProduct, MaxQuantity = 1 });
+		// The step's conditions and filter come with the catalogue's import.
+		var row = database.Db.Menu.Get(step.Id);
+		row.JsonCondition = "[{\"Menu\":1,\"Type\":\"stepQuantity\",\"Value\":\"1\"}]";
+		row.Filter = 1;
+		database.Db.Menu.Update(row);
+		cola.PriceExtra = 0.5m;
+		menus.AddProduct(step.Id, new List<Product> { cola, water });
+		step.Title = "Votre boisson";
+		step.Position = 2;
+		menus.Update(step);
+
+		Menu read = Assert.Single(menus.Get(menuProduct.Id));
+		Assert.Equal(("Votre boisson", 2, 1, 1), (read.Title, read.Position, read.MaxQuantity, read.Filter));
+		Assert.Equal("stepQuantity", JsonConvert.DeserializeObject<List<MenuCondition>>(read.MenuCondition).Single().Type);
+		Assert.Equal(new[] { ("Product P1", 0.5m), ("Product P2", 0m) }, read.ProductList.Select(p => (p.Name, p.PriceExtra)));
+
+		// Sending a product again updates its line.
+		cola.PriceExtra = 1m;
+		menus.AddProduct(step.Id, new List<Product> { cola });
+		menus.DeleteProduct(step.Id, water.Id);
+		Assert.Equal(new[] { ("Product P1", 1m) }, menus.Get(menuProduct.Id).Single().ProductList.Select(p => (p.Name, p.PriceExtra)));
+
+		menus.Delete(step.Id);
+		Assert.Empty(menus.Get(menuProduct.Id));
+		Assert.Equal("MENU_NOT_FOUND", Assert.Throws<Exception>(() => menus.Delete(step.Id)).Message);
+	}
+
+	[Fact]
+	public void OptionsAndTheirValuesAreAdministered()
+	{
+		using var database = new KioskDatabase();
+		var service = new ServiceCustom();
+
+		Custom custom = service.Add(new Custom { Name = "Sauce", IsRequired = true, Type = 1 });
+		service.AddCustomValue(custom.Id, "Ketchup", "");
+		service.AddCustomValue(custom.Id, "Mayonnaise", "", 0.3m);
+		// The same name again is an update.
+		service.AddCustomValue(custom.Id, "Ketchup", "Tomate", 0.2m);
+		custom.Name = "Sauces";
+		service.Update(custom);
+
+		Custom read = Assert.Single(service.Get());
+		Assert.Equal(("Sauces", true, 1), (read.Name, read.IsRequired, read.Type));
+		Assert.Equal(new[] { ("Ketchup", 0.2m), ("Mayonnaise", 0.3m) }, read.CustomValueList.Select(v => (v.Name, v.PriceExtra.Value)).OrderBy(v => v.Name));
+
+		service.DeleteCustomValue(custom.Id, read.CustomValueList.Single(v => v.Name == "Ketchup").Id);
+		Assert.Equal(new[] { "Mayonnaise" }, service.Get().Single().CustomValueList.Select(v => v.Name));
+		service.Delete(custom.Id);
+		Assert.Empty(service.Get());
+	}
+
+	[Fact]
+	public void RepositoryBuildsTheActiveCatalogueTree()
+	{
+		using var database = new KioskDatabase(demo: true);
+		var products = new ServiceProduct();
+		Repository repository = Repository.Instance;
+		try
+		{
+			Assert.Equal(6, repository.GetCategoryFull(null).Count);
+			Category drinks = repository.CategoryList.Single(c => c.Name == "Boissons");
+			Assert.Equal(new[] { "Coca Cola", "Oasis", "Perrier" }, repository.GetProductFull(drinks).Select(p => p.Name).Order());
+			Assert.Null(drinks.CategoryChildList);
+
+			Product menu = repository.GetProduct("101");
+			Assert.Equal(new[] { "Choisissez votre burger", "Choisissez votre accompagnement", "Choisissez votre boisson" }, menu.Menu.Select(m => m.Title));
+			Product wrap = menu.Menu[1].ProductList.Single(p => p.Name == "Le wrap poulet");
+			Assert.Equal((2.5m, 1, "Le wrap poulet"), (wrap.PriceExtra, wrap.Data.State, wrap.Data.Name));
+			Assert.Equal(new[] { "Oasis", null }, repository.GetProduct(new[] { "502", "999" }).Select(p => p?.Name));
+
+			// A product switched off leaves its category at the next merge.
+			products.SwitchState(repository.GetProduct("502").Id);
+			repository.Merge();
+			Assert.Equal(new[] { "Coca Cola", "Perrier" }, repository.CategoryList.Single(c => c.Name == "Boissons").ProductList.Select(p => p.Name).Order());
+		}
+		finally
+		{
+			// Dispose lets the next Instance build a new cache, then releases the products' WPF
+			// images, which cannot be loaded here.
+			Assert.Throws<FileNotFoundException>(repository.Dispose);
+		}
+	}
+}

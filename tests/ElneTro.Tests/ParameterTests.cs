@@ -1,0 +1,57 @@
+using ElneTro.Common;
+using ElneTro.UI.Service;
+using IniParser.Parser;
+
+namespace ElneTro.Tests;
+
+/// <summary>
+/// The settings: the Params table read into Param, and config.ini laid over it.
+/// </summary>
+[Collection("Database")]
+public class ParameterTests
+{
+	[Fact]
+	public void ParamLoadsEveryKeyOfASeededDatabase()
+	{
+		using var database = new KioskDatabase();
+		database.SetParams(("SHOP_NAME", "Le Kiosque"));
+
+		// LoadData reads every key it knows; one that the table lacks throws.
+		Param param = Param.Instance;
+		Assert.Equal("Le Kiosque", param.SHOP_NAME);
+		Assert.Equal("9", param.PRODUCT_BY_PAGE);
+		Assert.Equal(database.Db.Params.Get("HUBOS_ORDER_STATE").Value, param.HUBOS_ORDER_STATE);
+	}
+
+	[Fact]
+	public void MergeLaysConfigIniOverTheDatabaseSettings()
+	{
+		using var database = new KioskDatabase();
+		LocalConfig config = LocalConfig.Instance;
+		config.DesignParamList.Clear();
+		config.Data = new IniDataParser().Parse(string.Join("\n",
+			"[terminal]", "port = 127.0.0.1:9100",
+			"[printer]", "type = EPSON", "port = COM7",
+			"[hubos]", "terminal = T-42",
+			"[cashregister]", "siteId = 12", "pointOfSaleId = 3",
+			"[general]", "sharedFolderRoot = /srv/kiosk", "debug = true", "maintenance = 1", "repositoryTimer = 4", "messageOrderSuccess = Merci",
+			"[design]", "mode.textColor = #112233", "display.hideCategoryName = 1"));
+		Param param = Param.Instance;
+		string terminalType = param.TER_TYPE;
+
+		ServiceParameter.Merge(param);
+
+		Assert.Equal("127.0.0.1:9100", param.TER_PORT);
+		Assert.Equal(terminalType, param.TER_TYPE);
+		Assert.Equal(("EPSON", "COM7"), (param.PRINTER_TYPE, param.PRINTER_PORT));
+		Assert.Equal("T-42", param.HUBOS_TERMINAL);
+		Assert.Equal(("12", "3"), (param.CS_BEC, param.CS_POS));
+		Assert.Equal("1", param.MAINTENANCE);
+		Assert.Equal("/srv/kiosk", config.SharedFolderRoot);
+		Assert.True(config.Debug);
+		Assert.False(config.BetaMode);
+		Assert.Equal(4, config.RepositoryTimer);
+		Assert.Equal("Merci", config.MessageOrderSuccess);
+		Assert.Equal(new[] { ("modeTextColor", "#112233", "Color"), ("displayHideCategoryName", "1", "") }, config.DesignParamList.Select(p => (p.Key, p.Value, p.Type)));
+	}
+}
