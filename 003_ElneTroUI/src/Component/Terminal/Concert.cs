@@ -26,7 +26,7 @@ namespace ElneTro.UI.Component.Terminal
         {
             get
             {
-                return "\u000F".ToString();
+                return "\u0015".ToString();
             }
         }
         public static String STX

@@ -3,8 +3,6 @@
  * through its properties. CommunicationStatus tracks ENQ, data and EOT exchanges, and
  * TransactionStatus gives the outcome.
  */
-using ElneTro.UI.Component.CashRegister;
-using ElneTro.UI.View;
 using ElneTro.UI.ViewModel;
 
 namespace ElneTro.UI.Component.Terminal

@@ -173,7 +173,9 @@ namespace ElneTro.UI.Component.Terminal.Ingenico
                 }
                 else if (res.Substring(0, 1) == Concert.STX)
                 {
-                    while (res[res.Length - 1] != Concert.ETX.ToCharArray()[0])
+                    // The frame ends with ETX and the LRC byte that follows it, which may come in
+                    // the same read or a later one.
+                    while (res.IndexOf(Concert.ETX[0]) < 0 || res.IndexOf(Concert.ETX[0]) == res.Length - 1)
                     {
                         if (port.IsOpen)
                         {
