@@ -24,11 +24,23 @@ namespace WL
 			return new c0_Velmetia_SocketUSer(liaison);
 		}
 
+		static Object __Create1(LiaisonInstance liaison)
+		{
+			return new cDLL_Item_OBJET_CommandeDetail(liaison);
+		}
+
+		static Object __Create2(LiaisonInstance liaison)
+		{
+			return new cVelmetiaParamRequete(liaison);
+		}
+
 		internal static void InitContexte()
 		{
 			if (m_nContexte == -1) {
 				m_nContexte = LiaisonInstance.nInitWDL("", "ObdaRia.WDL", 0, -1);
 				LiaisonInstance.DeclareFactory(m_nContexte, "c0_Velmetia_SocketUSer", new Factory(__Create0));
+				LiaisonInstance.DeclareFactory(m_nContexte, "cDLL_Item_OBJET_CommandeDetail", new Factory(__Create1));
+				LiaisonInstance.DeclareFactory(m_nContexte, "cVelmetiaParamRequete", new Factory(__Create2));
 			}
 		}
 	}

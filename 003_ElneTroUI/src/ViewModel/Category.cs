@@ -55,4 +55,12 @@ namespace ElneTro.UI.ViewModel
             }
         }
     }
+
+    /// <summary>
+    /// Values of Category.State.
+    /// </summary>
+    public static class CategoryState
+    {
+        public const int Valid = 1;
+    }
 }

@@ -15,6 +15,7 @@ namespace ElneTro.UI.ViewModel
         public bool IsSelected { get; set; }
         public bool IsRequired { get; set; }
         public int Type { get; set; }
+        public string Reference { get; set; }
         public List<CustomValue> CustomValueList { get; set; }
 
         /// <summary>
@@ -33,5 +34,14 @@ namespace ElneTro.UI.ViewModel
             }).ToList();
             return clone;
         }
+    }
+
+    /// <summary>
+    /// Values of Custom.Type: one value, or several toggled on their own.
+    /// </summary>
+    public static class CustomType
+    {
+        public const int Unique = 1;
+        public const int Multiple = 2;
     }
 }

@@ -648,4 +648,12 @@ namespace ElneTro.UI.ViewModel
             }
         }
     }
+
+    /// <summary>
+    /// Values of ProductData.State.
+    /// </summary>
+    public static class ProductState
+    {
+        public const int Valid = 1;
+    }
 }

@@ -13,6 +13,12 @@ namespace ElneTro.UI.Component.CashRegister
 
         public void Init() { }
 
+        public void Import() { }
+
+        public Customer LoadCustomer(string customer) { return null; }
+
+        public void UpdateCatalog() { }
+
         public LEO250()
         {
             _param = ElneTro.Common.Param.Instance;

@@ -9,7 +9,6 @@ using Newtonsoft.Json;
 
 using ElneTro.Common;
 using ElneTro.UI.ViewModel;
-using ElneTro.UI.Properties;
 using ElneTro.UI.Service;
 
 

@@ -213,6 +213,17 @@ namespace ElneTro.UI.Component.CashRegister.POPINA
         public Int32 Index { get; set; }
     }
 
+    /// <summary>
+    /// One option of an option category; Price is in cents, like the other amounts.
+    /// </summary>
+    public class PopinaCustomValue
+    {
+        [JsonProperty("name")]
+        public string Name { get; set; }
+        [JsonProperty("price")]
+        public decimal Price { get; set; }
+    }
+
     public class PopinaProduct
     {
         [JsonProperty("clientID")]

@@ -1,7 +1,7 @@
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using ElneTro.Common;
-using ElneTro.Data.DAO;
+using ProductCategory = ElneTro.Data.DAO.ProductCategory;
 using ElneTro.UI.Service;
 using ElneTro.UI.ViewModel;
 using System;
