@@ -13,7 +13,7 @@ namespace ElneTro.Common
 		/// <summary>
 		/// Never throws: a log that cannot be written is skipped.
 		/// </summary>
-		public static void Write(string message, bool withDate = true)
+		public static void Write<T>(T message, bool withDate = true)
 		{
 			try
 			{

@@ -25,7 +25,10 @@ namespace ElneTro.UI.Component.Loyalty
 {
 	public class Qoodos : ILoyalty
 	{
-		private const string _url = "https://api2.qoodos.fr/";
+		/// <summary>
+		/// The service's address; config.ini [loyalty] url may point it elsewhere.
+		/// </summary>
+		private readonly string _url = LocalConfig.Instance.Data["loyalty"]?["url"] ?? "https://api2.qoodos.fr/";
 
 		private readonly Param _param;
 
@@ -36,9 +39,9 @@ namespace ElneTro.UI.Component.Loyalty
 		/// </summary>
 		private string Token { get; set; }
 
-		private readonly string clientId = "YOUR_CLIENT_ID";
+		private readonly string clientId;
 
-		private readonly string clientSecret = "YOUR_CLIENT_SECRET";
+		private readonly string clientSecret;
 
 		private const string version = "2.3.0";
 
@@ -47,6 +50,8 @@ namespace ElneTro.UI.Component.Loyalty
 		public Qoodos()
 		{
 			_param = Param.Instance;
+			clientId = _param.LOYALTY_CLIENT;
+			clientSecret = _param.LOYALTY_SECRET;
 			// Because GetToken rethrows, a network failure during sign-in escapes the constructor.
 			Token = GetToken();
 		}
@@ -377,7 +382,7 @@ namespace ElneTro.UI.Component.Loyalty
 				httpClient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", Token);
 				httpClient.DefaultRequestHeaders.Add("version", version);
 				httpClient.DefaultRequestHeaders.Add("source", source);
-				HttpRequestMessage httpRequestMessage = new HttpRequestMessage(HttpMethod.Post, "https://api2.qoodos.fr//users");
+				HttpRequestMessage httpRequestMessage = new HttpRequestMessage(HttpMethod.Post, $"{_url}/users");
 				// The email is sent in lower case; the address, birthday and other Customer fields
 				// are not sent.
 				JObject val = (JObject)JToken.FromObject(new
@@ -396,7 +401,7 @@ namespace ElneTro.UI.Component.Loyalty
 					QoodosResponseData qoodosResponseData = JsonConvert.DeserializeObject<QoodosResponseData>(result.Content.ReadAsStringAsync().Result);
 					// A second request, reusing the same client and headers, reads the new user
 					// back because its card is needed.
-					httpRequestMessage = new HttpRequestMessage(HttpMethod.Get, "https://api2.qoodos.fr//users/" + qoodosResponseData.Id);
+					httpRequestMessage = new HttpRequestMessage(HttpMethod.Get, $"{_url}/users/" + qoodosResponseData.Id);
 					result = httpClient.SendAsync(httpRequestMessage).Result;
 					if (result.StatusCode == System.Net.HttpStatusCode.OK)
 					{

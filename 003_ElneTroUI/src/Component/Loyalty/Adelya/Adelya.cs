@@ -14,7 +14,10 @@ namespace ElneTro.UI.Component.Loyalty.Adelya
 {
     public class Adelya : ILoyalty
     {
-        private const string _url = "https://asp.adelya.com/apiv1/webapi.do";
+        /// <summary>
+        /// The service's address; config.ini [loyalty] url may point it elsewhere.
+        /// </summary>
+        private readonly string _url = LocalConfig.Instance.Data["loyalty"]?["url"] ?? "https://asp.adelya.com/apiv1/webapi.do";
         private readonly Param _param;
 
         private readonly string clientId;
