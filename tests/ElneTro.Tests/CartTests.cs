@@ -15,7 +15,7 @@ public class CartTests
 	/// Cart's constructor takes the window's WPF resources, which cannot be loaded here: the cart
 	/// is made without it, with the lists the constructor makes.
 	/// </summary>
-	private static Cart NewCart()
+	internal static Cart NewCart()
 	{
 		var cart = (Cart)RuntimeHelpers.GetUninitializedObject(typeof(Cart));
 		cart.ProductList = new ObservableCollection<Product>();

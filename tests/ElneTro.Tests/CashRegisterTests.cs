@@ -1,6 +1,5 @@
 using System.Collections.ObjectModel;
 using System.Net.Http;
-using System.Runtime.CompilerServices;
 using System.Text;
 using ElneTro.Common;
 using ElneTro.UI.Component.CashRegister;
@@ -25,16 +24,10 @@ public class CashRegisterTests
 		Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
 	}
 
-	/// <summary>
-	/// Cart's constructor takes the window's WPF resources, which cannot be loaded here: the cart
-	/// is made without it, with the lists the constructor makes.
-	/// </summary>
 	internal static Cart NewCart(params Product[] products)
 	{
-		var cart = (Cart)RuntimeHelpers.GetUninitializedObject(typeof(Cart));
+		var cart = CartTests.NewCart();
 		cart.ProductList = new ObservableCollection<Product>(products);
-		cart.ParamList = new List<Parameter>();
-		cart.PaymentInfo = new Dictionary<string, string>();
 		return cart;
 	}
 
