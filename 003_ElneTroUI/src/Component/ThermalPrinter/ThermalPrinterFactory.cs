@@ -3,7 +3,6 @@
  * classes, BORNE32 gets its Printer, and DRIVER gets the BORNE32 PrinterGraphic. Matching is exact
  * and case-sensitive, so any other value, including null, throws NotImplementedException.
  */
-using ElneTro.Library.Models.Printing;
 using System;
 using System.IO.Ports;
 

@@ -8,6 +8,9 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Printing;
+using PointF = System.Drawing.PointF;
+using RectangleF = System.Drawing.RectangleF;
+using SizeF = System.Drawing.SizeF;
 using System.Linq;
 
 namespace ElneTro.UI.Component.ThermalPrinter.BORNE32
@@ -423,7 +426,7 @@ namespace ElneTro.UI.Component.ThermalPrinter.BORNE32
                     // Only four digits of the card number are shown, after a fixed mask. Numbers
                     // of four characters or fewer are shown in full.
                     template = template.Replace("[card]", $"Carte débitée:" + Environment.NewLine + "************{0}"
-                        .Replace("{0}", (cart.PaymentInfo["CardNumber"].Count() > 4) ? cart.PaymentInfo["CardNumber"].Substring(11, 4) : cart.PaymentInfo["CardNumber"]));
+                        .Replace("{0}", (cart.PaymentInfo["CardNumber"].Count() > 4) ? cart.PaymentInfo["CardNumber"].Substring(cart.PaymentInfo["CardNumber"].Length - 4, 4) : cart.PaymentInfo["CardNumber"]));
                 }
 
                 if (cart.PaymentInfo != null && cart.PaymentInfo.ContainsKey("TransactionId") && !string.IsNullOrEmpty(cart.PaymentInfo["TransactionId"]))

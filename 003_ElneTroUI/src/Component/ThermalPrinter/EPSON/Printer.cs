@@ -421,9 +421,9 @@ namespace ElneTro.UI.Component.ThermalPrinter.EPSON
 
                 if (cart.PaymentInfo != null && cart.PaymentInfo.ContainsKey("CardNumber") && !string.IsNullOrEmpty(cart.PaymentInfo["CardNumber"]))
                 {
-                    // Numbers longer than four digits keep the four characters starting at index
-                    // 11. Numbers of four or fewer digits are shown whole after the asterisks.
-                    value = value.Replace("[card]", string.Format("Carte débitée:" + Environment.NewLine + "************{0}", cart.PaymentInfo["CardNumber"].Count() > 4 ? cart.PaymentInfo["CardNumber"].Substring(11, 4) : cart.PaymentInfo["CardNumber"]));
+                    // Numbers longer than four digits keep their last four. Numbers of four or
+                    // fewer digits are shown whole after the asterisks.
+                    value = value.Replace("[card]", string.Format("Carte débitée:" + Environment.NewLine + "************{0}", cart.PaymentInfo["CardNumber"].Count() > 4 ? cart.PaymentInfo["CardNumber"].Substring(cart.PaymentInfo["CardNumber"].Length - 4, 4) : cart.PaymentInfo["CardNumber"]));
                 }
 
                 if (cart.PaymentInfo != null && cart.PaymentInfo.ContainsKey("TransactionId") && !string.IsNullOrEmpty(cart.PaymentInfo["TransactionId"]))
@@ -455,7 +455,7 @@ namespace ElneTro.UI.Component.ThermalPrinter.EPSON
                             string.Format("[h3]*** VOTRE FIDELITE ***[rc][br][rc][pl]{0} {1}[rc][pr]réf {2}[rc]{3}[br][rc][h3]Solde {4}[rc][br][rc]", cart.Customer.Firstname, cart.Customer.Lastname, cart.Customer.Reference, vouchers, cart.Customer.Fidelity?.BalanceFormat)
                         );
                     }
-                    else if (cart.Customer.Fidelity.Amount > 0)
+                    else if (cart.Customer.Fidelity != null && cart.Customer.Fidelity.Amount > 0)
                     {
                         string cash = "";
                         if(cart.LoyaltyUsed > 0)

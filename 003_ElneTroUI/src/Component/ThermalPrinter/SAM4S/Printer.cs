@@ -175,7 +175,7 @@ namespace ElneTro.UI.Component.ThermalPrinter.SAM4S
                     {
                         bytes.AddRange(ByteSplicer.Combine(
                                            command.CenterAlign(),
-                                           command.PrintImage(File.ReadAllBytes(line[counter].Replace("[img]", "")))));
+                                           command.PrintImage(File.ReadAllBytes(line[counter].Replace("[img]", "")), true, true, -1, 1)));
                     }
 
                     if (line[counter] != "" && line[counter].Length > 8 && line[counter].Substring(0, 9) == "[code128]")
@@ -420,7 +420,7 @@ namespace ElneTro.UI.Component.ThermalPrinter.SAM4S
                     // Environment.NewLine stays inside the segment, so "Carte débitée:" and the
                     // masked digits print on two lines if the "[card]" line carries a print tag.
                     value = value.Replace("[card]", string.Format("Carte débitée:" + Environment.NewLine + "************{0}",
-                         cart.PaymentInfo["CardNumber"].Length > 4 ? cart.PaymentInfo["CardNumber"].Substring(11, 4) : cart.PaymentInfo["CardNumber"]));
+                         cart.PaymentInfo["CardNumber"].Length > 4 ? cart.PaymentInfo["CardNumber"].Substring(cart.PaymentInfo["CardNumber"].Length - 4, 4) : cart.PaymentInfo["CardNumber"]));
                 }
 
                 // Add Transaction number

@@ -5,6 +5,7 @@
  * private overload then packs each row, with a set bit meaning black.
  */
 using SixLabors.ImageSharp;
+using SixLabors.ImageSharp.Advanced;
 using SixLabors.ImageSharp.Processing;
 
 namespace ElneTro.UI.Component.ThermalPrinter.Utility.Extensions
@@ -45,7 +46,7 @@ namespace ElneTro.UI.Component.ThermalPrinter.Utility.Extensions
             var byteArray = new byte[bytesPerRow * image.Height];
             for (var i = 0; i < image.Height; i++)
             {
-                var row = image.GetPixelRowSpan(i);
+                var row = image.DangerousGetPixelRowMemory(i).Span;
                 var offset = (i * bytesPerRow);
                 for (var j = 0; j < row.Length; j++)
                 {

@@ -1,0 +1,94 @@
+using System.Collections.ObjectModel;
+using System.Runtime.CompilerServices;
+using System.Text;
+using ElneTro.Common;
+using ElneTro.UI.Component.ThermalPrinter;
+using ElneTro.UI.Service;
+using ElneTro.UI.ViewModel;
+using IniParser.Model;
+using SixLabors.ImageSharp;
+using SixLabors.ImageSharp.PixelFormats;
+
+namespace ElneTro.Tests;
+
+/// <summary>
+/// The order ticket, printed by the serial ESC/POS printers on a pseudo-terminal that config.ini
+/// names as the printer's port. The bytes are read as Latin-1, one character per byte.
+/// </summary>
+[Collection("Database")]
+public class ThermalPrinterTests
+{
+	[Theory]
+	[InlineData("EPSON")]
+	[InlineData("SAM4S")]
+	public void ThePrinterPrintsTheOrder(string model)
+	{
+		Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
+		using var database = new KioskDatabase();
+		using var printer = new PseudoTerminal();
+		string root = LocalConfig.Instance.SharedFolderRoot;
+		string shared = Path.Combine(Path.GetTempPath(), $"shared{Guid.NewGuid():N}");
+		// The seeded template prints [img]ticket.bmp, read under the shared folder as the code
+		// writes the path.
+		string logo = shared + "\\img\\ticket.bmp";
+		using (var image = new Image<Rgba32>(16, 2, Color.Black))
+		{
+			image.SaveAsBmp(logo);
+		}
+		database.SetParams(("PRINTER_TEMPLATE", Param.Instance.PRINTER_TEMPLATE + "[pl][card][rc][customer][rc]"));
+		LocalConfig.Instance.Data = new IniData();
+		LocalConfig.Instance.Data["general"]["sharedFolderRoot"] = shared;
+		LocalConfig.Instance.Data["printer"]["type"] = model;
+		LocalConfig.Instance.Data["printer"]["port"] = printer.SlavePath;
+		LocalConfig.Instance.Data["printer"]["speed"] = "9600";
+		ServiceParameter.Merge(Param.Instance);
+
+		var cart = (Cart)RuntimeHelpers.GetUninitializedObject(typeof(Cart));
+		var option = new Custom { Name = "Garniture", CustomValueList = new List<CustomValue> { new CustomValue { Name = "Purée", Selected = true } } };
+		var menu = new Product { Name = "Menu Maxi", Price = 11m, Quantity = 1, IsMenu = true, ProductList = new List<Product> { new Product { Name = "Frites", Quantity = 1, MenuDefaultQuantity = 1 } } };
+		cart.ProductList = new ObservableCollection<Product> { new Product { Name = "Burger", Price = 8.5m, Quantity = 1, CustomList = new List<Custom> { option } }, menu };
+		cart.ConsumptionChoice = "onspot";
+		cart.Reference = "0042";
+		cart.BarCode = "1530";
+		cart.PaymentInfo = new Dictionary<string, string> { ["CardNumber"] = "4970123456781234" };
+		// A customer from the cash register has no loyalty account.
+		cart.Customer = new Customer { Firstname = "Jeanne", Lastname = "Martin", Reference = "C7" };
+
+		try
+		{
+			ThermalPrinterFactory.Get(Param.Instance.PRINTER_TYPE).Print(cart);
+			string ticket = Encoding.Latin1.GetString(printer.Read());
+
+			Assert.StartsWith("\x1B\x61\x01\x1D\x76\x30\x00\x02\x00\x02\x00\xFF\xFF\xFF\xFF", ticket);
+			Assert.Contains("\x1B\x61\x01\x1B\x21\x28*** SUR PLACE ***\n\x1B\x21\x00", ticket);
+			Assert.Contains("\x1B\x61\x00" + Encoding.Latin1.GetString(Encoding.GetEncoding("IBM865").GetBytes("1x Burger, PURÉE")) + "\x1B\x64\x01", ticket);
+			Assert.Contains("1x Menu Maxi\x1B\x64\x01", ticket);
+			Assert.Contains("      Frites\x1B\x64\x01", ticket);
+			Assert.Contains($"\x1B\x21\x28{19.5m:#0.00} Euros\n", ticket);
+			Assert.Contains("\x1D\x68\xFF\x1D\x77\x06\x1D\x6B\x49\x06{B1530", ticket);
+			Assert.Contains("\x1D\x28\x6B\x0C\x00\x31\x50\x30[website]\x1D\x28\x6B\x03\x00\x31\x51\x30", ticket);
+			Assert.Contains("************1234", ticket);
+			Assert.Contains("Jeanne Martin", ticket);
+			Assert.EndsWith("- ticket de commande uniquement -\n\x1B\x64\x03\x1D\x56\x00", ticket);
+
+			ThermalPrinterFactory.Get(Param.Instance.PRINTER_TYPE).PrintError(cart);
+			string error = Encoding.Latin1.GetString(printer.Read());
+			Assert.Contains("* COMMANDE ANNULEE *\n", error);
+			Assert.EndsWith("\x1B\x64\x03\x1D\x56\x00", error);
+
+			Assert.True(ThermalPrinterFactory.Get(Param.Instance.PRINTER_TYPE).Test());
+			Assert.Equal("\x1B\x64\x0A\x1B\x61\x01\x1D\x21\x15- Ticket de test -\n\x1B\x21\x00\x1B\x64\x0A\x1D\x56\x00", Encoding.Latin1.GetString(printer.Read()));
+		}
+		finally
+		{
+			LocalConfig.Instance.SharedFolderRoot = root;
+			File.Delete(logo);
+		}
+	}
+
+	[Fact]
+	public void AnUnknownPrinterIsRefused()
+	{
+		Assert.Equal("THERMAL_PRINTER_NOT_SUPPORTED", Assert.Throws<NotImplementedException>(() => ThermalPrinterFactory.Get("ZEBRA")).Message);
+	}
+}
