@@ -28,8 +28,8 @@ namespace ElneTro.UI.Service
         public static void DownloadExtLib()
         {
             //dossier extlib pour les utilitaires
-            if (!Directory.Exists($"{Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData)}\\lorberia\\borne\\extlib"))
-                Directory.CreateDirectory($"{Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData)}\\lorberia\\borne\\extlib");
+            if (!Directory.Exists(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "lorberia", "borne", "extlib")))
+                Directory.CreateDirectory(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "lorberia", "borne", "extlib"));
             // téléchargement
             var loader = CustomLoaderFactory.Get("KEZIAII");
             // When the factory returns null for this reference, nothing is loaded.
@@ -46,7 +46,7 @@ namespace ElneTro.UI.Service
         {
             // Subfolders are searched too, but each file is copied by name alone into one flat
             // folder, so same-named files from different subfolders share a single target.
-            string[] files = Directory.GetFiles($"{Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData)}\\lorberia\\borne\\extlib", "*", SearchOption.AllDirectories);
+            string[] files = Directory.GetFiles(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "lorberia", "borne", "extlib"), "*", SearchOption.AllDirectories);
             string path = Directory.GetCurrentDirectory();
             foreach (string file in files)
             {

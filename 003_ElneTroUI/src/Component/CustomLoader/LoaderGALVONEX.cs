@@ -19,11 +19,19 @@ namespace ElneTro.UI.Component.CustomLoader
     {
 
         private readonly string _baseUrl = "http://updates.example/KEZIABORNE/";
-        private readonly string _basePath = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "\\lorberia\\borne\\extlib\\";
+        private readonly string _probeHost = "www.google.com";
+        private readonly string _basePath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "lorberia", "borne", "extlib") + Path.DirectorySeparatorChar;
 
         public LoaderGALVONEX()
         {
             TemplateName = "borne_galvonex";
+            // config.ini [general] extlibUrl points the update server, and the network probe with it, elsewhere.
+            string extlibUrl = LocalConfig.Instance.Data["general"]?["extlibUrl"];
+            if (!string.IsNullOrEmpty(extlibUrl))
+            {
+                _baseUrl = extlibUrl;
+                _probeHost = new Uri(extlibUrl).Host;
+            }
         }
 
 
@@ -37,10 +45,11 @@ namespace ElneTro.UI.Component.CustomLoader
                 {
                     var paramListApi = Newtonsoft.Json.JsonConvert.DeserializeObject<List<Common.Parameter>>(Param.Instance.DESIGN);
 
-                    foreach (var design in parameters)
+                    foreach (var design in paramListApi)
                     {
                         var _d = paramListApi.Where(d => d.Key == design.Key).FirstOrDefault();
                         design.Value = _d == null ? design.Value : _d.Value;
+                        parameters.Add(design);
                     }
                 }
                 catch (Exception ex)
@@ -52,11 +61,11 @@ namespace ElneTro.UI.Component.CustomLoader
             return parameters;
         }
 
-        private static bool IsInternetAvailable()
+        private bool IsInternetAvailable()
         {
             try
             {
-                Dns.GetHostEntry("www.google.com");
+                Dns.GetHostEntry(_probeHost);
                 return true;
             }
             catch (SocketException)
@@ -84,7 +93,7 @@ namespace ElneTro.UI.Component.CustomLoader
             // We have network !
             this.State = CustomLoaderState.Pending;
 
-            var algoPath = _basePath + "VelmetiaII\\KII_bib_Borne_QuickOPen.dll";
+            var algoPath = Path.Combine(_basePath, "VelmetiaII", "KII_bib_Borne_QuickOPen.dll");
             if (File.Exists(algoPath))
             {
                 string version = FileVersionInfo.GetVersionInfo(algoPath).FileVersion;
@@ -150,7 +159,7 @@ namespace ElneTro.UI.Component.CustomLoader
                     var test = entry.FullName.Split('/').First();
                     if (!Directory.Exists(string.Format(@"{0}{1}", _basePath, test)))
                     {
-                        Directory.CreateDirectory(Path.GetDirectoryName(string.Format(@"{0}{1}\", _basePath, test)));
+                        Directory.CreateDirectory(Path.Combine(_basePath, test));
                     }
 
                     if (!Directory.Exists(fileExamplePath))
