@@ -5,8 +5,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Animation;
-using ElneTro.Library.Extensions.DateTime_;
-using ElneTro.UI.Annotations;
 
 namespace ElneTro.UI.ViewControl
 {

@@ -32,7 +32,7 @@ public class ExitPadModule : IExitPadModule, INotifyPropertyChanged
 
     protected void OnPropertyChanged(string propertyName)
     {
-        _windowMain.ExitCodeBox.Password = ExitCode;
+        _windowMain.ExitCode.Password = ExitCode;
         PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
     }
 

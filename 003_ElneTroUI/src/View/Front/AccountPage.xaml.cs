@@ -396,7 +396,7 @@ namespace ElneTro.UI.View.Front
                     _parent.CartProduct.ScrollIntoView ( _parent.CartProduct.Items.CurrentItem );
                     _parent.ChangePage ( new CompositionPage ( _parent,
                                                                _param,
-                                                               composition:product ) );
+                                                               null, product ) );
                 }
 
                 _parent.popupCustom.Visibility = Visibility.Hidden;

@@ -24,8 +24,8 @@ namespace ElneTro.UI.View.Front
         private readonly WindowMain _parent;
         private readonly Category _category;
         private readonly Product _product;
-        private readonly List<Menu> _menuList;
-        public Menu _menuSelected;
+        private readonly List<ViewModel.Menu> _menuList;
+        public ViewModel.Menu _menuSelected;
         private List<Product> _linkedProductList;
         private bool isReady;
         private Product productSelected;
@@ -165,7 +165,7 @@ namespace ElneTro.UI.View.Front
             stepTitle.Text = _menuSelected.Title;
 
             int index = 0;
-            foreach (Menu menu in _menuList)
+            foreach (ViewModel.Menu menu in _menuList)
             {
                 if (!string.IsNullOrEmpty(menu.MenuCondition))
                 {
@@ -205,7 +205,7 @@ namespace ElneTro.UI.View.Front
                 }
             }
 
-            foreach (Menu menu in _menuList)
+            foreach (ViewModel.Menu menu in _menuList)
             {
                 _menuSelected = menu;
 
@@ -728,7 +728,7 @@ namespace ElneTro.UI.View.Front
             StepNext();
         }
 
-        private bool StepIsValid(Menu menu)
+        private bool StepIsValid(ViewModel.Menu menu)
         {
             List<Product> emptyProduct = new List<Product>();
             var isValid = true;
@@ -784,7 +784,7 @@ namespace ElneTro.UI.View.Front
 
         private void StepNext()
         {
-            Menu nextMenu;
+            ViewModel.Menu nextMenu;
             if (StepIsValid(_menuSelected))
             {
                 nextMenu = GetNextMenu(_menuSelected.Id);
@@ -849,9 +849,9 @@ namespace ElneTro.UI.View.Front
             ScrollViewerComposition.ScrollToTop();
         }
 
-        private Menu GetNextMenu(int menuId)
+        private ViewModel.Menu GetNextMenu(int menuId)
         {
-            Menu nextMenu = _menuList
+            ViewModel.Menu nextMenu = _menuList
                 .SkipWhile(x => x.Id != menuId)
                 .Skip(1)
                 .FirstOrDefault();
@@ -934,7 +934,7 @@ namespace ElneTro.UI.View.Front
             }
         }
 
-        private bool CheckStepCondition(Menu menu)
+        private bool CheckStepCondition(ViewModel.Menu menu)
         {
             int conditionvalid = 0;
 
@@ -942,7 +942,7 @@ namespace ElneTro.UI.View.Front
 
             foreach (MenuCondition condition in conditions)
             {
-                Menu selectedMenu = _menuList.Where(s => s.Id == condition.Menu).FirstOrDefault();
+                ViewModel.Menu selectedMenu = _menuList.Where(s => s.Id == condition.Menu).FirstOrDefault();
 
                 switch (condition.Type)
                 {
@@ -995,7 +995,7 @@ namespace ElneTro.UI.View.Front
 
         private void StepPrevious()
         {
-            Menu previousMenu = _menuList.TakeWhile(x => x.Id != _menuSelected.Id).LastOrDefault();
+            ViewModel.Menu previousMenu = _menuList.TakeWhile(x => x.Id != _menuSelected.Id).LastOrDefault();
 
             if (previousMenu == null)
             {
@@ -1192,7 +1192,7 @@ namespace ElneTro.UI.View.Front
             _parent.popupRestricted.Visibility = Visibility.Visible;
         }
 
-        private static void CheckProductMaxReach(Menu menu)
+        private static void CheckProductMaxReach(ViewModel.Menu menu)
         {
             int menuQuantity = menu.ProductList.Sum(p => p.Quantity);
 
@@ -1211,7 +1211,7 @@ namespace ElneTro.UI.View.Front
             }
         }
 
-        private static void CheckProductExtraPrice(Menu menu, Product product)
+        private static void CheckProductExtraPrice(ViewModel.Menu menu, Product product)
         {
             CheckProductMaxReach(menu);
 

@@ -5,7 +5,6 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using static ElneTro.UI.ViewModel.ProductCart;
 
 namespace ElneTro.UI.View.Front;
 

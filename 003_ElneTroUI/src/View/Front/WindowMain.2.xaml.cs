@@ -1,8 +1,6 @@
 using ElneTro.Common;
-using ElneTro.Common.Constant;
 using ElneTro.UI.Service;
 using ElneTro.UI.View.Display;
-using ElneTro.UI.View.Irma;
 using ElneTro.UI.ViewModel;
 using System;
 using System.Collections.Generic;

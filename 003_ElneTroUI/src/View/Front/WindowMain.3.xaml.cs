@@ -13,11 +13,9 @@ using ElneTro.UI.Component.Loyalty;
 using System.Windows.Input;
 using System.Windows.Media.Imaging;
 using System.Net.NetworkInformation;
-using ElneTro.UI.Component.Payment;
 using System.Windows.Media.Animation;
 using System.Collections.ObjectModel;
 using System.Windows.Data;
-using ElneTro.UI.Component.Rcup;
 
 namespace ElneTro.UI.View.Front
 {
@@ -187,7 +185,7 @@ namespace ElneTro.UI.View.Front
 
         #region Other
 
-        private void ImgHome_Loaded(object sender, RoutedEventArgs e)
+        internal void ImgHome_Loaded(object sender, RoutedEventArgs e)
         {
             var image_url = this._config.SharedFolderRoot + "\\img\\";
 
@@ -456,7 +454,7 @@ namespace ElneTro.UI.View.Front
                 //---------------------------
                 // Gestion de numéroteur
                 //---------------------------
-                else if (this._param.TRESTLE_MANAGEMENT != "0" && (this._param.TRESTLE_ONLYONSPOT == "1" && (this.cart.ConsumptionChoice == "onspot") || this._param.TRESTLE_ONLYONSPOT == "0"))
+                else if (this.FrontViewModel.TrestleModule.IsAvailable)
                 {
                     switch (this._param.TRESTLE_MANAGEMENT)
                     {

@@ -1,9 +1,6 @@
 using QRCoder;
 using ElneTro.Common;
-using ElneTro.UI.Properties;
 using ElneTro.UI.Service;
-using ElneTro.UI.View.Front.Composition;
-using ElneTro.UI.View.Front.Product;
 using ElneTro.UI.ViewControl;
 using ElneTro.UI.ViewModel;
 using System;
@@ -50,7 +47,7 @@ namespace ElneTro.UI.View.Front
 				_eventCustomSelect(customValue);
 		}
 
-		void Trestle_Close(Object sender, RoutedEventArgs e)
+		internal void Trestle_Close(Object sender, RoutedEventArgs e)
 		{
 			// The fetch-later modal appears only for orders that are neither booking nor takeaway
 			// and hold at least one product flagged for later collection; otherwise the checkout
@@ -69,7 +66,7 @@ namespace ElneTro.UI.View.Front
 			}
 		}
 
-		void Trestle_Number(Object sender, RoutedEventArgs e)
+		internal void Trestle_Number(Object sender, RoutedEventArgs e)
 		{
 			Button number = sender as Button;
 			int num = System.Convert.ToInt16(number.Tag);
@@ -87,7 +84,7 @@ namespace ElneTro.UI.View.Front
 
 		}
 
-		void Trestle_Back(Object sender, RoutedEventArgs e)
+		internal void Trestle_Back(Object sender, RoutedEventArgs e)
 		{
 			if (TrestleWrite.Text.Length > 0)
 			{
@@ -96,7 +93,7 @@ namespace ElneTro.UI.View.Front
 			}
 		}
 
-		void Trestle_Confirm(Object sender, RoutedEventArgs e)
+		internal void Trestle_Confirm(Object sender, RoutedEventArgs e)
 		{
 			int trestleNumber;
 			// Empty or unparsable text does nothing and the table-number modal stays open.
@@ -467,16 +464,16 @@ namespace ElneTro.UI.View.Front
 						// The table number is asked for every order when TRESTLE_ONLYONSPOT is
 						// "0", and only for on-spot orders when it is "1"; otherwise the modal
 						// stays hidden and nothing moves on.
-						ModalBasicTrestle.Visibility = (_param.TRESTLE_ONLYONSPOT == "1" && cart.ConsumptionChoice == "onspot")
-							|| _param.TRESTLE_ONLYONSPOT == "0" ? System.Windows.Visibility.Visible : System.Windows.Visibility.Hidden;
+						ModalBasicTrestle.Visibility = FrontViewModel.TrestleModule.IsAvailable
+							? System.Windows.Visibility.Visible : System.Windows.Visibility.Hidden;
 					}
 					break;
 
 				// Demander de saisir le numéro de la fiche
 				case "2":
 					{
-						ModalBasicTrestle.Visibility = (_param.TRESTLE_ONLYONSPOT == "1" && cart.ConsumptionChoice == "onspot")
-						|| _param.TRESTLE_ONLYONSPOT == "0" ? System.Windows.Visibility.Visible : System.Windows.Visibility.Hidden;
+						ModalBasicTrestle.Visibility = FrontViewModel.TrestleModule.IsAvailable
+						? System.Windows.Visibility.Visible : System.Windows.Visibility.Hidden;
 					}
 					break;
 			}

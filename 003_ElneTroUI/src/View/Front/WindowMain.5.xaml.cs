@@ -93,13 +93,13 @@ namespace ElneTro.UI.View.Front
 		private void DeliveryContactName_MouseDown(object sender, System.Windows.Input.MouseButtonEventArgs e)
 		{
 			// A new keyboard instance replaces the previous one each time the field is touched.
-			keyboard.Content = new AlphaKeyboard(this, keyboard, deliveryContactName, caretOnly: false);
+			keyboard.Content = new AlphaKeyboard(this, keyboard, deliveryContactName, false);
 			deliveryContactName.Focus();
 		}
 
 		private void DeliveryContactNumber_MouseDown(object sender, System.Windows.Input.MouseButtonEventArgs e)
 		{
-			keyboard.Content = new NumericKeyboard(this, keyboard, deliveryContactPhone, caretOnly: false);
+			keyboard.Content = new NumericKeyboard(this, keyboard, deliveryContactPhone, false);
 			deliveryContactPhone.Focus();
 		}
 	}

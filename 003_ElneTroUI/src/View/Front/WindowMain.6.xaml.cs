@@ -1,7 +1,9 @@
 using ElneTro.UI.ViewControl;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Data;
 using System.Windows.Media;
+using UniformGrid = System.Windows.Controls.Primitives.UniformGrid;
 namespace ElneTro.UI.View.Front
 {
     public partial class WindowMain : Window
@@ -240,12 +242,25 @@ namespace ElneTro.UI.View.Front
         /// <summary>
         /// Builds the window in code and wires every handler. Accueil must be assigned before
         /// anything reads it. Setting Content to MainGrid replaces whatever content the window had.
+        /// MainGrid holds the header with its buttons, the left menu, the page and the cart column;
+        /// every popup and modal lies over them, hidden until the code shows it (AddLayers).
         /// </summary>
         public void InitializeComponent()
         {
             Accueil = this;
             Accueil.MouseDown += Header_MouseDown;
             Content = MainGrid;
+            // A kiosk screen: no frame, the whole display, above the other windows.
+            WindowStyle = WindowStyle.None;
+            ResizeMode = ResizeMode.NoResize;
+            WindowState = WindowState.Maximized;
+            Topmost = true;
+            MainGrid.Background = contentBackground;
+            MainGrid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
+            MainGrid.RowDefinitions.Add(new RowDefinition());
+            MainGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Auto });
+            MainGrid.ColumnDefinitions.Add(new ColumnDefinition());
+            MainGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Auto });
 
             // Header and left menu
             btnHome.MouseDoubleClick += Button_CodeExit_Open;
@@ -253,19 +268,60 @@ namespace ElneTro.UI.View.Front
             customerButton.Click += CustomerButton_Click;
             langButton.Click += LangButton_Click;
             flagshipPageButton.Click += FlagshipPageButton_Click;
-            NewButton(StockAlertButtonClose_Click);
+            var stockAlertClose = NewButton(StockAlertButtonClose_Click);
+            ImageButton(btnHome, "logoImage", "home").Loaded += ImgLogo_Loaded;
+            ImageButton(customerButton, "customerImage", "myAccount").Loaded += ImgCustomer_Loaded;
+            ImageButton(langButton, "langImage", "language");
+            ImageButton(flagshipPageButton, "flagshipPageImage", "flagship").Loaded += ImgFlagshipPage_Loaded;
+            Loaded += (sender, e) => FrontViewModel.LangModule.OnLoaded();
+            background.Stretch = Stretch.Fill;
+            customerName.VerticalAlignment = VerticalAlignment.Center;
+            var header = Place(new Grid(), background, Row(btnHome, customerName, customerButton, langButton, flagshipPageButton, btnAllergen));
+            Grid.SetColumnSpan(header, 3);
+            MainGrid.Children.Add(header);
+            LeftMenuContainer.Width = 220;
+            LeftMenuContainer.Child = LeftMenu;
+            Cell(MainGrid, LeftMenuContainer, 1, 0);
+            Cell(MainGrid, contentPage, 1, 1);
+            Place(popupStockAlert, Text(new TextBlock(), "stockAlert"), stockAlertContent, Text(stockAlertClose, "close"));
+            stockAlertContent.ItemTemplate = ItemTemplate(ItemText("Name"));
 
             // Composition and cart
             compositionStepPrevious.Click += CompositionPrevious_Click;
             compositionStepNext.Click += CompositionNext_Click;
-            NewButton(Click_Loyalty);
-            NewButton(BtnAllergen_Click);
-            NewButton(CleanCart);
-            NewButton(DisplayConfirm);
+            var loyalty = NewButton(Click_Loyalty);
+            var allergen = NewButton(BtnAllergen_Click);
+            var cleanCart = NewButton(CleanCart);
+            var order = NewButton(DisplayConfirm);
+            Text(compositionStepPrevious, "previous");
+            compositionStepNext.Content = compositionStepNextText;
+            Place(compositionActions, compositionStepPrevious, compositionStepNext).Visibility = Visibility.Collapsed;
+            Place(btnAllergen, Text(allergen, "allergens")).Visibility = Visibility.Collapsed;
+            blockSelectedVoucher.Items.Add(Bound(new TextBlock(), "Name"));
+            Place(loyaltyReward, blockSelectedVoucher, Text(loyalty, "loyalty")).Visibility = Visibility.Collapsed;
+            Place(cartTitle, Column(Text(new TextBlock { FontSize = 24 }, "cart"), Bound(new TextBlock(), "Cart.ItemCountFormat")));
+            CartProduct.SetBinding(ItemsControl.ItemsSourceProperty, "Cart.ProductList");
+            CartProduct.ItemTemplate = ItemTemplate(ItemText("NameWithCustom"), ItemText("AmountFormat"), ItemText("DiscountFormat"),
+                ItemButton(RemoveProduct, "-"), ItemText("Quantity"), ItemButton(AddProduct, "+"), ItemButton(EditMenu, "✎"));
+            Place(cartContent, CartProduct);
+            Place(cartActions, Bound(new TextBlock { FontSize = 24 }, "Cart.AmountFormat"), Bound(new TextBlock(), "Cart.CustomerDiscountFormat"), Text(order, "order"), Text(cleanCart, "cleanCart"));
+            Place(cartReadOnly, Text(new TextBlock(), "orderInProgress"), Bound(new TextBlock { FontSize = 24 }, "Cart.AmountFormat")).Visibility = Visibility.Hidden;
+            var cartColumn = new Grid { Width = 320, Background = Brushes.White };
+            foreach (var height in new[] { GridLength.Auto, GridLength.Auto, new GridLength(1, GridUnitType.Star), GridLength.Auto })
+            {
+                cartColumn.RowDefinitions.Add(new RowDefinition { Height = height });
+            }
+            Cell(cartColumn, cartTitle, 0, 0);
+            Cell(cartColumn, loyaltyReward, 1, 0);
+            Cell(cartColumn, cartContent, 2, 0);
+            Cell(cartColumn, cartReadOnly, 2, 0);
+            Cell(cartColumn, cartActions, 3, 0);
+            Cell(cartColumn, compositionActions, 3, 0);
+            Cell(MainGrid, cartColumn, 1, 2);
 
             // Customer popups
-            NewDoubleClickButton(Button_CodeExit_Open);
-            NewButton(PopupCustomerEmpty_Close);
+            var customerEmptyExit = NewDoubleClickButton(Button_CodeExit_Open);
+            var customerEmptyClose = NewButton(PopupCustomerEmpty_Close);
             loyaltyCreateAccount.Click += PopupCustomerAdd_Open;
             customerLastname.PreviewMouseDown += CustomerAddKeyboard_MouseDown;
             customerFirstname.PreviewMouseDown += CustomerAddKeyboard_MouseDown;
@@ -277,90 +333,239 @@ namespace ElneTro.UI.View.Front
             customerBirthdayMonth.PreviewMouseDown += CustomerAddKeyboard_MouseDown;
             customerBirthdayYear.PreviewMouseDown += CustomerAddKeyboard_MouseDown;
             cguButton.Click += OpenTerms_Click;
-            NewButton(CustomerCancel_Click);
-            NewButton(CustomerAdd_Click);
+            var customerCancel = NewButton(CustomerCancel_Click);
+            var customerAdd = NewButton(CustomerAdd_Click);
             WebBrowerTerms.LoadCompleted += Wb_LoadCompleted;
-            NewButton(CloseTerms_Click);
+            var closeTerms = NewButton(CloseTerms_Click);
+            qrcode.Height = 200;
+            qrcodegifLight.Visibility = Visibility.Collapsed;
+            qrcodegifDark.Visibility = Visibility.Collapsed;
+            popupCustomerScanMessage.Visibility = Visibility.Collapsed;
+            Overlay(popupCustomerEmpty, Corner(customerEmptyExit), Logo(logoPopupCustomer), Text(new TextBlock(), "customerScanTitle"), qrcode, qrcodegifLight, qrcodegifDark,
+                popupCustomerScanMessage, Text(loyaltyCreateAccount, "customerCreate"), Text(customerEmptyClose, "close"));
+            // The Tag chooses the keyboard the field opens (CustomerAddKeyboard_MouseDown).
+            foreach (var field in new[] { customerLastname, customerFirstname, customerCity })
+            {
+                field.Tag = "keyboardAlphanumeric";
+            }
+            customerEmail.Tag = "keyboardSwitch";
+            foreach (var field in new[] { customerMobile, customerZip, customerBirthdayDay, customerBirthdayMonth, customerBirthdayYear })
+            {
+                field.Tag = "keyboardNumeric";
+            }
+            Overlay(popupCustomerAdd, Logo(logoModalCustomerAdd),
+                Field(customerTitleTitle, "customerTitle", customerTitleBorder, customerTitle, customerTitleWarning),
+                Field(customerLastnameTitle, "customerLastname", customerLastnameBorder, customerLastname, customerLastnameWarning),
+                Field(customerFirstnameTitle, "customerFirstname", customerFirstnameBorder, customerFirstname, customerFirstnameWarning),
+                Field(customerMobileTitle, "customerMobile", customerMobileBorder, customerMobile, customerMobileWarning),
+                Field(customerEmailTitle, "customerEmail", customerEmailBorder, customerEmail, customerEmailWarning),
+                Field(customerZipTitle, "customerZip", customerZipBorder, customerZip, customerZipWarning),
+                Field(customerCityTitle, "customerCity", customerCityBorder, customerCity, customerCityWarning),
+                Row(Field(customerBirthdayTitle, "customerBirthday", customerBirthdayDayBorder, customerBirthdayDay, customerBirthdayDayWarning),
+                    Field(null, null, customerBirthdayMonthBorder, customerBirthdayMonth, customerBirthdayMonthWarning),
+                    Field(null, null, customerBirthdayYearBorder, customerBirthdayYear, customerBirthdayYearWarning)),
+                Row(Toggle(customerOptinMobile), Text(new TextBlock(), "customerOptinMobile")),
+                Row(Toggle(customerOptinEmail), Text(new TextBlock(), "customerOptinEmail")),
+                Row(Toggle(customerCGU), Text(cguText, "customerCgu"), Text(cguButton, "customerCguRead")),
+                customerAddKeyboard, Row(Text(customerCancel, "cancel"), Text(customerAdd, "validate")));
+            WebBrowerTerms.Width = 800;
+            WebBrowerTerms.Height = 600;
+            Overlay(ModalTerms, WebBrowerTerms, Text(closeTerms, "close"));
 
             // Consumption mode and language
-            NewDoubleClickButton(Button_CodeExit_Open);
-            NewButton(ModeChoice);
-            NewButton(ModeChoice);
+            var consumptionExit = NewDoubleClickButton(Button_CodeExit_Open);
+            var onSpot = NewButton(ModeChoice);
+            var takeAway = NewButton(ModeChoice);
             bookingButton.Click += ModeChoice;
             languageButton.Click += LangButton_Click;
             langButtonFR.Click += LangSwitch_Click;
             langButtonEN.Click += LangSwitch_Click;
-            NewButton(LangButtonClose_Click);
+            var langClose = NewButton(LangButtonClose_Click);
+            onSpot.Tag = "onspot";
+            takeAway.Tag = "takeaway";
+            bookingButton.Tag = "booking";
+            bookingButton.Visibility = Visibility.Collapsed;
+            backgroundModalConsumption.Stretch = Stretch.UniformToFill;
+            ImageButton(languageButton, "languageButtonImage", "language");
+            Layer(ModalConsumptionChoice, backgroundModalConsumption, Corner(consumptionExit), Column(Logo(logoModalConsumption), Text(new TextBlock { FontSize = 32 }, "consumptionTitle"),
+                Row(Choice(onSpot, modalConsumptionMode1, "onspot"), Choice(takeAway, modalConsumptionMode2, "takeaway"), Choice(bookingButton, modalConsumptionMode3, "booking")), languageButton));
+            langButtonFR.Tag = "fr-FR";
+            langButtonEN.Tag = "en-EN";
+            ImageButton(langButtonFR, "langImage", null).Content = "Français";
+            ImageButton(langButtonEN, "langImage", null).Content = "English";
+            Overlay(popupLang, Text(new TextBlock(), "language"), Row(langButtonFR, langButtonEN), Text(langClose, "close"));
+            adVideo.LoadedBehavior = MediaState.Manual;
+            maintenanceVideo.LoadedBehavior = MediaState.Manual;
+            Layer(modalAds, contentAds);
+            Layer(modalAdVideo, adVideo);
+            Layer(modalScreenSaver, contentScreenSaver);
 
             // Maintenance and exit code
-            NewDoubleClickButton(Button_CodeExit_Open);
-            NewDoubleClickButton(Button_CodeExit_Open);
+            var maintenanceExit = NewDoubleClickButton(Button_CodeExit_Open);
+            var maintenanceVideoExit = NewDoubleClickButton(Button_CodeExit_Open);
+            var exitPad = new UniformGrid { Columns = 5 };
             for (int digit = 0; digit < 10; digit++)
             {
-                NewButton(Button_CodeExit_Number);
+                exitPad.Children.Add(Digit(NewButton(Button_CodeExit_Number), digit));
             }
-            NewButton(Button_CodeExit_Back);
-            NewButton(Button_CodeExit_Confirm);
-            NewButton(Button_CodeExit_Close);
+            var exitBack = NewButton(Button_CodeExit_Back);
+            var exitConfirm = NewButton(Button_CodeExit_Confirm);
+            var exitClose = NewButton(Button_CodeExit_Close);
+            Place(contentSimpleMaintenance, Logo(imgLogoBig7), Text(new TextBlock { FontSize = 32 }, "maintenance")).Visibility = Visibility.Hidden;
+            Layer(modalMaintenance, contentImageMaintenance, contentMaintenance, contentSimpleMaintenance, Corner(maintenanceExit));
+            Layer(modalMaintenanceVideo, maintenanceVideo, Corner(maintenanceVideoExit));
+            ExitCode.Width = 200;
+            exitBack.Content = "⌫";
+            Overlay(ModalExit, Text(new TextBlock(), "exitCode"), ExitCode, exitPad, Row(exitBack, Text(exitClose, "close"), Text(exitConfirm, "validate")));
 
             // Product popups
-            NewButton(GroupedProductClose_Click);
-            NewButton(ReplacementClose_Click);
-            NewButton(CustomButtonClose_Click);
-            NewButton(CustomButtonConfirm_Click);
-            NewButton(DisplayConfirm);
-            NewButton(AllergenButtonClose_Click);
-            NewButton(DescButtonClose_Click);
+            var groupedProductClose = NewButton(GroupedProductClose_Click);
+            var replacementClose = NewButton(ReplacementClose_Click);
+            var customClose = NewButton(CustomButtonClose_Click);
+            var customConfirm = NewButton(CustomButtonConfirm_Click);
+            var suggestionCancel = NewButton(DisplayConfirm);
+            var allergenClose = NewButton(AllergenButtonClose_Click);
+            var descClose = NewButton(DescButtonClose_Click);
             webBrowser.LoadCompleted += Wb_LoadCompleted;
-            NewButton(DescButtonClose_Click);
-            NewButton(FrozenButtonClose_Click);
-            NewButton(RestrictedButtonClose_Click);
-            NewButton(PopupMenuMinQuantity_Close);
-            NewButton(PopupMenuMinExtraQuantity_Close);
+            var descHtmlClose = NewButton(DescButtonClose_Click);
+            var frozenClose = NewButton(FrozenButtonClose_Click);
+            var restrictedClose = NewButton(RestrictedButtonClose_Click);
+            var minQuantityClose = NewButton(PopupMenuMinQuantity_Close);
+            var minExtraQuantityClose = NewButton(PopupMenuMinExtraQuantity_Close);
+            productConfirmList.ItemTemplate = ItemTemplate(ItemText("Quantity"), ItemText("Name"));
+            linkedProductList.ItemTemplate = ItemTemplate(ItemText("Name"), ItemText("PriceFormat"), ItemButton(MenuAdd, "+"));
+            Place(linkedProduct, Text(textblockSuggestion, "suggestionTitle"), linkedProductList).Visibility = Visibility.Collapsed;
+            compositionGroupedProductList.ItemTemplate = ItemTemplate(ItemButton(AddToCart, null, "Name"));
+            Place(compositionGroupedProduct, compositionGroupedProductList).Visibility = Visibility.Collapsed;
+            Overlay(popupMenuConfirm, menuConfirmTitle, Text(menuConfirmInfo, "menuConfirmInfo"), productConfirmList, linkedProduct, compositionGroupedProduct,
+                Row(Text(menuCancelButton, "cancel"), Text(menuAddToCartButton, "addToCart")));
+            groupedProductList.ItemTemplate = ItemTemplate(ItemButton(AddToCart, null, "Name"), ItemText("PriceFormat"));
+            groupedProductScrollViewer.Content = groupedProductList;
+            Overlay(popupGroupedProduct, groupedProductName, groupedProductScrollViewer, Text(groupedProductClose, "close"));
+            replacementDefault.ItemTemplate = ItemTemplate(ItemButton(AddToCart, null, "Name"), ItemText("PriceFormat"));
+            replacementList.ItemTemplate = replacementDefault.ItemTemplate;
+            replacementScrollViewer.HorizontalScrollBarVisibility = ScrollBarVisibility.Auto;
+            replacementScrollViewer.Content = Row(replacementDefault, replacementList);
+            Overlay(popupReplacement, Text(new TextBlock(), "replacementTitle"), replacementScrollViewer, Text(replacementClose, "close"));
+            customWarning.Foreground = Brushes.Red;
+            customWarning.Visibility = Visibility.Collapsed;
+            var customValues = new FrameworkElementFactory(typeof(ItemsControl));
+            customValues.SetBinding(ItemsControl.ItemsSourceProperty, new Binding("CustomValueList"));
+            customValues.SetValue(ItemsControl.ItemTemplateProperty, ItemTemplate(ItemButton(CustomButtonChoose_Click, null, "Name"), ItemText("PriceExtra"), ItemMark("Selected")));
+            customContent.ItemTemplate = ItemTemplate(ItemText("Name"), customValues);
+            Overlay(popupCustom, Text(new TextBlock(), "customTitle"), customWarning, customContent, Row(Text(customClose, "close"), Text(customConfirm, "validate")));
+            suggestionCancel.Tag = "suggestionCancel";
+            suggestionList.ItemTemplate = ItemTemplate(ItemText("Name"), ItemText("PriceFormat"), ItemButton(AddSuggestion, "+"));
+            Overlay(popupSuggestion, Text(new TextBlock(), "suggestionTitle"), suggestionList, Text(suggestionCancel, "noThanks"));
+            var allergenList = new FrameworkElementFactory(typeof(ItemsControl));
+            allergenList.SetBinding(ItemsControl.ItemsSourceProperty, new Binding("AllergenList"));
+            allergenList.SetValue(ItemsControl.ItemTemplateProperty, ItemTemplate(ItemText("Name")));
+            allergenContent.ItemTemplate = ItemTemplate(ItemText("Name"), allergenList);
+            Overlay(popupAllergen, Text(new TextBlock(), "allergens"), new ScrollViewer { Content = allergenContent, MaxHeight = 900 }, Text(allergenClose, "close"));
+            popupDescProduct.ItemTemplate = ItemTemplate(ItemText("Name"), ItemText("PriceFormat"));
+            description.TextWrapping = TextWrapping.Wrap;
+            Overlay(popupDesc, popupDescProduct, description, Text(PopupDescButtonAddToCart, "addToCart"), Text(descClose, "close"));
+            webBrowser.Width = 800;
+            webBrowser.Height = 600;
+            Overlay(popupDescHtml, descProductHtml, webBrowser, Text(descHtmlClose, "close"));
+            Overlay(popupFrozen, Text(new TextBlock(), "frozenInfo"), Text(frozenClose, "close"));
+            Overlay(popupRestricted, Text(new TextBlock(), "restrictedInfo"), Text(restrictedClose, "close"));
+            Overlay(popupCompositionMenuMinQuantity, Text(new TextBlock(), "compositionMissingProducts"), missingProducts, Text(minQuantityClose, "close"));
+            Overlay(popupCompositionMenuMinExtraQuantity, missingExtraQuantity, Text(minExtraQuantityClose, "close"));
 
             // Payment
-            NewButton(OrderSuccessClose);
-            NewButton(CloseConfirm);
+            var orderSuccessClose = NewButton(OrderSuccessClose);
+            var paymentClose = NewButton(CloseConfirm);
             btnPaymentTerminal.Click += OrderStart;
             btnPaymentCash.Click += OrderStart;
+            TicketNumber.FontSize = 48;
+            Overlay(ModalPaymentSuccess, Logo(imgLogoBig3), Text(MessageOrderSuccessInfo1, "orderSuccessInfo1"), Text(MessageOrderSuccessInfo2, "orderSuccessInfo2"), TicketNumber,
+                Text(MessageOrderSuccess, "orderSuccess"), MessageOrderSuccessCustom, Text(ThankYou, "thankYou"), Text(orderSuccessClose, "newOrder"));
+            imgPaymentInProgress.Height = 150;
+            LoadingMessageError.Foreground = Brushes.Red;
+            LoadingMessageError.Visibility = Visibility.Hidden;
+            BackToPaymentMessage.Visibility = Visibility.Hidden;
+            Overlay(ModalPaymentPending, Logo(imgLogoBig2), imgPaymentInProgress, Text(LoadingMessage, "paymentPending"), Text(LoadingMessageError, "paymentError"), Text(BackToPaymentMessage, "backToPayment"));
+            Overlay(ModalPayment, Logo(imgLogoBig1), Text(new TextBlock { FontSize = 32 }, "paymentTitle"),
+                Row(Choice(btnPaymentTerminal, imgPaymentCC1, "paymentCard"), Choice(btnPaymentCash, imgPaymentM, "paymentCash")), Text(paymentClose, "cancel"));
 
             // Delivery
-            NewButton(DeliveryClose);
-            NewButton(DeliveryWeekPrevious);
-            NewButton(DeliveryWeekNext);
-            NewButton(DeliveryConfirm);
-            NewButton(CancelTimePicker_Click);
-            NewButton(TimePickerConfirmHour_Click);
-            NewButton(DeliveryContactClose);
+            var deliveryClose = NewButton(DeliveryClose);
+            var weekPrevious = NewButton(DeliveryWeekPrevious);
+            var weekNext = NewButton(DeliveryWeekNext);
+            var deliveryConfirm = NewButton(DeliveryConfirm);
+            var timePickerCancel = NewButton(CancelTimePicker_Click);
+            var timePickerConfirm = NewButton(TimePickerConfirmHour_Click);
+            var deliveryContactClose = NewButton(DeliveryContactClose);
             deliveryNameBorder.PreviewMouseDown += DeliveryContactName_MouseDown;
             deliveryContactName.PreviewMouseDown += DeliveryContactName_MouseDown;
             deliveryPhoneBorder.PreviewMouseDown += DeliveryContactNumber_MouseDown;
             deliveryContactPhone.PreviewMouseDown += DeliveryContactNumber_MouseDown;
-            NewButton(DeliveryContactConfirm);
+            var deliveryContactConfirm = NewButton(DeliveryContactConfirm);
+            weekPrevious.Content = "◀";
+            weekNext.Content = "▶";
+            DeliveryChoice.SetBinding(ItemsControl.ItemsSourceProperty, "Cart.DeliveryWeek.DayList");
+            var day = ItemButton(DeliveryDay_Click, null, "Number");
+            day.SetBinding(IsEnabledProperty, new Binding("Available"));
+            DeliveryChoice.ItemTemplate = ItemTemplate(ItemText("Name"), day, ItemText("MonthShortName"));
+            Overlay(ModalDelivery, Logo(imgDeliveryLogo), Text(new TextBlock(), "deliveryTitle"), Row(weekPrevious, Bound(new TextBlock(), "Cart.DeliveryWeek.MonthName"), weekNext),
+                DeliveryChoice, Bound(new TextBlock(), "Cart.DeliverySelectedString"), Row(Text(deliveryClose, "cancel"), Text(deliveryConfirm, "validate")));
+            Overlay(ModalTimePicker, Text(new TextBlock(), "deliveryHour"), deliveryTimePicker, Row(Text(timePickerCancel, "cancel"), Text(timePickerConfirm, "validate")));
+            Overlay(ModalDeliveryContact, Logo(imgDeliveryContactLogo),
+                Field(deliveryNameTitle, "deliveryName", deliveryNameBorder, deliveryContactName, deliveryNameError), Text(deliveryNameWarning, "deliveryNameWarning"),
+                Field(deliveryPhoneTitle, "deliveryPhone", deliveryPhoneBorder, deliveryContactPhone, deliveryPhoneError), Text(deliveryPhoneWarning, "deliveryPhoneWarning"),
+                keyboard, Row(Text(deliveryContactClose, "cancel"), Text(deliveryContactConfirm, "validate")));
 
             // Table number
-            NewButton(Trestle_Close);
+            var trestleClose = NewButton(Trestle_Close);
+            var trestlePad = new UniformGrid { Columns = 5 };
             for (int digit = 0; digit < 10; digit++)
             {
-                NewButton(Trestle_Number);
+                trestlePad.Children.Add(Digit(NewButton(Trestle_Number), digit));
             }
-            NewButton(Trestle_Back);
-            NewButton(Trestle_Confirm);
+            var trestleBack = NewButton(Trestle_Back);
+            var trestleConfirm = NewButton(Trestle_Confirm);
+            TrestleWrite.FontSize = 48;
+            trestleBack.Content = "⌫";
+            Overlay(ModalBasicTrestle, Logo(imgLogoBig5), TextBlock_TrestleText1, TrestleWrite, trestlePad, Row(trestleBack, Text(trestleClose, "cancel"), Text(trestleConfirm, "validate")));
 
             // Fetch later and cart cleaning
-            NewButton(FetchLater_Close);
-            NewButton(FetchLater_Confirm);
-            NewButton(CleanCartConfirm);
-            NewButton(CleanCartCancel);
+            var fetchLaterClose = NewButton(FetchLater_Close);
+            var fetchLaterConfirm = NewButton(FetchLater_Confirm);
+            var cleanCartConfirm = NewButton(CleanCartConfirm);
+            var cleanCartCancel = NewButton(CleanCartCancel);
+            fetchLaterList.SetBinding(ItemsControl.ItemsSourceProperty, "Cart.ProductList");
+            fetchLaterList.ItemTemplate = ItemTemplate(ItemButton(BtnClick_FetchLater, null, "NameWithCustom"), ItemMark("IsFetchedLater"));
+            Overlay(ModalFetchLater, Logo(imgLogoBig6), Text(new TextBlock(), "fetchLaterTitle"), fetchLaterList, Row(Text(fetchLaterClose, "cancel"), Text(fetchLaterConfirm, "validate")));
+            Overlay(popupCartCleanConfirm, Text(new TextBlock(), "cleanCartConfirm"), Row(Text(cleanCartConfirm, "yes"), Text(cleanCartCancel, "no")));
 
             // Fidelity
-            NewButton(FidelityUsePool_Confirm);
-            NewButton(FidelityUsePool_Cancel);
+            var usePoolConfirm = NewButton(FidelityUsePool_Confirm);
+            var usePoolCancel = NewButton(FidelityUsePool_Cancel);
             cashbackAmountUsed.TextChanged += CashbackAmountUsed_TextChanged;
-            NewButton(LoyaltyRules_Click);
+            var rules = NewButton(LoyaltyRules_Click);
             loyaltyRulesBrowser.LoadCompleted += Wb_LoadCompleted;
-            NewButton(ModalFidelityCancel);
-            NewButton(ModalFidelityConfirm);
+            var fidelityCancel = NewButton(ModalFidelityCancel);
+            var fidelityConfirm = NewButton(ModalFidelityConfirm);
+            contentFidelity.NavigationUIVisibility = System.Windows.Navigation.NavigationUIVisibility.Hidden;
+            Overlay(modalFidelity, contentFidelity);
+            FidelityPool.Child = Row(Toggle(fidelityUsePool), Text(new TextBlock(), "fidelityUsePool"), Text(usePoolConfirm, "yes"), Text(usePoolCancel, "no"));
+            cashbackAmountUsed.Width = 120;
+            Place(FidelityUsePoolPanel, cashbackAmountUsed, cashbackAmountLeft, fidelityPoolKeyboard).Visibility = Visibility.Collapsed;
+            rules.Content = Text(loyaltyRulesUp, "loyaltyRules");
+            loyaltyRulesBrowser.Width = 800;
+            loyaltyRulesBrowser.Height = 400;
+            Place(loyaltyRules, loyaltyRulesBrowser, Text(loyaltyRulesDown, "loyaltyRules")).Visibility = Visibility.Collapsed;
+            Overlay(ModalFidelity, modalFidelityText, fidelityPoolAmount, FidelityPool, FidelityUsePoolPanel, rules, loyaltyRules,
+                Row(Text(fidelityCancel, "cancel"), Text(fidelityConfirm, "validate")));
+
+            // Bottom to top: the account page under the popups it opens, the checkout steps, the
+            // customer's card, the start screen and its language, the idle screens, the staff exit.
+            AddLayers(modalFidelity, popupReplacement, popupGroupedProduct, popupSuggestion, popupCustom, popupDesc, popupDescHtml, popupFrozen, popupRestricted,
+                popupAllergen, popupMenuConfirm, popupCompositionMenuMinQuantity, popupCompositionMenuMinExtraQuantity, Card(popupStockAlert), popupCartCleanConfirm,
+                ModalFetchLater, ModalDelivery, ModalTimePicker, ModalDeliveryContact, ModalBasicTrestle, ModalFidelity, ModalPayment, ModalPaymentPending,
+                ModalPaymentSuccess, popupCustomerEmpty, popupCustomerAdd, ModalTerms, ModalConsumptionChoice, popupLang, modalScreenSaver, modalAdVideo, modalAds,
+                modalMaintenance, modalMaintenanceVideo, ModalExit);
         }
 
         /// <summary>
@@ -386,5 +591,254 @@ namespace ElneTro.UI.View.Front
             button.MouseDoubleClick += doubleClick;
             return button;
         }
+
+        #region Layout
+
+        /// <summary>
+        /// Adds the children to the panel, in order (null ones left out), and returns the panel.
+        /// </summary>
+        private static T Place<T>(T panel, params UIElement[] children) where T : Panel
+        {
+            foreach (var child in children)
+            {
+                if (child != null)
+                {
+                    panel.Children.Add(child);
+                }
+            }
+            return panel;
+        }
+
+        private static StackPanel Row(params UIElement[] children)
+        {
+            return Place(new StackPanel { Orientation = Orientation.Horizontal, HorizontalAlignment = HorizontalAlignment.Center }, children);
+        }
+
+        private static StackPanel Column(params UIElement[] children)
+        {
+            return Place(new StackPanel(), children);
+        }
+
+        private static void Cell(Grid grid, UIElement child, int row, int column)
+        {
+            Grid.SetRow(child, row);
+            Grid.SetColumn(child, column);
+            grid.Children.Add(child);
+        }
+
+        /// <summary>
+        /// Shows a text of the language dictionary, and follows it when the language changes.
+        /// </summary>
+        private static T Text<T>(T element, string key) where T : FrameworkElement
+        {
+            element.SetResourceReference(element is TextBlock ? TextBlock.TextProperty : ContentControl.ContentProperty, key);
+            element.Margin = new Thickness(4);
+            return element;
+        }
+
+        /// <summary>
+        /// Shows a value of the window's context (WindowContext).
+        /// </summary>
+        private static TextBlock Bound(TextBlock text, string path)
+        {
+            text.SetBinding(TextBlock.TextProperty, path);
+            text.Margin = new Thickness(4);
+            return text;
+        }
+
+        /// <summary>
+        /// A button whose template holds the Image named imageName (its picture, set by the
+        /// Img*_Loaded handlers) above its text; the template is applied at once, so the image is
+        /// found even while the button is collapsed.
+        /// </summary>
+        private static Button ImageButton(Button button, string imageName, string key)
+        {
+            var panel = new FrameworkElementFactory(typeof(StackPanel));
+            panel.SetValue(Panel.BackgroundProperty, Brushes.Transparent);
+            var image = new FrameworkElementFactory(typeof(Image), imageName);
+            image.SetValue(HeightProperty, 48.0);
+            panel.AppendChild(image);
+            panel.AppendChild(new FrameworkElementFactory(typeof(ContentPresenter)));
+            button.Template = new ControlTemplate(typeof(Button)) { VisualTree = panel };
+            button.Margin = new Thickness(8);
+            if (key != null)
+            {
+                Text(button, key);
+            }
+            button.ApplyTemplate();
+            return button;
+        }
+
+        private static Image Logo(Image image)
+        {
+            image.Height = 120;
+            return image;
+        }
+
+        /// <summary>
+        /// The staff's hidden button: an invisible square in the top left corner.
+        /// </summary>
+        private static Button Corner(Button button)
+        {
+            button.Opacity = 0;
+            button.Width = 80;
+            button.Height = 80;
+            button.HorizontalAlignment = HorizontalAlignment.Left;
+            button.VerticalAlignment = VerticalAlignment.Top;
+            return button;
+        }
+
+        private static Button Choice(Button button, Image image, string key)
+        {
+            image.Height = 160;
+            button.Content = Column(image, Text(new TextBlock(), key));
+            button.Margin = new Thickness(12);
+            return button;
+        }
+
+        /// <summary>
+        /// A key of a number pad: its Tag is the digit, as the pad's handlers read it.
+        /// </summary>
+        private static Button Digit(Button button, int digit)
+        {
+            button.Tag = digit.ToString();
+            button.Content = digit.ToString();
+            button.MinWidth = 80;
+            button.MinHeight = 80;
+            return button;
+        }
+
+        /// <summary>
+        /// An entry field: its title, its input in its border, and its warning (hidden).
+        /// </summary>
+        private static StackPanel Field(TextBlock title, string key, Border border, Control input, Image warning)
+        {
+            border.Child = input;
+            border.BorderThickness = new Thickness(1);
+            border.BorderBrush = Brushes.Gray;
+            border.MinWidth = 120;
+            input.MinHeight = 40;
+            warning.Height = 24;
+            warning.Visibility = Visibility.Collapsed;
+            return Column(title == null ? null : Text(title, key), Row(border, warning));
+        }
+
+        private static ToggleButton Toggle(ToggleButton toggle)
+        {
+            toggle.Width = 60;
+            toggle.Height = 30;
+            return toggle;
+        }
+
+        /// <summary>
+        /// A popup or modal: a dimmed layer over the window with its content on a plain card,
+        /// hidden until the code shows it.
+        /// </summary>
+        private static void Overlay(Grid overlay, params UIElement[] children)
+        {
+            overlay.Background = new SolidColorBrush(Color.FromArgb(0xAA, 0, 0, 0));
+            overlay.Visibility = Visibility.Hidden;
+            overlay.Children.Add(new Border
+            {
+                Background = Brushes.White,
+                Padding = new Thickness(24),
+                HorizontalAlignment = HorizontalAlignment.Center,
+                VerticalAlignment = VerticalAlignment.Center,
+                Child = Column(children)
+            });
+        }
+
+        /// <summary>
+        /// A screen over the whole window (start, idle, maintenance), its children over each other.
+        /// </summary>
+        private static void Layer(Grid layer, params UIElement[] children)
+        {
+            Place(layer, children).Background = Brushes.White;
+            layer.Visibility = Visibility.Hidden;
+        }
+
+        /// <summary>
+        /// A popup that is a panel itself: the panel is the card.
+        /// </summary>
+        private static StackPanel Card(StackPanel panel)
+        {
+            panel.Background = Brushes.White;
+            panel.HorizontalAlignment = HorizontalAlignment.Center;
+            panel.VerticalAlignment = VerticalAlignment.Center;
+            panel.Visibility = Visibility.Hidden;
+            return panel;
+        }
+
+        /// <summary>
+        /// Lays the popups and modals over the whole window, the last one on top.
+        /// </summary>
+        private void AddLayers(params FrameworkElement[] layers)
+        {
+            foreach (var layer in layers)
+            {
+                Grid.SetRowSpan(layer, 2);
+                Grid.SetColumnSpan(layer, 3);
+                MainGrid.Children.Add(layer);
+            }
+        }
+
+        /// <summary>
+        /// An item template: the item's texts and buttons side by side.
+        /// </summary>
+        private static DataTemplate ItemTemplate(params FrameworkElementFactory[] parts)
+        {
+            var panel = new FrameworkElementFactory(typeof(StackPanel));
+            panel.SetValue(StackPanel.OrientationProperty, Orientation.Horizontal);
+            foreach (var part in parts)
+            {
+                panel.AppendChild(part);
+            }
+            return new DataTemplate { VisualTree = panel };
+        }
+
+        private static FrameworkElementFactory ItemText(string path)
+        {
+            var text = new FrameworkElementFactory(typeof(TextBlock));
+            text.SetBinding(TextBlock.TextProperty, new Binding(path));
+            text.SetValue(MarginProperty, new Thickness(4));
+            text.SetValue(VerticalAlignmentProperty, VerticalAlignment.Center);
+            return text;
+        }
+
+        /// <summary>
+        /// A button of an item, the item in its Tag as the handlers read it, showing the text
+        /// given or the item's value at path.
+        /// </summary>
+        private static FrameworkElementFactory ItemButton(RoutedEventHandler click, string text, string path = null)
+        {
+            var button = new FrameworkElementFactory(typeof(Button));
+            button.SetBinding(TagProperty, new Binding());
+            if (path == null)
+            {
+                button.SetValue(ContentControl.ContentProperty, text);
+            }
+            else
+            {
+                button.SetBinding(ContentControl.ContentProperty, new Binding(path));
+            }
+            button.SetValue(MinWidthProperty, 48.0);
+            button.SetValue(MarginProperty, new Thickness(4));
+            button.AddHandler(Button.ClickEvent, click);
+            return button;
+        }
+
+        /// <summary>
+        /// A check mark shown while the item's flag at path is true.
+        /// </summary>
+        private static FrameworkElementFactory ItemMark(string path)
+        {
+            var mark = new FrameworkElementFactory(typeof(TextBlock));
+            mark.SetValue(TextBlock.TextProperty, "✓");
+            mark.SetBinding(VisibilityProperty, new Binding(path) { Converter = new BooleanToVisibilityConverter() });
+            mark.SetValue(VerticalAlignmentProperty, VerticalAlignment.Center);
+            return mark;
+        }
+
+        #endregion
     }
 }

@@ -10,10 +10,12 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media.Effects;
 using System.Windows.Threading;
+#if OTHER_VERSION
 using ElneTro.UI.Enum;
 using ElneTro.UI.Singleton;
 using ElneTro.UI.View.Mobile;
 using ElneTro.UI.View.QR;
+#endif
 using QRCoder;
 using Newtonsoft.Json;
 
@@ -24,6 +26,16 @@ namespace ElneTro.UI.View.Front
     /// </summary>
     public partial class WindowMain : Window
     {
+        // The page events, called as delegates by the window and its pages (WindowMain.2 to .5).
+        public delegate void EventLang();
+        public delegate void EventCustomSelect(ViewModel.CustomValue customValue);
+        public delegate void EventCustomConfirm();
+        public delegate void EventCustomMenuLinkedProduct(ViewModel.Product product);
+        public delegate void EventAddToCart(ViewModel.Product product);
+        public delegate void EventCompositionNext();
+        public delegate void EventCompositionPrevious();
+        public delegate void EventUpdateCart();
+
         ////////////////
         // Attributes //
         ////////////////
@@ -35,9 +47,9 @@ namespace ElneTro.UI.View.Front
         private readonly Common.LocalConfig _config;
 
         // Background workers
-        private readonly BackgroundWorker backgroundWorkerPayment;
-        private readonly BackgroundWorker backgroundWorkerInit;
-        private readonly BackgroundWorker backgroundWorkerRepository;
+        internal readonly BackgroundWorker backgroundWorkerPayment;
+        internal readonly BackgroundWorker backgroundWorkerInit;
+        internal readonly BackgroundWorker backgroundWorkerRepository;
 
         // Update time
         private readonly decimal _repositoryUpdateTime;
@@ -59,6 +71,12 @@ namespace ElneTro.UI.View.Front
         public int _timerAdsIndex;
 
         #endregion
+
+#if OTHER_VERSION
+        // Another version of this window, left out of the build (README): its constructor repeats
+        // the one of WindowMain.2, and its members use the configuration, API, singleton and
+        // animation classes of that version, which this program does not have. The Event* classes
+        // below are that version's page events; this one calls the delegates above.
 
         ////////////////////
         // Initialisation //
@@ -771,5 +789,6 @@ namespace ElneTro.UI.View.Front
         }
 
         #endregion
+#endif
     }
 }
