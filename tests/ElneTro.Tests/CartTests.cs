@@ -6,7 +6,8 @@ using ElneTro.UI.ViewModel;
 namespace ElneTro.Tests;
 
 /// <summary>
-/// The order as the payment stores it, and the stock it uses up.
+/// The order as the payment stores it, and the stock it uses up; the cart's lines and totals as
+/// the kiosk window builds them: merging, consumption choice, loyalty discounts and vouchers.
 /// </summary>
 [Collection("Database")]
 public class CartTests
@@ -63,5 +64,135 @@ public class CartTests
 		// The cart reads the stock back before checking it: the two salads are one more than is left.
 		cart.StockUpdate();
 		Assert.Equal(new[] { "La salade basque" }, cart.StockControl().Select(p => p.Name));
+	}
+
+	private static Product Line(string reference, decimal price, int quantity = 1) =>
+		new Product { Id = reference.GetHashCode(), Reference = reference, Name = reference, Price = price, Quantity = quantity };
+
+	/// <summary>
+	/// A cart of lines A (10.00) and B (20.00) for a customer with the given fidelity rate and vouchers.
+	/// </summary>
+	private static Cart CustomerCart(decimal? rate, params Voucher[] vouchers)
+	{
+		var cart = NewCart();
+		cart.ProductList.Add(Line("A", 10m));
+		cart.ProductList.Add(Line("B", 20m));
+		cart.Customer = new Customer
+		{
+			Fidelity = new Fidelity { Discount = rate == null ? null : new Discount { Value = rate.Value }, VoucherList = new ObservableCollection<Voucher>(vouchers) }
+		};
+		return cart;
+	}
+
+	[Fact]
+	public void LinesMergeByProductOptionsAndMenu()
+	{
+		var cart = NewCart();
+		cart.AddProduct(Line("A", 2m));
+		cart.AddProduct(Line("A", 2m));
+		var withOption = Line("A", 2m);
+		withOption.CustomList = new List<Custom> { new Custom { CustomValueList = new List<CustomValue> { new CustomValue { Name = "Sans sel", Selected = true } } } };
+		cart.AddProduct(withOption);
+		Assert.Equal(new[] { 2, 1 }, cart.ProductList.Select(p => p.Quantity));
+
+		// Each menu is a line of its own; its extras count once per menu.
+		Product Menu()
+		{
+			var menu = Line("M", 8m);
+			menu.IsMenu = true;
+			menu.ProductList = new List<Product> { new Product { Name = "Frites", Quantity = 1, PriceExtraTotal = 0.5m } };
+			return menu;
+		}
+		cart.AddMenu(Menu());
+		cart.AddMenu(Menu());
+		Assert.Equal(4, cart.ItemCount);
+		Assert.Equal(2 * 2m + 2m + 2 * 8.5m, cart.Amount);
+
+		// Removing takes one unit off a line, and the line away with its last unit.
+		cart.RemoveProduct(cart.ProductList[0]);
+		cart.RemoveProduct(cart.ProductList[1]);
+		Assert.Equal(new[] { ("A", 1), ("M", 1), ("M", 1) }, cart.ProductList.Select(p => (p.Reference, p.Quantity)));
+	}
+
+	[Fact]
+	public void TakeawayPricesApplyOnceTakeawayIsChosen()
+	{
+		var cart = NewCart();
+		var line = Line("A", 9.5m, 2);
+		line.TakeAwayPrice = 8.9m;
+		cart.ProductList.Add(line);
+		try
+		{
+			FrontParam.ConsumptionChoice = "onspot";
+			Assert.Equal(19m, cart.Amount);
+			FrontParam.ConsumptionChoice = "takeaway";
+			Assert.Equal(17.8m, cart.Amount);
+			Assert.Equal("17,80 €", cart.AmountFormat);
+		}
+		finally
+		{
+			FrontParam.ConsumptionChoice = null;
+		}
+	}
+
+	[Fact]
+	public void TheFidelityRateCoversTheGlobalDiscountProductsOrTheWholeCart()
+	{
+		var cart = CustomerCart(10m);
+		Assert.Equal(27m, cart.Amount);
+		Assert.Equal(new[] { 1m, 2m }, cart.ProductList.Select(p => p.Discount));
+
+		cart.ParamList.Add(new ElneTro.Common.Parameter { Key = "LOYALTY_GLOBALDISCOUNT_PRODUCTS", Value = "A" });
+		Assert.Equal(29m, cart.Amount);
+		Assert.Equal(new[] { 1m, 0m }, cart.ProductList.Select(p => p.Discount));
+
+		// The pool the customer uses comes off after every discount.
+		cart.LoyaltyUsed = 5m;
+		Assert.Equal(24m, cart.Amount);
+	}
+
+	[Fact]
+	public void AMoneyVoucherIsSharedByTheLinesAndNeverMakesTheTotalNegative()
+	{
+		var voucher = new Voucher { ValueType = "money", Discount = 5m, IsSelected = true };
+		var cart = CustomerCart(null, voucher);
+		Assert.Equal(25m, cart.Amount);
+		Assert.Equal(new[] { 1.67m, 3.33m }, cart.ProductList.Select(p => p.Discount));
+		Assert.Equal(new[] { voucher }, cart.Customer.UsedVoucherList);
+
+		voucher.Discount = 40m;
+		Assert.Equal(0m, cart.Amount);
+		Assert.Equal(new[] { 10m, 20m }, cart.ProductList.Select(p => p.Discount));
+	}
+
+	[Fact]
+	public void AFreeItemVoucherMakesOneUnitOfItsProductFree()
+	{
+		var voucher = new Voucher { ValueType = "money", Discount = 0m, IsSelected = true, ProductList = new List<Product> { Line("A", 10m) } };
+		var cart = CustomerCart(null, voucher);
+		Assert.True(cart.FreeItem());
+		Assert.Equal(20m, cart.Amount);
+		Assert.Equal("GRATUIT", cart.ProductList[0].DiscountFormat);
+
+		// With two units on the line, one of them is free.
+		cart.ProductList[0].Quantity = 2;
+		Assert.Equal(30m, cart.Amount);
+		Assert.Equal("-10,00 €", cart.ProductList[0].DiscountFormat);
+
+		// A voucher that takes a sum off its product takes it once per line.
+		voucher.Discount = 3m;
+		Assert.Equal(37m, cart.Amount);
+	}
+
+	[Fact]
+	public void APercentageVoucherReplacesTheFidelityRate()
+	{
+		var cart = CustomerCart(10m, new Voucher { ValueType = "percentage", Discount = 20m, IsSelected = true });
+		Assert.Equal(24m, cart.Amount);
+		Assert.Equal("-20,00 %", cart.DiscountFormat);
+
+		// An unselected voucher leaves the fidelity rate.
+		cart.Customer.Fidelity.VoucherList[0].IsSelected = false;
+		Assert.Equal(27m, cart.Amount);
 	}
 }
