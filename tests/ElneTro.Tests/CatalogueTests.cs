@@ -39,7 +39,9 @@ public class CatalogueTests
 		Assert.Equal(new[] { "Boissons" }, categories.Get().Select(c => c.Name));
 
 		// A category is given by its Id or by its Reference.
-		Product product = products.Add(NewProduct("P1", new Category { Id = parent.Id }, new Category { Reference = "C2" }));
+		Product product = NewProduct("P1", new Category { Id = parent.Id }, new Category { Reference = "C2" });
+		product.CategoryDefault = child.Id;
+		product = products.Add(product);
 		Product read = products.Get(product.Id);
 		Assert.Equal(new[] { parent.Id, child.Id }, read.CategoryList.Select(c => c.Id).Order());
 		Assert.Equal((0.1, 0.055), (read.Tax.Rate, read.TakeAwayTax.Rate));
@@ -48,7 +50,7 @@ public class CatalogueTests
 		read.CategoryList = new List<Category> { new Category { Id = child.Id } };
 		products.Update(read);
 		read = products.Get(product.Id);
-		Assert.Equal("Cola", read.Name);
+		Assert.Equal(("Cola", child.Id), (read.Name, read.CategoryDefault));
 		Assert.Equal(new[] { child.Id }, read.CategoryList.Select(c => c.Id));
 		Assert.Equal(0, products.SwitchState(product.Id));
 		Assert.Equal(0, products.Get(product.Id).Data.State);
@@ -57,6 +59,72 @@ public class CatalogueTests
 		categories.Delete(new List<int> { child.Id, parent.Id });
 		Assert.Null(database.Db.Product.Get(product.Id));
 		Assert.Empty(categories.GetAll());
+	}
+
+	[Fact]
+	public void TheListsFilterSortAndSwitchInBulk()
+	{
+		using var database = new KioskDatabase();
+		var categories = new ServiceCategory();
+		var products = new ServiceProduct();
+		Category drinks = categories.Add(new Category { Name = "Boissons", State = 1 });
+		Category desserts = categories.Add(new Category { Name = "Desserts", State = 1 });
+		Product cola = NewProduct("P1", drinks);
+		cola.Name = "Cola";
+		Product water = NewProduct("P2", drinks);
+		water.Name = "Eau";
+		water.Price = 2m;
+		Product menu = NewProduct("M1", drinks);
+		menu.Name = "Menu boisson";
+		menu.IsMenu = true;
+		menu.Price = 6m;
+		foreach (Product p in new[] { water, menu, cola })
+		{
+			products.Add(p);
+		}
+
+		// Category 0 is every category; order 1 is by name, 2 and 3 by price.
+		Assert.Equal(new[] { "Cola", "Eau", "Menu boisson" }, products.GetAllByCategory(0, 1, "").Select(p => p.Name));
+		Assert.Equal(new[] { "Eau", "Cola", "Menu boisson" }, products.GetAllByCategory(drinks.Id, 2, null).Select(p => p.Name));
+		Assert.Equal(new[] { "Menu boisson", "Cola", "Eau" }, products.GetAllByCategory(drinks.Id, 3, null).Select(p => p.Name));
+		Assert.Equal(new[] { "P2" }, products.GetAllByCategory(drinks.Id, 0, "Ea").Select(p => p.Reference));
+		Assert.Empty(products.GetAllByCategory(desserts.Id, 0, ""));
+		// The menu steps offer every product but menus.
+		Assert.Equal(new[] { "Cola", "Eau" }, products.GetWithoutMenu().Select(p => p.Name));
+		Assert.Equal(new[] { "Cola", "Eau" }, products.GetByCategoryWithoutMenu(drinks.Id).Select(p => p.Name));
+
+		products.UpdateState(new List<int> { cola.Id, water.Id }, 0);
+		Assert.Equal(new[] { "Menu boisson" }, products.Get().Select(p => p.Name));
+		categories.UpdateState(new List<int> { drinks.Id }, 0);
+		Assert.Equal(new[] { "Desserts" }, categories.Get().Select(c => c.Name));
+		Assert.Equal(new[] { "Desserts" }, categories.GetAllBySearch("ess").Select(c => c.Name));
+		Assert.Equal(2, categories.GetAllBySearch("").Count);
+	}
+
+	[Fact]
+	public void ReplacementsAndSuggestionsAreAdministered()
+	{
+		using var database = new KioskDatabase();
+		var products = new ServiceProduct();
+		Product burger = products.Add(NewProduct("P1"));
+		Product wrap = products.Add(NewProduct("P2"));
+		Product salad = products.Add(NewProduct("P3"));
+
+		// A pair sent again is not stored twice.
+		products.AddReplacement(burger.Id, new List<int> { wrap.Id, salad.Id });
+		products.AddReplacement(burger.Id, new List<int> { wrap.Id });
+		products.AddSuggestion(burger.Id, new List<int> { salad.Id });
+		Assert.Equal(new[] { wrap.Id, salad.Id }, products.GetReplacementList(burger.Id).Select(p => p.Id).Order());
+		Assert.Equal(new[] { salad.Id }, products.GetSuggestionList(burger.Id).Select(p => p.Id));
+		Assert.Equal((true, true), (database.Db.Product.Get(burger.Id).HasReplacement, database.Db.Product.Get(burger.Id).HasSuggestion));
+
+		// The flags go once the last one is deleted.
+		products.DeleteReplacement(burger.Id, wrap.Id);
+		Assert.True(database.Db.Product.Get(burger.Id).HasReplacement);
+		products.DeleteReplacement(burger.Id, salad.Id);
+		products.DeleteSuggestion(burger.Id, salad.Id);
+		Assert.Empty(products.GetReplacementList(burger.Id));
+		Assert.Equal((false, false), (database.Db.Product.Get(burger.Id).HasReplacement, database.Db.Product.Get(burger.Id).HasSuggestion));
 	}
 
 	[Fact]

@@ -1,5 +1,7 @@
 using ElneTro.Common;
 using ElneTro.UI.Service;
+using IniParser;
+using IniParser.Model;
 using IniParser.Parser;
 
 namespace ElneTro.Tests;
@@ -53,5 +55,41 @@ public class ParameterTests
 		Assert.Equal(4, config.RepositoryTimer);
 		Assert.Equal("Merci", config.MessageOrderSuccess);
 		Assert.Equal(new[] { ("modeTextColor", "#112233", "Color"), ("displayHideCategoryName", "1", "") }, config.DesignParamList.Select(p => (p.Key, p.Value, p.Type)));
+	}
+
+	[Fact]
+	public void TheSettingsPageSavesToTheDatabaseAndConfigIni()
+	{
+		using var database = new KioskDatabase();
+		LocalConfig config = LocalConfig.Instance;
+		// The install has written config.ini, with the printer it chose.
+		config.Write("printer", "type", "SAM4S");
+		try
+		{
+			var service = new ServiceParameter();
+			ParamManagement settings = service.GetAllManagement();
+			Assert.Equal("SAM4S", settings.PRINTER_TYPE);
+			settings.PRINTER_TYPE = "EPSON";
+			settings.TER_NUMBER = 3;
+			settings.TRESTLE_MANAGEMENT = true;
+			settings.STOCK = true;
+			settings.SHOP_NAME = "Chez Paul";
+
+			// As the page saves: Update, then Param reloaded and config.ini laid over it.
+			service.Update(settings);
+			Param param = Param.Instance;
+			param.LoadData();
+			ServiceParameter.Merge(param);
+
+			Assert.Equal(("EPSON", "3", "1", "1", "Chez Paul"), (param.PRINTER_TYPE, param.TER_NUMBER, param.TRESTLE_MANAGEMENT, param.STOCK, param.SHOP_NAME));
+			Assert.Equal(("1", "Chez Paul"), (database.Db.Params.Get("STOCK").Value, database.Db.Params.Get("SHOP_NAME").Value));
+			IniData file = new FileIniDataParser().ReadFile(config.UserFolderRoot + "\\config.ini");
+			Assert.Equal(("EPSON", "3", "1"), (file["printer"]["type"], file["terminal"]["number"], file["general"]["trestle"]));
+			Assert.Equal("EPSON", service.GetAllManagement().PRINTER_TYPE);
+		}
+		finally
+		{
+			config.Remove();
+		}
 	}
 }

@@ -344,6 +344,9 @@ namespace ElneTro.UI.Service
             // WriteFile rewrites the whole file from the parsed data, so sections and keys this
             // method does not touch are kept as they were read.
             parser.WriteFile(localConfig.UserFolderRoot+"\\config.ini", data);
+            // The settings in memory follow the file, so the Merge that follows a save lays the
+            // new values, not the old ones, over the database.
+            localConfig.Data = data;
 
             config.Save(ConfigurationSaveMode.Modified);
 

@@ -57,6 +57,7 @@ namespace ElneTro.UI.Service
                 Description = p.Description,
                 Name = p.Name,
                 Price = p.Price,
+                CategoryDefault = p.CategoryDefault,
                 IsMenu = p.IsMenu,
                 IsFrozen = p.IsFrozen == null ? false : p.IsFrozen,
                 IsFlagship = p.IsFlagship == null ? false : p.IsFlagship,

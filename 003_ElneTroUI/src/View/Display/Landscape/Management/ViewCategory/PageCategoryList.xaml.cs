@@ -1,6 +1,5 @@
 using Microsoft.CSharp.RuntimeBinder;
 using ElneTro.UI.ViewModel;
-using ElneTro.UI.Converter;
 using ElneTro.UI.Service;
 using System.Collections.Generic;
 using System.Linq;

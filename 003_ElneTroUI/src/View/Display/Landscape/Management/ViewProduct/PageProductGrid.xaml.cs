@@ -2,7 +2,6 @@ using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
 using ElneTro.UI.Service;
-using ElneTro.UI.Utility;
 using ElneTro.UI.ViewModel;
 
 namespace ElneTro.UI.View.Display.Landscape.Management.ViewProduct
