@@ -110,14 +110,13 @@ namespace ElneTro.UI.View.Display.Landscape.Management.ViewProduct
                     if (MessageBox.Show($"Etes vous sûr de vouloir activer ces {id.Count()} produits ?", "Confirmation", MessageBoxButton.YesNo) == MessageBoxResult.Yes)
                     {
                         // The state is written through the service before the rows are updated.
-                        // Raising StateButton refreshes the button label without reloading the
-                        // list.
+                        // Raising Data refreshes the button label without reloading the list.
                         new ServiceProduct().UpdateState(id, 1);
                         foreach (var productId in id)
                         {
                             var product = _products.Where(p => p.Id == productId).FirstOrDefault(); 
                             product.Data.State = 1; 
-                            product.NotifyPropertyChanged("StateButton");
+                            product.NotifyPropertyChanged("Data");
                         }
                     }
                     break;
@@ -129,7 +128,7 @@ namespace ElneTro.UI.View.Display.Landscape.Management.ViewProduct
                         {
                             var product = _products.Where(p => p.Id == productId).FirstOrDefault();
                             product.Data.State = 0;
-                            product.NotifyPropertyChanged("StateButton");
+                            product.NotifyPropertyChanged("Data");
                         }
                     }
                     break;
