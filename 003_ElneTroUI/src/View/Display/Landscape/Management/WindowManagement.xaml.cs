@@ -3,7 +3,6 @@ using System.Windows;
 using System.Windows.Input;
 using System.Windows.Media.Imaging;
 using ElneTro.Common;
-using ElneTro.UI.Helper;
 using ElneTro.UI.View.Display.Landscape.Management.ViewCategory;
 using ElneTro.UI.View.Display.Landscape.Management.ViewProduct;
 

@@ -1,4 +1,3 @@
-using KII_bib_Borne_QuickOPen;
 using Microsoft.Win32;
 using ElneTro.Common;
 using ElneTro.UI.Component;
@@ -38,10 +37,11 @@ namespace ElneTro.UI.View.Display.Landscape.Management.ViewParam
 
             ServiceParameter serviceParam = new ServiceParameter();
             _paramList = serviceParam.GetAllManagement();
-            this.DataContext = _paramList;
 
             _param = ElneTro.Common.Param.Instance;
             _config = LocalConfig.Instance;
+            // The bound printer type raises PrinterBrand_SelectionChanged, which reads _config.
+            this.DataContext = _paramList;
             this.IsActive = true;
 
             CSType.TextChanged += TextChanged;
@@ -98,7 +98,7 @@ namespace ElneTro.UI.View.Display.Landscape.Management.ViewParam
                     NoBorne32.Visibility = Visibility.Visible;
                     break;
                 case "SAM4S" :
-                    PrinterType.SelectedItem = "SAMS4";
+                    PrinterType.SelectedItem = "SAM4S";
                     Borne32.Visibility = Visibility.Hidden;
                     NoBorne32.Visibility = Visibility.Visible;
                     break;
@@ -116,7 +116,6 @@ namespace ElneTro.UI.View.Display.Landscape.Management.ViewParam
     }
         private void InitPrinter(bool isCOM)
         {
-            this.BrandPrinterChange((string)PrinterType.SelectedValue);
             // The first entry, "Aucune", has an empty value and lets staff choose no printer.
             List<ParamManagementChoiceString> listPrinter = new List<ParamManagementChoiceString> { new ParamManagementChoiceString() { Text = "Aucune", Value = "" } };
 
@@ -271,6 +270,18 @@ namespace ElneTro.UI.View.Display.Landscape.Management.ViewParam
         private void PrinterMode_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             InitPrinter((int)PrinterMode.SelectedValue == 1);
+        }
+
+        /// <summary>
+        /// The chosen port or queue is the one saved. Replacing the list clears the selection for a
+        /// moment; that empty selection is no choice.
+        /// </summary>
+        private void PrinterPort_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            if (PrinterPort.SelectedValue != null)
+            {
+                _paramList.PRINTER_PORT = (string)PrinterPort.SelectedValue;
+            }
         }
 
         private void BtnTestPrinter_Click(object sender, RoutedEventArgs e)
