@@ -14,6 +14,7 @@ using ElneTro.Common;
 using ElneTro.Data;
 using ElneTro.UI.Component.CustomLoader;
 using ElneTro.UI.Service;
+using ElneTro.UI.ViewModel;
 
 namespace ElneTro.UI.View.Home;
 
@@ -241,7 +242,7 @@ public partial class Install : Window
 			stepLoading.Visibility = Visibility.Collapsed;
 			break;
 		case 1:
-			new WindowHome().Show();
+			((App)System.Windows.Application.Current).Start();
 			Close();
 			break;
 		}
@@ -312,8 +313,8 @@ public partial class Install : Window
 			IDataManager dataManager = DataManagerFactory.Create(_installMode, _connectionString, Assembly.GetExecutingAssembly().GetName().Version.ToString());
 			dataManager.Init();
 			dataManager.ImportData();
-			// Demo data is loaded only when the checkbox was ticked or the mode equals "local".
-			if (_installDemoData || _installMode == "local")
+			// Demo data is loaded only when the checkbox was ticked or the mode is "localdb".
+			if (_installDemoData || _installMode == "localdb")
 			{
 				dataManager.LoadDemo();
 			}
