@@ -29,7 +29,10 @@ namespace ElneTro.UI
 			Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
 			if (string.IsNullOrEmpty(LocalConfig.Instance.Data["database"]["type"]))
 			{
-				new Install().Show();
+				// Closing the wizard before it has started the program ends it.
+				var install = new Install();
+				install.Closed += (s, args) => { if (!_started) Shutdown(); };
+				install.Show();
 			}
 			else
 			{
@@ -37,8 +40,11 @@ namespace ElneTro.UI
 			}
 		}
 
+		private bool _started;
+
 		public void Start()
 		{
+			_started = true;
 			var splashscreen = new Splashscreen();
 			splashscreen.Show();
 			var worker = new BackgroundWorker { WorkerReportsProgress = true };

@@ -44,13 +44,11 @@ namespace WLangage.Runtime
 		private static readonly Dictionary<string, object> _staticMembers = new Dictionary<string, object>();
 		private static readonly ConditionalWeakTable<object, LiaisonInstance> _wrappers = new ConditionalWeakTable<object, LiaisonInstance>();
 
-		private readonly int _context;
 		private readonly RuntimeObject _instance;
 		private object _wrapper;
 
-		private LiaisonInstance(int context, RuntimeObject instance)
+		private LiaisonInstance(RuntimeObject instance)
 		{
-			_context = context;
 			_instance = instance;
 			instance.Liaison = this;
 		}
@@ -111,7 +109,7 @@ namespace WLangage.Runtime
 				: (RuntimeObject)ctor.Invoke(ctor.GetParameters().Length == 0 ? null : args);
 			instance.ClassName = className;
 			WriteBack(args);
-			var liaison = new LiaisonInstance(context, instance) { _wrapper = wrapper };
+			var liaison = new LiaisonInstance(instance) { _wrapper = wrapper };
 			lock (_sync) { _wrappers.AddOrUpdate(wrapper, liaison); }
 			return liaison;
 		}
@@ -191,7 +189,7 @@ namespace WLangage.Runtime
 			{
 				if (instance.Liaison == null)
 				{
-					var liaison = new LiaisonInstance(_lastContext, instance);
+					var liaison = new LiaisonInstance(instance);
 					liaison._wrapper = _factories.TryGetValue(instance.ClassName, out var factory) ? factory(liaison) : instance;
 					_wrappers.AddOrUpdate(liaison._wrapper, liaison);
 				}

@@ -78,7 +78,7 @@ public abstract class DataJobTests : IDisposable
 		IDataManager db = Install(false);
 
 		var settings = db.Params.Get().ToDictionary(p => p.Key, p => p.Value);
-		// Keys the settings screens read that the seed lists once lacked.
+		// Keys the settings screens read.
 		foreach (var key in new[] { "AUTOSWITCH_PRODUCT", "CONSUMPTION_CHOICE_DEFAULT", "CONSUMPTION_HOT_CHOICE", "LOYALTY_QRCODE", "PRINTER_TEMPLATE_BOTTOM", "PRINTER_TEMPLATE_TOP", "SHARED_FOLDER_ROOT", "PRODUCTS_DESC_REQUIRED", "ADS_ADDRESS" })
 		{
 			Assert.True(settings.ContainsKey(key), key);

@@ -1,5 +1,3 @@
-using System.Collections.ObjectModel;
-using System.Runtime.CompilerServices;
 using ElneTro.Common;
 using ElneTro.UI.Component.Terminal;
 using ElneTro.UI.Service;
@@ -22,16 +20,9 @@ public class TerminalTests
 		return TerminalFactory.Get(Param.Instance.TER_TYPE);
 	}
 
-	/// <summary>
-	/// Cart's constructor takes the window's WPF resources, which cannot be loaded here: the cart
-	/// is made without it, with the lists the constructor makes, and one line at the price given.
-	/// </summary>
 	private static Cart NewCart(decimal price)
 	{
-		var cart = (Cart)RuntimeHelpers.GetUninitializedObject(typeof(Cart));
-		cart.ProductList = new ObservableCollection<Product> { new Product { Name = "Menu", Price = price, Quantity = 1 } };
-		cart.ParamList = new List<Parameter>();
-		cart.PaymentInfo = new Dictionary<string, string>();
+		var cart = CashRegisterTests.NewCart(new Product { Name = "Menu", Price = price, Quantity = 1 });
 		cart.Id = 7;
 		cart.Reference = "B-042";
 		return cart;

@@ -1,5 +1,3 @@
-using System.Collections.ObjectModel;
-using System.Runtime.CompilerServices;
 using System.Text;
 using ElneTro.Common;
 using ElneTro.UI.Component.ThermalPrinter;
@@ -43,10 +41,9 @@ public class ThermalPrinterTests
 		LocalConfig.Instance.Data["printer"]["speed"] = "9600";
 		ServiceParameter.Merge(Param.Instance);
 
-		var cart = (Cart)RuntimeHelpers.GetUninitializedObject(typeof(Cart));
 		var option = new Custom { Name = "Garniture", CustomValueList = new List<CustomValue> { new CustomValue { Name = "Purée", Selected = true } } };
 		var menu = new Product { Name = "Menu Maxi", Price = 11m, Quantity = 1, IsMenu = true, ProductList = new List<Product> { new Product { Name = "Frites", Quantity = 1, MenuDefaultQuantity = 1 } } };
-		cart.ProductList = new ObservableCollection<Product> { new Product { Name = "Burger", Price = 8.5m, Quantity = 1, CustomList = new List<Custom> { option } }, menu };
+		var cart = CashRegisterTests.NewCart(new Product { Name = "Burger", Price = 8.5m, Quantity = 1, CustomList = new List<Custom> { option } }, menu);
 		cart.ConsumptionChoice = "onspot";
 		cart.Reference = "0042";
 		cart.BarCode = "1530";

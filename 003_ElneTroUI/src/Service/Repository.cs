@@ -8,6 +8,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using ElneTro.Common;
 using ElneTro.UI.ViewModel;
 
 namespace ElneTro.UI.Service
@@ -126,11 +127,13 @@ namespace ElneTro.UI.Service
         }
 
         /// <summary>
-        /// The MAINTENANCE setting as stored, read again at each call.
+        /// The MAINTENANCE setting, read again at each call: config.ini's [general] maintenance
+        /// when set, as ServiceParameter.Merge lays it, else the stored one.
         /// </summary>
         public bool MaintenanceIsActive()
         {
-            return _db.Params.Get("MAINTENANCE")?.Value == "1";
+            string maintenance = LocalConfig.Instance.Data["general"]["maintenance"];
+            return (!string.IsNullOrEmpty(maintenance) ? maintenance : new ServiceParameter().Get("MAINTENANCE").Value) == "1";
         }
 
         /// <summary>

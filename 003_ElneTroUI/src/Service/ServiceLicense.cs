@@ -132,6 +132,7 @@ namespace ElneTro.UI.Service
                 license.SecureKey = string.Concat(bytes.Select(b => b.ToString("x2")));
                 license.DateLastConnection = System.DateTime.Now;
                 license.ActivationFail = 0;
+                _db.License.Update(license);
             }
 
             Params p;

@@ -306,6 +306,8 @@ namespace ElneTro.UI.Service
                 IsRestricted = model.IsRestricted
             };
 
+            daoProduct.CustomProductList = _db.Product.GetCustomProductList(model.Id);
+            daoProduct.ProductAllergenList = _db.Product.GetProductAllergenList(model.Id);
             // The product row must exist before its category links and the menus below are
             // created, because they point to daoProduct.
             _db.Product.Create(daoProduct);
@@ -323,8 +325,6 @@ namespace ElneTro.UI.Service
                     _db.Product.CreateProductCategory(daoProduct.Id, _db.Category.Get(c.Reference).Id);
                 }
             }
-            daoProduct.CustomProductList = _db.Product.GetCustomProductList(model.Id);
-            daoProduct.ProductAllergenList = _db.Product.GetProductAllergenList(model.Id);
 
             // Menus are created only for a product added with a non-empty MenuList. A null list
             // and an empty list are both treated as having no menus.

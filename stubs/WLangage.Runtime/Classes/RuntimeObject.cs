@@ -26,16 +26,6 @@ namespace WLangage.Runtime.Classes
 		public Dictionary<string, object> Members { get; } = new Dictionary<string, object>();
 		internal LiaisonInstance Liaison { get; set; }
 
-		/// <summary>
-		/// A runtime object of another class, as the runtime itself would create one.
-		/// </summary>
-		public static RuntimeObject Create(string className)
-		{
-			var instance = (RuntimeObject)Activator.CreateInstance(FindClass(className) ?? typeof(RuntimeObject));
-			instance.ClassName = className;
-			return instance;
-		}
-
 		internal static Type FindClass(string className)
 		{
 			return typeof(RuntimeObject).Assembly.GetType(typeof(RuntimeObject).Namespace + "." + className);

@@ -17,11 +17,9 @@ public class LangModule : ILangModule
     public const string DefaultLang = "fr-FR";
 
     private readonly WindowMain _windowMain;
-    private readonly Param _params;
-    private readonly LocalConfig _config;
     private ResourceDictionary _dictionary;
 
-    public string Lang { get; private set; } = DefaultLang;
+    private string Lang { get; set; } = DefaultLang;
     public ICommand ShowCommand { get; }
     public ICommand CloseCommand { get; }
     public ICommand SwitchCommand { get; }
@@ -30,8 +28,6 @@ public class LangModule : ILangModule
     public LangModule(WindowMain windowMain, Param parameters, LocalConfig localConfig)
     {
         _windowMain = windowMain;
-        _params = parameters;
-        _config = localConfig;
         ShowCommand = new RelayCommand(Show);
         CloseCommand = new RelayCommand(Close);
         SwitchCommand = new RelayCommand<string>(SwitchLang);

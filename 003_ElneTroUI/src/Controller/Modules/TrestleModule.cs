@@ -15,7 +15,6 @@ public class TrestleModule : ITrestleModule
 {
     private readonly WindowMain _windowMain;
     private readonly Param _params;
-    private readonly LocalConfig _config;
 
     public ICommand CloseModalCommand { get; }
     public ICommand SetInputNumberCommand { get; }
@@ -26,7 +25,6 @@ public class TrestleModule : ITrestleModule
     {
         _windowMain = windowMain;
         _params = parameters;
-        _config = localConfig;
         CloseModalCommand = new RelayCommand(Close);
         SetInputNumberCommand = new RelayCommand<string>(digit => _windowMain.Trestle_Number(new Button { Tag = digit }, null));
         SetInputBackCommand = new RelayCommand(() => _windowMain.Trestle_Back(null, null));

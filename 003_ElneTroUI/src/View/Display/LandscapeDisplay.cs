@@ -9,10 +9,6 @@ namespace ElneTro.UI.View.Display
         public LandscapeDisplay()
         {
             SizeType = WindowType.Landscape;
-            Window = new Item { Width = 1920, Height = 1080 };
-            Header = new Item { Width = 1920, Height = 120 };
-            Category = new Item { Width = 300, Height = 960 };
-            Cart = new Item { Width = 420, Height = 960 };
             // Content is the width right of the cart, menu included; ProductContent leaves the menu out.
             Content = new Item { Width = 1500, Height = 960 };
             ProductContent = new Item { Width = 1200, Height = 960 };

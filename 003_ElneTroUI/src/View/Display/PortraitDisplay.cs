@@ -9,10 +9,6 @@ namespace ElneTro.UI.View.Display
         public PortraitDisplay()
         {
             SizeType = WindowType.Portrait;
-            Window = new Item { Width = 1080, Height = 1920 };
-            Header = new Item { Width = 1080, Height = 160 };
-            Category = new Item { Width = 220, Height = 1760 };
-            Cart = new Item { Width = 300, Height = 1760 };
             // Content is the width right of the cart, menu included; ProductContent leaves the menu out.
             Content = new Item { Width = 780, Height = 1760 };
             ProductContent = new Item { Width = 560, Height = 1760 };

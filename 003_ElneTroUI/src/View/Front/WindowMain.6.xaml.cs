@@ -353,6 +353,11 @@ namespace ElneTro.UI.View.Front
             {
                 field.Tag = "keyboardNumeric";
             }
+            // The numeric keyboard applies its rules by field name.
+            customerMobile.Name = nameof(customerMobile);
+            customerBirthdayDay.Name = nameof(customerBirthdayDay);
+            customerBirthdayMonth.Name = nameof(customerBirthdayMonth);
+            customerBirthdayYear.Name = nameof(customerBirthdayYear);
             Overlay(popupCustomerAdd, Logo(logoModalCustomerAdd),
                 Field(customerTitleTitle, "customerTitle", customerTitleBorder, customerTitle, customerTitleWarning),
                 Field(customerLastnameTitle, "customerLastname", customerLastnameBorder, customerLastname, customerLastnameWarning),
@@ -551,6 +556,7 @@ namespace ElneTro.UI.View.Front
             Overlay(modalFidelity, contentFidelity);
             FidelityPool.Child = Row(Toggle(fidelityUsePool), Text(new TextBlock(), "fidelityUsePool"), Text(usePoolConfirm, "yes"), Text(usePoolCancel, "no"));
             cashbackAmountUsed.Width = 120;
+            cashbackAmountUsed.Name = nameof(cashbackAmountUsed);
             Place(FidelityUsePoolPanel, cashbackAmountUsed, cashbackAmountLeft, fidelityPoolKeyboard).Visibility = Visibility.Collapsed;
             rules.Content = Text(loyaltyRulesUp, "loyaltyRules");
             loyaltyRulesBrowser.Width = 800;

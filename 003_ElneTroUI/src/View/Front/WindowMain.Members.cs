@@ -62,15 +62,11 @@ namespace ElneTro.UI.View.Front
             ((WindowContext)DataContext).BreadCrumb.Clear();
             foreach (UIElement element in new UIElement[] { popupAllergen, popupCustom, popupLang, popupDesc, popupDescHtml, popupSuggestion,
                 popupReplacement, popupGroupedProduct, popupMenuConfirm, popupFrozen, popupRestricted, popupStockAlert, popupCartCleanConfirm,
-                popupCompositionMenuMinQuantity, popupCompositionMenuMinExtraQuantity, ModalBasicTrestle, ModalDelivery, ModalTimePicker,
-                ModalDeliveryContact, ModalFetchLater, ModalPayment, ModalFidelity, modalFidelity })
+                popupCompositionMenuMinQuantity, popupCompositionMenuMinExtraQuantity, ModalTimePicker, ModalDeliveryContact, ModalFidelity, modalFidelity })
             {
                 element.Visibility = Visibility.Hidden;
             }
-            cartContent.Visibility = Visibility.Visible;
-            cartActions.Visibility = Visibility.Visible;
-            cartTitle.Visibility = Visibility.Visible;
-            cartReadOnly.Visibility = Visibility.Hidden;
+            FetchLater_Close(null, null);
             compositionActions.Visibility = Visibility.Collapsed;
             ResetLeftMenu();
 
@@ -251,11 +247,7 @@ namespace ElneTro.UI.View.Front
         /// </summary>
         private void ResetFidelity()
         {
-            cashbackAmountUsed.Text = string.Empty;
-            cart.LoyaltyUsed = 0;
-            fidelityUsePool.Toggled = false;
-            FidelityUsePoolPanel.Visibility = Visibility.Collapsed;
-            fidelityPoolKeyboard.Content = null;
+            FidelityUsePool_Cancel(null, null);
             ModalFidelity.Visibility = Visibility.Hidden;
             modalFidelity.Visibility = Visibility.Hidden;
             blockSelectedVoucher.DataContext = null;

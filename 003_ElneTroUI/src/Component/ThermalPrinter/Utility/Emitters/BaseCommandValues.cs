@@ -24,7 +24,6 @@ namespace ElneTro.UI.Component.ThermalPrinter.Utility.Emitters
             public static readonly byte BarWidth = 0x77;
             public static readonly byte PrintBarcode = 0x6B;
             public static readonly byte ImageRaster = 0x76;
-            public static readonly byte Graphics = 0x28;
         }
     }
 }

@@ -60,36 +60,16 @@ namespace ElneTro.UI.Component.ThermalPrinter.Utility.Emitters
 
         /// <summary>
         /// Prints an image file's bytes as one-bit rows, most significant bit first, after
-        /// dithering (ImageSharpExtensions), shrunk to maxWidth dots when it is positive. A
-        /// hi-DPI image prints dot for dot, otherwise each dot is doubled both ways. The legacy
-        /// command is GS v 0; the other one stores the rows in the given colour with GS ( L, then
-        /// prints them.
+        /// dithering (ImageSharpExtensions), with the legacy command GS v 0 that the printers ask
+        /// for: dot for dot when hi-DPI, otherwise each dot doubled both ways.
         /// </summary>
         public byte[] PrintImage(byte[] image, bool isHiDPI, bool isLegacy, int maxWidth, int color)
         {
-            byte[] rows;
-            int width, height;
-            using (var bitmap = Image.Load<Rgba32>(image))
-            {
-                rows = bitmap.ToSingleBitPixelByteArray(maxWidth: maxWidth > 0 ? maxWidth : (int?)null);
-                width = bitmap.Width;
-                height = bitmap.Height;
-            }
-
-            if (isLegacy)
-            {
-                int bytesPerRow = (width + 7) / 8;
-                return ByteSplicer.Combine(
-                    new byte[] { Cmd.GS, Chars.ImageRaster, 0x30, (byte)(isHiDPI ? 0 : 3), (byte)(bytesPerRow % 256), (byte)(bytesPerRow / 256), (byte)(height % 256), (byte)(height / 256) },
-                    rows);
-            }
-
-            int size = rows.Length + 10;
-            byte scale = (byte)(isHiDPI ? 1 : 2);
+            using var bitmap = Image.Load<Rgba32>(image);
+            int bytesPerRow = (bitmap.Width + 7) / 8;
             return ByteSplicer.Combine(
-                new byte[] { Cmd.GS, Chars.Graphics, 0x4C, (byte)(size % 256), (byte)(size / 256), 0x30, 0x70, 0x30, scale, scale, (byte)(0x30 + color), (byte)(width % 256), (byte)(width / 256), (byte)(height % 256), (byte)(height / 256) },
-                rows,
-                new byte[] { Cmd.GS, Chars.Graphics, 0x4C, 0x02, 0x00, 0x30, 0x32 });
+                new byte[] { Cmd.GS, Chars.ImageRaster, 0x30, (byte)(isHiDPI ? 0 : 3), (byte)(bytesPerRow % 256), (byte)(bytesPerRow / 256), (byte)(bitmap.Height % 256), (byte)(bitmap.Height / 256) },
+                bitmap.ToSingleBitPixelByteArray());
         }
     }
 }
