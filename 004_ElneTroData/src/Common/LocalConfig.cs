@@ -42,6 +42,13 @@ namespace ElneTro.Common
 		public decimal? RepositoryTimer { get; set; }
 
 		/// <summary>
+		/// The SQL Server database name and host, set by the EF6 DatabaseConfiguration.
+		/// </summary>
+		public string DbName { get; set; }
+
+		public string DbHost { get; set; }
+
+		/// <summary>
 		/// The [design] colours, filled once by ServiceParameter.Merge.
 		/// </summary>
 		public List<Parameter> DesignParamList { get; } = new List<Parameter>();
