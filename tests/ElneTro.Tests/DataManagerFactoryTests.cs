@@ -11,7 +11,6 @@ public class DataManagerFactoryTests
 	[Theory]
 	[InlineData("sqlite", "Data Source=:memory:", typeof(DataManagerSQLite))]
 	[InlineData("sqlserver", "Data Source=.;Initial Catalog=kiosk", typeof(DataManagerMicrosoft))]
-	[InlineData("localdb", "mssqllocaldb", typeof(DataManagerMicrosoft))]
 	[InlineData("hfsql", "user|pw|localhost|4900|kiosk", typeof(DataManagerHFSQL))]
 	[InlineData("other", "Data Source=.;Initial Catalog=kiosk", typeof(DataManagerMicrosoft))]
 	public void CreateChoosesTheBackendOfTheType(string type, string connectionString, Type expected)

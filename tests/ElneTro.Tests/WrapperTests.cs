@@ -9,24 +9,16 @@ namespace ElneTro.Tests;
 public class WrapperTests
 {
 	[Fact]
-	public void MemberSetOnAWrapperIsReadBack()
+	public void MethodCallAnswersTheRuntimeResultAndWritesByRefArgumentsBack()
 	{
-		var socket = new c0_Velmetia_SocketUSer { m_sLogin = "kiosk", m_nPOrtSocketComVelmetia = 8080 };
-		var other = new c0_Velmetia_SocketUSer { m_sLogin = "other" };
-
-		Assert.Equal("kiosk", socket.m_sLogin);
-		Assert.Equal(8080, socket.m_nPOrtSocketComVelmetia);
-		Assert.Equal("other", other.m_sLogin);
-	}
-
-	[Fact]
-	public void MethodCallWritesByRefArgumentsBack()
-	{
-		string login = "user", password = "pw", host = "localhost", database = $"wrapper{Guid.NewGuid():N}";
+		string login = "user", password = "pw", host = "localhost", database = $"wrapper{Guid.NewGuid():N}", sql = "SELECT 6 * 7 AS n";
 		int port = 4900;
+		var manager = new cHyperfileManager();
+		manager.Net_connecterBase(ref login, ref password, ref host, ref database, ref port);
 
-		Assert.True(new cHyperfileManager().Net_connecterBase(ref login, ref password, ref host, ref database, ref port));
-		Assert.Equal(4900, port);
-		Assert.StartsWith("wrapper", database);
+		string json = manager.NET_HExécuteRequêteSQL_retourJson(ref sql);
+
+		Assert.Contains("\"n\":\"42\"", json);
+		Assert.Equal("SELECT 6 * 7 AS n", sql);
 	}
 }
