@@ -208,6 +208,7 @@ namespace ElneTro.UI.Component.CashRegister
 
                         // si c'est produit avec remplacement affiche le libellé avec '(+1)' devant + ligne suplémentaire pour le remplacement
                         decimal newMenuProductNameUnitPrice;
+                        int quantity = menuProduct.Quantity;
                         // A quantity that differs from the menu default marks a replacement,
                         // addition or removal. When more than the default is chosen, the default
                         // quantity goes out as its own line and the remainder as a second line
@@ -241,11 +242,9 @@ namespace ElneTro.UI.Component.CashRegister
                                 });
 
                                 productVsProductLineNumber++;
-                                // The quantity is reduced on the cart's own product, so after this
-                                // call the cart holds only the extra quantity above the menu
-                                // default. Sending the same cart twice would produce different
-                                // lines.
-                                menuProduct.Quantity = menuProduct.Quantity - menuProduct.MenuDefaultQuantity.Value;
+                                // The extra quantity above the menu default goes out on the
+                                // second line; the cart's product keeps its quantity.
+                                quantity = menuProduct.Quantity - menuProduct.MenuDefaultQuantity.Value;
 
                                 newMenuProductName = "-->" + newMenuProductName;
                             }
@@ -263,10 +262,10 @@ namespace ElneTro.UI.Component.CashRegister
                             }
                         }
 
-                        newMenuProductNameUnitPrice = Math.Round(menuProduct.Quantity > 0 ? menuProduct.PriceExtraTotal / menuProduct.Quantity : 0M, 6);
+                        newMenuProductNameUnitPrice = Math.Round(quantity > 0 ? menuProduct.PriceExtraTotal / quantity : 0M, 6);
                         if (cart.SelectedVoucher != null && cart.SelectedVoucher.ValueType == "percentage")
                         {
-                            newMenuProductNameUnitPrice = Math.Round((menuProduct.Quantity > 0 ? menuProduct.PriceExtraTotal / menuProduct.Quantity : 0M) * (1 - (cart.SelectedVoucher.Value.Value) / 100), 6);
+                            newMenuProductNameUnitPrice = Math.Round((quantity > 0 ? menuProduct.PriceExtraTotal / quantity : 0M) * (1 - (cart.SelectedVoucher.Value.Value) / 100), 6);
                         }
 
                         productVsProductList.Add(productVsProductLineNumber.ToString(), new
@@ -274,7 +273,7 @@ namespace ElneTro.UI.Component.CashRegister
                             typLigne = "commande"
                             , ID = menuProduct.Reference
                             , ref_art = newMenuProductName
-                            , qte = menuProduct.Quantity
+                            , qte = quantity
                             , asservissement = "0"
                             , offert = "1"
                             , tvaMtHt = menuProduct.BasePriceTax != null ? menuProduct.BasePriceTax.ToString().Replace(",", ".") : "0" // n'est pas pris en compte

@@ -1,10 +1,10 @@
 /*
  * The EPSON-style ESC/POS emitter that the printers create: each member returns the bytes of one
- * command. Text goes one byte per character, so only characters below 256 keep their value; the
- * printers encode accented body text with a code page themselves.
+ * command. Text goes out in the IBM865 code page, as the printers encode their body text.
  */
 using System;
 using System.Linq;
+using System.Text;
 using ElneTro.UI.Component.ThermalPrinter.Utility.Emitters.Enums;
 using ElneTro.UI.Component.ThermalPrinter.Utility.Extensions;
 using SixLabors.ImageSharp;
@@ -15,7 +15,7 @@ namespace ElneTro.UI.Component.ThermalPrinter.Utility.Emitters
 {
     public class DefaultPrinter : ICommandEmitter
     {
-        public byte[] Print(string value) => value.ToCharArray().Select(x => (byte)x).ToArray();
+        public byte[] Print(string value) => Encoding.GetEncoding("IBM865").GetBytes(value);
 
         public byte[] PrintLine(string line) => ByteSplicer.Combine(Print(line), new byte[] { Chars.LineFeed });
 
