@@ -60,7 +60,7 @@ public class CashRegisterTests
 		return orders;
 	}
 
-	private static string NewRegister(KioskDatabase database)
+	internal static string NewRegister(KioskDatabase database)
 	{
 		string host = "register" + Guid.NewGuid().ToString("N");
 		database.SetParams(("CS_TYPE", "KEZIAII"), ("CS_HOST", host), ("CS_DB", "kezia"), ("CS_LOGIN", "kiosk"), ("CS_PASSWORD", "pw"), ("CS_POS", "3"), ("CS_BEC", "12"));
