@@ -87,6 +87,7 @@ namespace ElneTro.UI
 
 			worker.ReportProgress(1, "Chargement des paramètres");
 			Param param = Param.Instance;
+			param.LoadData();
 			ServiceParameter.Merge(param);
 
 			worker.ReportProgress(2, "Chargement des bibliothèques");

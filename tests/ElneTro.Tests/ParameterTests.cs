@@ -1,4 +1,5 @@
 using ElneTro.Common;
+using ElneTro.UI.Component.CustomLoader;
 using ElneTro.UI.Service;
 using IniParser;
 using IniParser.Model;
@@ -91,5 +92,21 @@ public class ParameterTests
 		{
 			config.Remove();
 		}
+	}
+
+	[Fact]
+	public void TheStartAfterTheInstallReadsTheSettingsTheInstallStored()
+	{
+		using var database = new KioskDatabase();
+		// The install, with no terminal chosen: settings loaded and merged, then its values stored.
+		Param param = Param.Instance;
+		ServiceParameter.Merge(param);
+		CustomLoaderFactory.Get(null).OverrideData(param, new List<Parameter> { new Parameter { Key = "PAYMENT_TPE_DISABLED", Value = "1" } });
+
+		// The start's settings step (App.Start_DoWork, a WPF type), in the same process.
+		param.LoadData();
+		ServiceParameter.Merge(param);
+
+		Assert.Equal("1", param.PAYMENT_TPE_DISABLED);
 	}
 }

@@ -19,6 +19,7 @@ namespace ElneTro.Common
 		private LocalConfig()
 		{
 			UserFolderRoot = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "lorberia", "borne");
+			Directory.CreateDirectory(UserFolderRoot);
 			Data = File.Exists(FilePath) ? new FileIniDataParser().ReadFile(FilePath) : new IniData();
 		}
 

@@ -214,6 +214,7 @@ namespace ElneTro.UI.View.Front
                 Date = DateTime.Now,
                 CreatedAt = DateTime.Now,
                 BookingDate = cart.DeliverySelected == DateTime.MinValue ? null : cart.DeliverySelected,
+                State = Convert.ToInt32(_param.HUBOS_ORDER_STATE),
                 Info = cart.ConsumptionChoice,
                 Customer = cart.Customer,
                 ProductList = cart.ProductList.Select(p => new Hubos.Product
