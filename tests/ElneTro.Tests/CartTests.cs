@@ -66,6 +66,26 @@ public class CartTests
 		Assert.Equal(new[] { "La salade basque" }, cart.StockControl().Select(p => p.Name));
 	}
 
+	/// <summary>
+	/// The lines are added after the consumption choice; the order takes its rate when stored.
+	/// Storing the lines' JSON then reaches WPF types (ProductData's images), which cannot load here.
+	/// </summary>
+	[Fact]
+	public void EachLineGoesOutWithTheTaxOfTheConsumptionChoice()
+	{
+		var cart = NewCart();
+		var line = Line("A", 3m);
+		line.Tax = new Tax { Rate = 0.1 };
+		line.TakeAwayTax = new Tax { Rate = 0.055 };
+		cart.AddProduct(line);
+		foreach (var (choice, rate) in new[] { ("takeaway", 0.055m), ("onspot", 0.1m) })
+		{
+			cart.ConsumptionChoice = choice;
+			Assert.Throws<FileNotFoundException>(() => new ServiceCart().Add(cart));
+			Assert.Equal(rate, line.TaxValue);
+		}
+	}
+
 	private static Product Line(string reference, decimal price, int quantity = 1) =>
 		new Product { Id = reference.GetHashCode(), Reference = reference, Name = reference, Price = price, Quantity = quantity };
 

@@ -7,10 +7,19 @@ namespace ElneTro.UI.Service
     public class ServiceCart : AService
     {
         /// <summary>
-        /// The cart is stored with State 0 and its product list as JSON text.
+        /// The cart is stored with State 0 and its product list as JSON text, each line first given
+        /// the tax rate of the consumption choice (takeaway's, else on the spot's).
         /// </summary>
         public Cart Add(Cart model)
         {
+            if (model.ConsumptionChoice == "takeaway")
+            {
+                model.SetTATaxRate();
+            }
+            else
+            {
+                model.SetOSTaxRate();
+            }
             Data.DAO.Cart cartDAO = new Data.DAO.Cart()
             {
                 CreatedAt = DateTime.Now,

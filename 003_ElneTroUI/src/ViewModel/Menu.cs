@@ -37,6 +37,10 @@ namespace ElneTro.UI.ViewModel
         public int? MinQuantity { get; set; }
         public int? ExtraQuantity { get; set; }
         public List<Product> ProductList { get; set; }
+        /// <summary>
+        /// Kept out of the order's JSON: the menu product holds this step again in its Menu.
+        /// </summary>
+        [Newtonsoft.Json.JsonIgnore]
         public Product Product { get; set; }
         public bool Selected { get; set; }
         public bool Hidden { get; set; }

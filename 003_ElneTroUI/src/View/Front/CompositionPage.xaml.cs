@@ -687,6 +687,7 @@ namespace ElneTro.UI.View.Front
 
             _parent.compositionStepNextText.SetResourceReference(TextBlock.TextProperty, "next");
 
+            MenuFilterLoad();
             StyleAdapter(_menuSelected.ProductList);
             productList.ItemsSource = _menuSelected.ProductList;
             NoThanksInit();
@@ -1329,6 +1330,8 @@ namespace ElneTro.UI.View.Front
 
         private void MenuFilterLoad()
         {
+            // Every step starts with all its products shown, before its tiles are made.
+            Filter.InitProductList(_menuSelected.ProductList);
             if (_menuSelected.Filter == 1)
             {
                 MenuFilterShow();
@@ -1338,8 +1341,6 @@ namespace ElneTro.UI.View.Front
                 {
                     Dispatcher.Invoke(() =>
                     {
-                        Filter.InitProductList(_menuSelected.ProductList);
-
                         var categoryIdList = _menuSelected.ProductList.Select(p => p.CategoryDefault).Distinct();
 
                         List<Category> categoryFilterList = Repository.Instance.CategoryBaseList.Where(c => categoryIdList.Any(x => x == c.Id) && c.Id > 0).ToList();

@@ -56,6 +56,7 @@ namespace ElneTro.UI.View.Front
             foreach (var product in productList!)
             {
                 product.Filtered = true;
+                product.NotifyPropertyChanged("Filtered");
             }
         }
 

@@ -495,7 +495,7 @@ namespace ElneTro.UI.View.Front
                                 LangSwitch("fr-FR");
                             }
 
-                            GoToHome();
+                            GoToHome(true);
                         }
 
                         _timerReset.Start();
@@ -565,6 +565,8 @@ namespace ElneTro.UI.View.Front
             }
 
             adVideo.MediaEnded += Media_Ended;
+            // The consumption choice ends with the window: the management window shows base prices.
+            Closed += (sender, e) => FrontParam.ConsumptionChoice = null;
 
             // The allergen list is loaded a second time here. An empty or null list hides the
             // button again, overriding the earlier visibility.

@@ -301,8 +301,11 @@ namespace ElneTro.UI.View.Front
             Place(loyaltyReward, blockSelectedVoucher, Text(loyalty, "loyalty")).Visibility = Visibility.Collapsed;
             Place(cartTitle, Column(Text(new TextBlock { FontSize = 24 }, "cart"), Bound(new TextBlock(), "Cart.ItemCountFormat")));
             CartProduct.SetBinding(ItemsControl.ItemsSourceProperty, "Cart.ProductList");
+            // ✎ opens the line's composition, so only a menu line shows it.
+            var editMenu = ItemButton(EditMenu, "✎");
+            editMenu.SetBinding(VisibilityProperty, new Binding("MenuVisibility"));
             CartProduct.ItemTemplate = ItemTemplate(ItemText("NameWithCustom"), ItemText("AmountFormat"), ItemText("DiscountFormat"),
-                ItemButton(RemoveProduct, "-"), ItemText("Quantity"), ItemButton(AddProduct, "+"), ItemButton(EditMenu, "✎"));
+                ItemButton(RemoveProduct, "-"), ItemText("Quantity"), ItemButton(AddProduct, "+"), editMenu);
             Place(cartContent, CartProduct);
             Place(cartActions, Bound(new TextBlock { FontSize = 24 }, "Cart.AmountFormat"), Bound(new TextBlock(), "Cart.CustomerDiscountFormat"), Text(order, "order"), Text(cleanCart, "cleanCart"));
             Place(cartReadOnly, Text(new TextBlock(), "orderInProgress"), Bound(new TextBlock { FontSize = 24 }, "Cart.AmountFormat")).Visibility = Visibility.Hidden;

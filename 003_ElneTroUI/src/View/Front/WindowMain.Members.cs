@@ -401,7 +401,9 @@ namespace ElneTro.UI.View.Front
                 Customer added = null;
                 try
                 {
-                    added = LoyaltyFactory.Get(_param.LOYALTY_REF).AddCustomer(customer);
+                    var loyalty = LoyaltyFactory.Get(_param.LOYALTY_REF);
+                    added = loyalty.AddCustomer(customer);
+                    added = added == null ? null : loyalty.GetCustomer(added.Reference);
                 }
                 catch (Exception ex)
                 {

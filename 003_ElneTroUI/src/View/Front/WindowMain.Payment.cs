@@ -86,6 +86,11 @@ namespace ElneTro.UI.View.Front
 
             cart.Reference = null;
             cart.BarCode = null;
+            // The booking contact stays; a previous attempt's terminal answer goes.
+            foreach (var key in new[] { "TransactionId", "TransactionTicket", "CardNumber" })
+            {
+                cart.PaymentInfo.Remove(key);
+            }
             serviceCart.Add(cart);
 
             if (paymentType == "cc" && !PayByCard(worker))
@@ -97,13 +102,18 @@ namespace ElneTro.UI.View.Front
                 return;
             }
 
-            // The register gives the order its number; without one, the stored order's id is it.
+            // The register gives the order its number (LEO250 answers it, VelmetiaII sets it); POPINA
+            // answers only "ok" or "not ok". Without a number, the stored order's id is it.
             if (!string.IsNullOrEmpty(_param.CS_TYPE))
             {
                 try
                 {
                     var reference = CashRegisterFactory.Get(_param.CS_TYPE).Send(cart, paymentType == "cc");
-                    cart.Reference ??= reference;
+                    cart.Reference ??= _param.CS_TYPE == "POPINA" ? null : reference;
+                    if (reference == "not ok")
+                    {
+                        ServiceLog.Write("cash register - send : " + reference);
+                    }
                 }
                 catch (Exception ex)
                 {
@@ -116,7 +126,6 @@ namespace ElneTro.UI.View.Front
             {
                 serviceCart.UpdateStock(cart);
             }
-            worker.ReportProgress(1);
 
             if (cart.Customer != null && !string.IsNullOrEmpty(_param.LOYALTY_REF))
             {
@@ -141,6 +150,7 @@ namespace ElneTro.UI.View.Front
                     ServiceLog.Write("hubos - send ticket : " + ex.Message);
                 }
             }
+            worker.ReportProgress(1);
             e.Result = true;
         }
 
