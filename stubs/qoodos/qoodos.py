@@ -11,10 +11,12 @@ calls: {"manager", "password", "client_id", "client_secret", "shops": [{"id", "n
 (client_id, client_secret) and manager (username, password) it receives. Every other call needs
 that bearer token and works within its franchise: POST /users makes a member with a card and
 answers it, GET /users/{id} answers it under "data"; GET /users?qrcode= lists the members holding
-that card under "data", with their points (balance) and the franchise's rewards, available when
-the balance covers their points; POST /checkins from a device of the franchise adds the points
-it receives to the member's balance and takes off the points of the rewards it redeems
-(reward_ids), answering its id, the new balance (total) and the value redeemed (cash_back); GET
+that card, whatever its case, under "data", with their points (balance) and the franchise's
+rewards, available when the balance covers their points; POST /checkins from a device of the
+franchise adds one point per whole euro of its amount to the member's balance and takes off the
+points of the rewards it redeems (reward_ids), answering its id, the new balance (total) and the
+value redeemed (cash_back); the points it is sent (the kitty the kiosk used) are kept with the
+check-in, not credited; GET
 /franchises?manager= lists that manager's franchise with its shops and devices.
 """
 import json
@@ -85,7 +87,7 @@ class Qoodos(BaseHTTPRequestHandler):
             if user is None or body.get("device_id") not in devices:
                 return self.answer(422, {"error": "unknown user or device"})
             rewards = [r for r in franchise["rewards"] if r["id"] in body.get("reward_ids", [])]
-            total = user["balance"] + body.get("points", 0) - sum(r["points"] for r in rewards)
+            total = user["balance"] + int(body.get("amount") or 0) - sum(r["points"] for r in rewards)
             if total < 0:
                 return self.answer(422, {"error": "not enough points"})
             user["balance"] = total
@@ -102,7 +104,7 @@ class Qoodos(BaseHTTPRequestHandler):
         if path == ["users"]:
             qrcode = query.get("qrcode", [""])[0]
             return self.answer(200, {"data": [self.member(u) for u in franchise["users"].values()
-                                              if any(c["qrcode"] == qrcode for c in u["cards"])]})
+                                              if any(c["qrcode"].lower() == qrcode.lower() for c in u["cards"])]})
         if len(path) == 2 and path[0] == "users" and path[1] in franchise["users"]:
             return self.answer(200, {"data": self.member(franchise["users"][path[1]])})
         if path == ["franchises"]:

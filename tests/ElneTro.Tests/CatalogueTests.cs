@@ -166,6 +166,19 @@ public class CatalogueTests
 	}
 
 	[Fact]
+	public void AMenuStepAddedOnThePageIsListed()
+	{
+		using var database = new KioskDatabase();
+		Product menuProduct = new ServiceProduct().Add(NewProduct("M1"));
+
+		// As the menu page adds a step: stored, then the product's steps listed again.
+		new ServiceMenu().Add(new Menu { Title = "Boisson", Product = menuProduct, ProductList = new List<Product>() });
+		Menu step = Assert.Single(new ServiceMenu().Get(menuProduct.Id));
+
+		Assert.Equal(("Boisson", 0), (step.Title, step.ProductList.Count));
+	}
+
+	[Fact]
 	public void OptionsAndTheirValuesAreAdministered()
 	{
 		using var database = new KioskDatabase();

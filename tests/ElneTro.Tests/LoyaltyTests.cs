@@ -48,26 +48,27 @@ public class LoyaltyTests
 		try
 		{
 			string card = loyalty.AddCustomer(new Customer { Email = "Anna@Example.com", Firstname = "Anna", Lastname = "Durand", Phone = "0600000000" }).Reference;
-			Customer customer = loyalty.GetCustomer(card);
+			// The kiosk lower-cases the scanned code.
+			Customer customer = loyalty.GetCustomer(card.ToLower());
 			Assert.Equal(("Anna", "anna@example.com", card, 0m), (customer.Firstname, customer.Email, customer.Reference, customer.Fidelity.Balance));
 			Assert.Equal(0, Assert.Single(customer.Fidelity.VoucherList).State);
 			Assert.Null(loyalty.GetCustomer("QD0000000000"));
 
-			// A card payment earns the points sent with it; the reward then becomes available.
+			// A card payment earns one point per whole euro; the reward then becomes available.
 			var cart = CashRegisterTests.NewCart(CashRegisterTests.Line("I1", "Burger", 9.5m, 2));
 			cart.Customer = customer;
 			cart.PaymentType = "cc";
-			Assert.Equal(12m, loyalty.SendTicket(cart, 12).Balance);
+			Assert.Equal(19m, loyalty.SendTicket(cart, cart.LoyaltyUsed).Balance);
 			customer = loyalty.GetCustomer(card);
 			Voucher coffee = Assert.Single(customer.Fidelity.VoucherList);
-			Assert.Equal((12m, "Café offert", 1), (customer.Fidelity.Balance, coffee.Name, coffee.State));
+			Assert.Equal((19m, "Café offert", 1), (customer.Fidelity.Balance, coffee.Name, coffee.State));
 
 			// Redeeming the reward alone spends its points.
 			coffee.IsSelected = true;
 			cart.Customer = customer;
 			cart.PaymentType = "cash";
 			Fidelity fidelity = loyalty.SendTicket(cart);
-			Assert.Equal((2m, 2m), (fidelity.Balance, fidelity.Amount));
+			Assert.Equal((9m, 2m), (fidelity.Balance, fidelity.Amount));
 		}
 		finally
 		{

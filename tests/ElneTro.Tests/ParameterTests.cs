@@ -62,8 +62,11 @@ public class ParameterTests
 	{
 		using var database = new KioskDatabase();
 		LocalConfig config = LocalConfig.Instance;
-		// The install has written config.ini, with the printer it chose.
+		// The install has written config.ini, with the printer, register and HUBOS ids it chose.
 		config.Write("printer", "type", "SAM4S");
+		config.Write("cashregister", "siteId", "S-100");
+		config.Write("cashregister", "pointOfSaleId", "P-1");
+		config.Write("hubos", "terminal", "T-1");
 		try
 		{
 			var service = new ServiceParameter();
@@ -74,6 +77,7 @@ public class ParameterTests
 			settings.TRESTLE_MANAGEMENT = true;
 			settings.STOCK = true;
 			settings.SHOP_NAME = "Chez Paul";
+			(settings.CS_BEC, settings.CS_POS, settings.HUBOS_TERMINAL) = ("S-200", "P-2", "T-2");
 
 			// As the page saves: Update, then Param reloaded and config.ini laid over it.
 			service.Update(settings);
@@ -82,6 +86,7 @@ public class ParameterTests
 			ServiceParameter.Merge(param);
 
 			Assert.Equal(("EPSON", "3", "1", "1", "Chez Paul"), (param.PRINTER_TYPE, param.TER_NUMBER, param.TRESTLE_MANAGEMENT, param.STOCK, param.SHOP_NAME));
+			Assert.Equal(("S-200", "P-2", "T-2"), (param.CS_BEC, param.CS_POS, param.HUBOS_TERMINAL));
 			Assert.Equal(("1", "Chez Paul"), (database.Db.Params.Get("STOCK").Value, database.Db.Params.Get("SHOP_NAME").Value));
 			IniData file = new FileIniDataParser().ReadFile(config.UserFolderRoot + "\\config.ini");
 			Assert.Equal(("EPSON", "3", "1"), (file["printer"]["type"], file["terminal"]["number"], file["general"]["trestle"]));

@@ -74,7 +74,8 @@ namespace ElneTro.UI.Service
                 ProductId = model.Product.Id,
                 MinQuantity = model.MinQuantity,
                 MaxQuantity = model.MaxQuantity,
-                ExtraQuantity = model.ExtraQuantity
+                ExtraQuantity = model.ExtraQuantity,
+                MenuProduct = new List<MenuProduct>()
             };
 
             _db.Menu.Create(entity);

@@ -227,8 +227,9 @@ namespace ElneTro.UI.Service
         }
 
         /// <summary>
-        /// Saves the edited settings in two places. Printer, terminal and trestle values go to the
-        /// local INI file, and everything in the list goes to the database. The INI write is needed
+        /// Saves the edited settings in two places. Printer, terminal, trestle, register site and
+        /// point-of-sale and HUBOS terminal values go to the local INI file, and everything in the
+        /// list goes to the database. The INI write is needed
         /// because GetAllManagement and Merge let the INI override the database. Writing only the
         /// database would leave the old INI value masking the new one on the next read.
         /// </summary>
@@ -340,6 +341,11 @@ namespace ElneTro.UI.Service
             data["general"]["trestle"] = p.TRESTLE_MANAGEMENT ? "1" : "0";
             data["general"]["trestleOnlyOnspot"] = p.TRESTLE_ONLYONSPOT ? "1" : "0";
             data["general"]["trestleBipper"] = p.TRESTLE_BIPPER ? "1" : "0";
+
+            data["cashregister"]["siteId"] = p.CS_BEC;
+            data["cashregister"]["pointOfSaleId"] = p.CS_POS;
+
+            data["hubos"]["terminal"] = p.HUBOS_TERMINAL;
 
             // WriteFile rewrites the whole file from the parsed data, so sections and keys this
             // method does not touch are kept as they were read.

@@ -401,7 +401,8 @@ namespace ElneTro.UI.View.Display.Landscape.Management.ViewParam
 
         /// <summary>
         /// Only the QOODOS service fetches shops, and only when both login and password are filled.
-        /// The credentials are written to the shared Param before the call.
+        /// The credentials and the application's client id and secret are written to the shared
+        /// Param before the call.
         /// </summary>
         private void LoyaltyTextChanged(object sender, RoutedEventArgs e) {
             if(((ComboBoxItem)LoyaltyType.SelectedItem).Content.ToString() == LoyaltyFactory.Name.QOODOS) {
@@ -409,6 +410,8 @@ namespace ElneTro.UI.View.Display.Landscape.Management.ViewParam
                     try {
                         _param.LOYALTY_LOGIN = LoyaltyLogin.Text;
                         _param.LOYALTY_PASSWORD = LoyaltyPassword.Text;
+                        _param.LOYALTY_CLIENT = LoyaltyClient.Text;
+                        _param.LOYALTY_SECRET = LoyaltySecret.Text;
                         var shops = LoyaltyFactory.Get(((ComboBoxItem)LoyaltyType.SelectedItem).Content.ToString()).GetShop(LoyaltyLogin.Text);
                         LoyaltyDeviceId.ItemsSource = shops;
 
