@@ -2,6 +2,7 @@ using ElneTro.UI.ViewControl;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
+using System.Windows.Documents;
 using System.Windows.Media;
 using UniformGrid = System.Windows.Controls.Primitives.UniformGrid;
 namespace ElneTro.UI.View.Front
@@ -277,9 +278,11 @@ namespace ElneTro.UI.View.Front
             background.Stretch = Stretch.Fill;
             customerName.VerticalAlignment = VerticalAlignment.Center;
             var header = Place(new Grid(), background, Row(btnHome, customerName, customerButton, langButton, flagshipPageButton, btnAllergen));
+            header.SetResourceReference(Panel.BackgroundProperty, "headerBackgroundColor");
             Grid.SetColumnSpan(header, 3);
             MainGrid.Children.Add(header);
             LeftMenuContainer.Width = 220;
+            LeftMenuContainer.SetResourceReference(Border.BackgroundProperty, "leftMenuBackgroundColor");
             LeftMenuContainer.Child = LeftMenu;
             Cell(MainGrid, LeftMenuContainer, 1, 0);
             Cell(MainGrid, contentPage, 1, 1);
@@ -296,17 +299,32 @@ namespace ElneTro.UI.View.Front
             Text(compositionStepPrevious, "previous");
             compositionStepNext.Content = compositionStepNextText;
             Place(compositionActions, compositionStepPrevious, compositionStepNext).Visibility = Visibility.Collapsed;
+            allergen.SetResourceReference(BackgroundProperty, "allergenButtonColor");
+            allergen.SetResourceReference(ForegroundProperty, "allergenTextColor");
             Place(btnAllergen, Text(allergen, "allergens")).Visibility = Visibility.Collapsed;
             blockSelectedVoucher.Items.Add(Bound(new TextBlock(), "Name"));
             Place(loyaltyReward, blockSelectedVoucher, Text(loyalty, "loyalty")).Visibility = Visibility.Collapsed;
-            Place(cartTitle, Column(Text(new TextBlock { FontSize = 24 }, "cart"), Bound(new TextBlock(), "Cart.ItemCountFormat")));
+            Place(cartTitle, Column(Heading(Text(new TextBlock { FontSize = 24 }, "cart")), Bound(new TextBlock(), "Cart.ItemCountFormat")));
             CartProduct.SetBinding(ItemsControl.ItemsSourceProperty, "Cart.ProductList");
             CartProduct.ItemTemplate = ItemTemplate(ItemText("NameWithCustom"), ItemText("AmountFormat"), ItemText("DiscountFormat"),
                 ItemButton(RemoveProduct, "-"), ItemText("Quantity"), ItemButton(AddProduct, "+"), ItemButton(EditMenu, "✎"));
             Place(cartContent, CartProduct);
-            Place(cartActions, Bound(new TextBlock { FontSize = 24 }, "Cart.AmountFormat"), Bound(new TextBlock(), "Cart.CustomerDiscountFormat"), Text(order, "order"), Text(cleanCart, "cleanCart"));
-            Place(cartReadOnly, Text(new TextBlock(), "orderInProgress"), Bound(new TextBlock { FontSize = 24 }, "Cart.AmountFormat")).Visibility = Visibility.Hidden;
-            var cartColumn = new Grid { Width = 320, Background = Brushes.White };
+            Place(cartActions, Themed(Bound(new TextBlock { FontSize = 24 }, "Cart.AmountFormat"), ForegroundProperty, "cartPriceTextColor"), Bound(new TextBlock(), "Cart.CustomerDiscountFormat"), Text(order, "order"), Text(cleanCart, "cleanCart"));
+            Place(cartReadOnly, Text(new TextBlock(), "orderInProgress"), Themed(Bound(new TextBlock { FontSize = 24 }, "Cart.AmountFormat"), ForegroundProperty, "cartPriceTextColor")).Visibility = Visibility.Hidden;
+            var cartColumn = new Grid { Width = 320 };
+            cartColumn.SetResourceReference(Panel.BackgroundProperty, "cartBackgroundColor");
+            cartColumn.SetResourceReference(TextElement.ForegroundProperty, "cartTextColor");
+            cartTitle.SetResourceReference(Panel.BackgroundProperty, "cartHeaderBackgroundColor");
+            cartTitle.SetResourceReference(TextElement.ForegroundProperty, "cartTitleColor");
+            CartProduct.SetResourceReference(BackgroundProperty, "cartProductBackgroundColor");
+            CartProduct.SetResourceReference(ForegroundProperty, "cartTextColor");
+            CartProduct.SetResourceReference(BorderBrushProperty, "cartBorderColor");
+            CartProduct.SetResourceReference(BorderThicknessProperty, "topCartBorderThickness");
+            cartActions.SetResourceReference(Panel.BackgroundProperty, "cartTotalBackgroundColor");
+            order.SetResourceReference(BackgroundProperty, "cartConfirmButtonColor");
+            order.SetResourceReference(ForegroundProperty, "cartConfirmTextColor");
+            cleanCart.SetResourceReference(BackgroundProperty, "cartCancelButtonColor");
+            cleanCart.SetResourceReference(ForegroundProperty, "cartCancelTextColor");
             foreach (var height in new[] { GridLength.Auto, GridLength.Auto, new GridLength(1, GridUnitType.Star), GridLength.Auto })
             {
                 cartColumn.RowDefinitions.Add(new RowDefinition { Height = height });
@@ -341,7 +359,7 @@ namespace ElneTro.UI.View.Front
             qrcodegifLight.Visibility = Visibility.Collapsed;
             qrcodegifDark.Visibility = Visibility.Collapsed;
             popupCustomerScanMessage.Visibility = Visibility.Collapsed;
-            Overlay(popupCustomerEmpty, Corner(customerEmptyExit), Logo(logoPopupCustomer), Text(new TextBlock(), "customerScanTitle"), qrcode, qrcodegifLight, qrcodegifDark,
+            Overlay(popupCustomerEmpty, Corner(customerEmptyExit), Logo(logoPopupCustomer), Heading(Text(new TextBlock(), "customerScanTitle")), qrcode, qrcodegifLight, qrcodegifDark,
                 popupCustomerScanMessage, Text(loyaltyCreateAccount, "customerCreate"), Text(customerEmptyClose, "close"));
             // The Tag chooses the keyboard the field opens (CustomerAddKeyboard_MouseDown).
             foreach (var field in new[] { customerLastname, customerFirstname, customerCity })
@@ -372,7 +390,7 @@ namespace ElneTro.UI.View.Front
                 Row(Toggle(customerOptinMobile), Text(new TextBlock(), "customerOptinMobile")),
                 Row(Toggle(customerOptinEmail), Text(new TextBlock(), "customerOptinEmail")),
                 Row(Toggle(customerCGU), Text(cguText, "customerCgu"), Text(cguButton, "customerCguRead")),
-                customerAddKeyboard, Row(Text(customerCancel, "cancel"), Text(customerAdd, "validate")));
+                customerAddKeyboard, Row(Cancel(Text(customerCancel, "cancel")), Confirm(Text(customerAdd, "validate"))));
             WebBrowerTerms.Width = 800;
             WebBrowerTerms.Height = 600;
             Overlay(ModalTerms, WebBrowerTerms, Text(closeTerms, "close"));
@@ -390,9 +408,12 @@ namespace ElneTro.UI.View.Front
             takeAway.Tag = "takeaway";
             bookingButton.Tag = "booking";
             bookingButton.Visibility = Visibility.Collapsed;
+            onSpot.SetResourceReference(ForegroundProperty, "modeTextColor");
+            takeAway.SetResourceReference(ForegroundProperty, "modeTextColor");
+            bookingButton.SetResourceReference(ForegroundProperty, "modeTextColor");
             backgroundModalConsumption.Stretch = Stretch.UniformToFill;
             ImageButton(languageButton, "languageButtonImage", "language");
-            Layer(ModalConsumptionChoice, backgroundModalConsumption, Corner(consumptionExit), Column(Logo(logoModalConsumption), Text(new TextBlock { FontSize = 32 }, "consumptionTitle"),
+            Layer(ModalConsumptionChoice, backgroundModalConsumption, Corner(consumptionExit), Column(Logo(logoModalConsumption), Themed(Heading(Text(new TextBlock { FontSize = 32 }, "consumptionTitle")), ForegroundProperty, "modeTitleColor"),
                 Row(Choice(onSpot, modalConsumptionMode1, "onspot"), Choice(takeAway, modalConsumptionMode2, "takeaway"), Choice(bookingButton, modalConsumptionMode3, "booking")), languageButton));
             langButtonFR.Tag = "fr-FR";
             langButtonEN.Tag = "en-EN";
@@ -421,7 +442,7 @@ namespace ElneTro.UI.View.Front
             Layer(modalMaintenanceVideo, maintenanceVideo, Corner(maintenanceVideoExit));
             ExitCode.Width = 200;
             exitBack.Content = "⌫";
-            Overlay(ModalExit, Text(new TextBlock(), "exitCode"), ExitCode, exitPad, Row(exitBack, Text(exitClose, "close"), Text(exitConfirm, "validate")));
+            Overlay(ModalExit, Text(new TextBlock(), "exitCode"), ExitCode, exitPad, Row(exitBack, Text(exitClose, "close"), Confirm(Text(exitConfirm, "validate"))));
 
             // Product popups
             var groupedProductClose = NewButton(GroupedProductClose_Click);
@@ -442,26 +463,26 @@ namespace ElneTro.UI.View.Front
             Place(linkedProduct, Text(textblockSuggestion, "suggestionTitle"), linkedProductList).Visibility = Visibility.Collapsed;
             compositionGroupedProductList.ItemTemplate = ItemTemplate(ItemButton(AddToCart, null, "Name"));
             Place(compositionGroupedProduct, compositionGroupedProductList).Visibility = Visibility.Collapsed;
-            Overlay(popupMenuConfirm, menuConfirmTitle, Text(menuConfirmInfo, "menuConfirmInfo"), productConfirmList, linkedProduct, compositionGroupedProduct,
-                Row(Text(menuCancelButton, "cancel"), Text(menuAddToCartButton, "addToCart")));
+            Overlay(popupMenuConfirm, Heading(menuConfirmTitle), Text(menuConfirmInfo, "menuConfirmInfo"), productConfirmList, linkedProduct, compositionGroupedProduct,
+                Row(Cancel(Text(menuCancelButton, "cancel")), Confirm(Text(menuAddToCartButton, "addToCart"))));
             groupedProductList.ItemTemplate = ItemTemplate(ItemButton(AddToCart, null, "Name"), ItemText("PriceFormat"));
             groupedProductScrollViewer.Content = groupedProductList;
-            Overlay(popupGroupedProduct, groupedProductName, groupedProductScrollViewer, Text(groupedProductClose, "close"));
+            Overlay(popupGroupedProduct, Heading(groupedProductName), groupedProductScrollViewer, Text(groupedProductClose, "close"));
             replacementDefault.ItemTemplate = ItemTemplate(ItemButton(AddToCart, null, "Name"), ItemText("PriceFormat"));
             replacementList.ItemTemplate = replacementDefault.ItemTemplate;
             replacementScrollViewer.HorizontalScrollBarVisibility = ScrollBarVisibility.Auto;
             replacementScrollViewer.Content = Row(replacementDefault, replacementList);
-            Overlay(popupReplacement, Text(new TextBlock(), "replacementTitle"), replacementScrollViewer, Text(replacementClose, "close"));
+            Overlay(popupReplacement, Heading(Text(new TextBlock(), "replacementTitle")), replacementScrollViewer, Text(replacementClose, "close"));
             customWarning.Foreground = Brushes.Red;
             customWarning.Visibility = Visibility.Collapsed;
             var customValues = new FrameworkElementFactory(typeof(ItemsControl));
             customValues.SetBinding(ItemsControl.ItemsSourceProperty, new Binding("CustomValueList"));
             customValues.SetValue(ItemsControl.ItemTemplateProperty, ItemTemplate(ItemButton(CustomButtonChoose_Click, null, "Name"), ItemText("PriceExtra"), ItemMark("Selected")));
             customContent.ItemTemplate = ItemTemplate(ItemText("Name"), customValues);
-            Overlay(popupCustom, Text(new TextBlock(), "customTitle"), customWarning, customContent, Row(Text(customClose, "close"), Text(customConfirm, "validate")));
+            Overlay(popupCustom, Heading(Text(new TextBlock(), "customTitle")), customWarning, customContent, Row(Text(customClose, "close"), Confirm(Text(customConfirm, "validate"))));
             suggestionCancel.Tag = "suggestionCancel";
             suggestionList.ItemTemplate = ItemTemplate(ItemText("Name"), ItemText("PriceFormat"), ItemButton(AddSuggestion, "+"));
-            Overlay(popupSuggestion, Text(new TextBlock(), "suggestionTitle"), suggestionList, Text(suggestionCancel, "noThanks"));
+            Overlay(popupSuggestion, Heading(Text(new TextBlock(), "suggestionTitle")), suggestionList, Text(suggestionCancel, "noThanks"));
             var allergenList = new FrameworkElementFactory(typeof(ItemsControl));
             allergenList.SetBinding(ItemsControl.ItemsSourceProperty, new Binding("AllergenList"));
             allergenList.SetValue(ItemsControl.ItemTemplateProperty, ItemTemplate(ItemText("Name")));
@@ -469,7 +490,7 @@ namespace ElneTro.UI.View.Front
             Overlay(popupAllergen, Text(new TextBlock(), "allergens"), new ScrollViewer { Content = allergenContent, MaxHeight = 900 }, Text(allergenClose, "close"));
             popupDescProduct.ItemTemplate = ItemTemplate(ItemText("Name"), ItemText("PriceFormat"));
             description.TextWrapping = TextWrapping.Wrap;
-            Overlay(popupDesc, popupDescProduct, description, Text(PopupDescButtonAddToCart, "addToCart"), Text(descClose, "close"));
+            Overlay(popupDesc, popupDescProduct, description, Confirm(Text(PopupDescButtonAddToCart, "addToCart")), Text(descClose, "close"));
             webBrowser.Width = 800;
             webBrowser.Height = 600;
             Overlay(popupDescHtml, descProductHtml, webBrowser, Text(descHtmlClose, "close"));
@@ -491,8 +512,10 @@ namespace ElneTro.UI.View.Front
             LoadingMessageError.Visibility = Visibility.Hidden;
             BackToPaymentMessage.Visibility = Visibility.Hidden;
             Overlay(ModalPaymentPending, Logo(imgLogoBig2), imgPaymentInProgress, Text(LoadingMessage, "paymentPending"), Text(LoadingMessageError, "paymentError"), Text(BackToPaymentMessage, "backToPayment"));
-            Overlay(ModalPayment, Logo(imgLogoBig1), Text(new TextBlock { FontSize = 32 }, "paymentTitle"),
-                Row(Choice(btnPaymentTerminal, imgPaymentCC1, "paymentCard"), Choice(btnPaymentCash, imgPaymentM, "paymentCash")), Text(paymentClose, "cancel"));
+            var paymentCard = Overlay(ModalPayment, Logo(imgLogoBig1), Themed(Heading(Text(new TextBlock { FontSize = 32 }, "paymentTitle")), ForegroundProperty, "paymentTitleColor"),
+                Row(Choice(btnPaymentTerminal, imgPaymentCC1, "paymentCard"), Choice(btnPaymentCash, imgPaymentM, "paymentCash")), Cancel(Text(paymentClose, "cancel")));
+            paymentCard.SetResourceReference(Border.BackgroundProperty, "paymentBackgroundColor");
+            paymentCard.SetResourceReference(TextElement.ForegroundProperty, "paymentTextColor");
 
             // Delivery
             var deliveryClose = NewButton(DeliveryClose);
@@ -513,13 +536,13 @@ namespace ElneTro.UI.View.Front
             var day = ItemButton(DeliveryDay_Click, null, "Number");
             day.SetBinding(IsEnabledProperty, new Binding("Available"));
             DeliveryChoice.ItemTemplate = ItemTemplate(ItemText("Name"), day, ItemText("MonthShortName"));
-            Overlay(ModalDelivery, Logo(imgDeliveryLogo), Text(new TextBlock(), "deliveryTitle"), Row(weekPrevious, Bound(new TextBlock(), "Cart.DeliveryWeek.MonthName"), weekNext),
-                DeliveryChoice, Bound(new TextBlock(), "Cart.DeliverySelectedString"), Row(Text(deliveryClose, "cancel"), Text(deliveryConfirm, "validate")));
-            Overlay(ModalTimePicker, Text(new TextBlock(), "deliveryHour"), deliveryTimePicker, Row(Text(timePickerCancel, "cancel"), Text(timePickerConfirm, "validate")));
+            Overlay(ModalDelivery, Logo(imgDeliveryLogo), Heading(Text(new TextBlock(), "deliveryTitle")), Row(weekPrevious, Bound(new TextBlock(), "Cart.DeliveryWeek.MonthName"), weekNext),
+                DeliveryChoice, Bound(new TextBlock(), "Cart.DeliverySelectedString"), Row(Cancel(Text(deliveryClose, "cancel")), Confirm(Text(deliveryConfirm, "validate"))));
+            Overlay(ModalTimePicker, Text(new TextBlock(), "deliveryHour"), deliveryTimePicker, Row(Cancel(Text(timePickerCancel, "cancel")), Confirm(Text(timePickerConfirm, "validate"))));
             Overlay(ModalDeliveryContact, Logo(imgDeliveryContactLogo),
                 Field(deliveryNameTitle, "deliveryName", deliveryNameBorder, deliveryContactName, deliveryNameError), Text(deliveryNameWarning, "deliveryNameWarning"),
                 Field(deliveryPhoneTitle, "deliveryPhone", deliveryPhoneBorder, deliveryContactPhone, deliveryPhoneError), Text(deliveryPhoneWarning, "deliveryPhoneWarning"),
-                keyboard, Row(Text(deliveryContactClose, "cancel"), Text(deliveryContactConfirm, "validate")));
+                keyboard, Row(Cancel(Text(deliveryContactClose, "cancel")), Confirm(Text(deliveryContactConfirm, "validate"))));
 
             // Table number
             var trestleClose = NewButton(Trestle_Close);
@@ -532,7 +555,7 @@ namespace ElneTro.UI.View.Front
             var trestleConfirm = NewButton(Trestle_Confirm);
             TrestleWrite.FontSize = 48;
             trestleBack.Content = "⌫";
-            Overlay(ModalBasicTrestle, Logo(imgLogoBig5), TextBlock_TrestleText1, TrestleWrite, trestlePad, Row(trestleBack, Text(trestleClose, "cancel"), Text(trestleConfirm, "validate")));
+            Overlay(ModalBasicTrestle, Logo(imgLogoBig5), TextBlock_TrestleText1, TrestleWrite, trestlePad, Row(trestleBack, Cancel(Text(trestleClose, "cancel")), Confirm(Text(trestleConfirm, "validate"))));
 
             // Fetch later and cart cleaning
             var fetchLaterClose = NewButton(FetchLater_Close);
@@ -541,8 +564,8 @@ namespace ElneTro.UI.View.Front
             var cleanCartCancel = NewButton(CleanCartCancel);
             fetchLaterList.SetBinding(ItemsControl.ItemsSourceProperty, "Cart.ProductList");
             fetchLaterList.ItemTemplate = ItemTemplate(ItemButton(BtnClick_FetchLater, null, "NameWithCustom"), ItemMark("IsFetchedLater"));
-            Overlay(ModalFetchLater, Logo(imgLogoBig6), Text(new TextBlock(), "fetchLaterTitle"), fetchLaterList, Row(Text(fetchLaterClose, "cancel"), Text(fetchLaterConfirm, "validate")));
-            Overlay(popupCartCleanConfirm, Text(new TextBlock(), "cleanCartConfirm"), Row(Text(cleanCartConfirm, "yes"), Text(cleanCartCancel, "no")));
+            Overlay(ModalFetchLater, Logo(imgLogoBig6), Heading(Text(new TextBlock(), "fetchLaterTitle")), fetchLaterList, Row(Cancel(Text(fetchLaterClose, "cancel")), Confirm(Text(fetchLaterConfirm, "validate"))));
+            Overlay(popupCartCleanConfirm, Text(new TextBlock(), "cleanCartConfirm"), Row(Confirm(Text(cleanCartConfirm, "yes")), Cancel(Text(cleanCartCancel, "no"))));
 
             // Fidelity
             var usePoolConfirm = NewButton(FidelityUsePool_Confirm);
@@ -554,7 +577,7 @@ namespace ElneTro.UI.View.Front
             var fidelityConfirm = NewButton(ModalFidelityConfirm);
             contentFidelity.NavigationUIVisibility = System.Windows.Navigation.NavigationUIVisibility.Hidden;
             Overlay(modalFidelity, contentFidelity);
-            FidelityPool.Child = Row(Toggle(fidelityUsePool), Text(new TextBlock(), "fidelityUsePool"), Text(usePoolConfirm, "yes"), Text(usePoolCancel, "no"));
+            FidelityPool.Child = Row(Toggle(fidelityUsePool), Text(new TextBlock(), "fidelityUsePool"), Confirm(Text(usePoolConfirm, "yes")), Cancel(Text(usePoolCancel, "no")));
             cashbackAmountUsed.Width = 120;
             cashbackAmountUsed.Name = nameof(cashbackAmountUsed);
             Place(FidelityUsePoolPanel, cashbackAmountUsed, cashbackAmountLeft, fidelityPoolKeyboard).Visibility = Visibility.Collapsed;
@@ -563,7 +586,7 @@ namespace ElneTro.UI.View.Front
             loyaltyRulesBrowser.Height = 400;
             Place(loyaltyRules, loyaltyRulesBrowser, Text(loyaltyRulesDown, "loyaltyRules")).Visibility = Visibility.Collapsed;
             Overlay(ModalFidelity, modalFidelityText, fidelityPoolAmount, FidelityPool, FidelityUsePoolPanel, rules, loyaltyRules,
-                Row(Text(fidelityCancel, "cancel"), Text(fidelityConfirm, "validate")));
+                Row(Cancel(Text(fidelityCancel, "cancel")), Confirm(Text(fidelityConfirm, "validate"))));
 
             // Bottom to top: the account page under the popups it opens, the checkout steps, the
             // customer's card, the start screen and its language, the idle screens, the staff exit.
@@ -640,6 +663,41 @@ namespace ElneTro.UI.View.Front
             element.SetResourceReference(element is TextBlock ? TextBlock.TextProperty : ContentControl.ContentProperty, key);
             element.Margin = new Thickness(4);
             return element;
+        }
+
+        /// <summary>
+        /// Takes the property from the theme's key (a resource SetCustomDesign lays), and follows it.
+        /// </summary>
+        private static T Themed<T>(T element, DependencyProperty property, string key) where T : FrameworkElement
+        {
+            element.SetResourceReference(property, key);
+            return element;
+        }
+
+        /// <summary>
+        /// A title, in the theme's title font.
+        /// </summary>
+        private static TextBlock Heading(TextBlock text)
+        {
+            return Themed(text, TextBlock.FontFamilyProperty, "fontFamilyTitle");
+        }
+
+        /// <summary>
+        /// A popup's confirming button, in the theme's confirm colours.
+        /// </summary>
+        private static Button Confirm(Button button)
+        {
+            button.SetResourceReference(BackgroundProperty, "confirmButtonColor");
+            return Themed(button, ForegroundProperty, "popup1TextColor");
+        }
+
+        /// <summary>
+        /// A popup's cancelling button, in the theme's cancel colours.
+        /// </summary>
+        private static Button Cancel(Button button)
+        {
+            button.SetResourceReference(BackgroundProperty, "cancelButtonColor");
+            return Themed(button, ForegroundProperty, "popup2TextColor");
         }
 
         /// <summary>
@@ -721,7 +779,7 @@ namespace ElneTro.UI.View.Front
         {
             border.Child = input;
             border.BorderThickness = new Thickness(1);
-            border.BorderBrush = Brushes.Gray;
+            border.SetResourceReference(Border.BorderBrushProperty, "defaultBorderColor");
             border.MinWidth = 120;
             input.MinHeight = 40;
             warning.Height = 24;
@@ -737,21 +795,24 @@ namespace ElneTro.UI.View.Front
         }
 
         /// <summary>
-        /// A popup or modal: a dimmed layer over the window with its content on a plain card,
-        /// hidden until the code shows it.
+        /// A popup or modal: a dimmed layer over the window with its content on a card in the
+        /// theme's popup colours, hidden until the code shows it. Returns the card.
         /// </summary>
-        private static void Overlay(Grid overlay, params UIElement[] children)
+        private static Border Overlay(Grid overlay, params UIElement[] children)
         {
             overlay.Background = new SolidColorBrush(Color.FromArgb(0xAA, 0, 0, 0));
             overlay.Visibility = Visibility.Hidden;
-            overlay.Children.Add(new Border
+            var card = new Border
             {
-                Background = Brushes.White,
                 Padding = new Thickness(24),
                 HorizontalAlignment = HorizontalAlignment.Center,
                 VerticalAlignment = VerticalAlignment.Center,
                 Child = Column(children)
-            });
+            };
+            card.SetResourceReference(Border.BackgroundProperty, "popupBackgroundColor");
+            card.SetResourceReference(TextElement.ForegroundProperty, "regularTextColor");
+            overlay.Children.Add(card);
+            return card;
         }
 
         /// <summary>
@@ -759,7 +820,8 @@ namespace ElneTro.UI.View.Front
         /// </summary>
         private static void Layer(Grid layer, params UIElement[] children)
         {
-            Place(layer, children).Background = Brushes.White;
+            Place(layer, children).SetResourceReference(Panel.BackgroundProperty, "defaultBackgroundColor");
+            layer.SetResourceReference(TextElement.ForegroundProperty, "regularTextColor");
             layer.Visibility = Visibility.Hidden;
         }
 
@@ -768,7 +830,8 @@ namespace ElneTro.UI.View.Front
         /// </summary>
         private static StackPanel Card(StackPanel panel)
         {
-            panel.Background = Brushes.White;
+            panel.SetResourceReference(Panel.BackgroundProperty, "popupBackgroundColor");
+            panel.SetResourceReference(TextElement.ForegroundProperty, "regularTextColor");
             panel.HorizontalAlignment = HorizontalAlignment.Center;
             panel.VerticalAlignment = VerticalAlignment.Center;
             panel.Visibility = Visibility.Hidden;
