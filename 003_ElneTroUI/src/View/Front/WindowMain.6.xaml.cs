@@ -271,6 +271,7 @@ namespace ElneTro.UI.View.Front
             flagshipPageButton.Click += FlagshipPageButton_Click;
             var stockAlertClose = NewButton(StockAlertButtonClose_Click);
             ImageButton(btnHome, "logoImage", "home").Loaded += ImgLogo_Loaded;
+            btnHome.SetResourceReference(ForegroundProperty, "homeTextColor");
             ImageButton(customerButton, "customerImage", "myAccount").Loaded += ImgCustomer_Loaded;
             ImageButton(langButton, "langImage", "language");
             ImageButton(flagshipPageButton, "flagshipPageImage", "flagship").Loaded += ImgFlagshipPage_Loaded;
