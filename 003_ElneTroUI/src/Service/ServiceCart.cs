@@ -23,8 +23,7 @@ namespace ElneTro.UI.Service
 
             _db.Cart.Add(cartDAO);
 
-            // The Id is copied right after Add; whether it is already filled depends on the data
-            // manager's Add.
+            // The Id is copied right after Add, which fills it.
             model.Id = cartDAO.Id;
 
             return model;

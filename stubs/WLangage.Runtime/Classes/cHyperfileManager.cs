@@ -2,10 +2,11 @@
  * Part of the WLangage runtime stand-in (see LiaisonInstance.cs): the runtime class
  * cHyperfileManager, which the real runtime connects to an HFSQL server with. Here it opens a local
  * SQLite database (Microsoft.Data.Sqlite) named from the host and database name, one per process
- * as the runtime's static cHFSQL member is, runs each statement there and answers in the runtime's
+ * as the runtime's static cHFSQL member is, for a server on this machine only (localhost or
+ * 127.0.0.1), runs each statement there and answers in the runtime's
  * JSON shape: codeResultat 0 and a record set of the real rows, or the engine's code and message.
- * Only the server's own syntax is turned into SQLite's: GETDATE(), AUTO_INCREMENT and backslash
- * escapes in quoted text.
+ * Only the server's own syntax is turned into SQLite's: GETDATE(), AUTO_INCREMENT, LAST_INSERT_ID()
+ * and backslash escapes in quoted text.
  */
 using System;
 using System.Globalization;
@@ -26,6 +27,7 @@ namespace WLangage.Runtime.Classes
 
 		public bool Net_connecterBase(ref string login, ref string password, ref string host, ref string database, ref int port)
 		{
+			if (host != "localhost" && host != "127.0.0.1") { return false; }
 			lock (_sync)
 			{
 				var folder = Path.Combine(Path.GetTempPath(), "hfsql-standin");
@@ -53,9 +55,10 @@ namespace WLangage.Runtime.Classes
 					if (_connection == null) { throw new InvalidOperationException("No database is connected."); }
 					using var command = _connection.CreateCommand();
 					// GETDATE() is the server's clock, read back as a field named expr1; AUTO_INCREMENT
-					// is SQLite's AUTOINCREMENT.
+					// is SQLite's AUTOINCREMENT and LAST_INSERT_ID() its last_insert_rowid().
 					command.CommandText = Regex.Replace(Literals(sql), @"SELECT\s+GETDATE\(\)", "SELECT strftime('%Y%m%d%H%M%S', 'now', 'localtime') AS expr1", RegexOptions.IgnoreCase);
 					command.CommandText = Regex.Replace(command.CommandText, @"\bAUTO_INCREMENT\b", "AUTOINCREMENT", RegexOptions.IgnoreCase);
+					command.CommandText = Regex.Replace(command.CommandText, @"\bLAST_INSERT_ID\(\)", "last_insert_rowid()", RegexOptions.IgnoreCase);
 					using var reader = command.ExecuteReader();
 					var records = new JsonObject();
 					var table = "";

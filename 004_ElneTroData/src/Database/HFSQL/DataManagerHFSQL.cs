@@ -122,7 +122,7 @@ namespace ElneTro.Data.Database.HFSQL
         /// <inheritdoc />
         public override void UpgradeDatabase()
         {
-            string[] files = Directory.GetFiles(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Database", "HFSQL", "Script", "Update"));
+            string[] files = Directory.GetFiles(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Database", "HFSQL", "Script", "Update")).OrderBy(f => new Version(Path.GetFileNameWithoutExtension(f))).ToArray();
             foreach (string file in files)
             {
                 string script = File.ReadAllText(file);

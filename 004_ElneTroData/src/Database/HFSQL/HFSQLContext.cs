@@ -85,6 +85,16 @@ namespace ElneTro.Data.Database.HFSQL
         }
 
         /// <summary>
+        /// Runs an INSERT and returns the automatic id the server gave the new row.
+        /// </summary>
+        public int Insert(string query)
+        {
+            ResultOrError(query);
+            dynamic data = FirstOrDefault("SELECT LAST_INSERT_ID() AS Id");
+            return Convert.ToInt32(data.id);
+        }
+
+        /// <summary>
         /// Returns null when the query yields no rows.
         /// </summary>
         public object FirstOrDefault(string query)

@@ -95,10 +95,8 @@ namespace ElneTro.Data.Database.MicrosoftDatabase
         {
             if (Directory.Exists(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Database", "MicrosoftDatabase", "Script", "Update")))
             {
-                // Directory.GetFiles gives no guaranteed order, so scripts run in whatever order
-                // the file system returns; a script must not depend on another from this folder
-                // having run first.
-                var files = Directory.GetFiles(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Database", "MicrosoftDatabase", "Script", "Update"));
+                // The scripts run oldest first, by the version their file name holds.
+                var files = Directory.GetFiles(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Database", "MicrosoftDatabase", "Script", "Update")).OrderBy(f => new Version(Path.GetFileNameWithoutExtension(f)));
 
                 foreach (var file in files)
                 {

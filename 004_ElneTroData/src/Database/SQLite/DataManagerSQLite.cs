@@ -91,7 +91,7 @@ namespace ElneTro.Data.Database.SQLite
         public override void UpgradeDatabase()
         {
             // execution des fichiers de mise a jour
-            foreach (string file in Directory.GetFiles(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Database", "SQLite", "Script", "Update")))
+            foreach (string file in Directory.GetFiles(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Database", "SQLite", "Script", "Update")).OrderBy(f => new Version(Path.GetFileNameWithoutExtension(f))))
             {
                 string content = File.ReadAllText(file);
                 var f = new FileInfo(file);

@@ -21,7 +21,7 @@ namespace ElneTro.Data.Database.HFSQL.Query
             string query = $"INSERT INTO BorneCart (CreatedAt, Reference, PaymentType, Amount, ConsumptionType, State, CartContent, " +
                 $"PaymentInfo) VALUES ('{cart.CreatedAt.ToString("yyyyMMddHHmmss")}', '{Escape(cart.Reference)}', '{Escape(cart.PaymentType)}', {SqlValue(cart.Amount)}, '{Escape(cart.ConsumptionType)}', " +
                 $"{cart.State}, '{Escape(cart.CartContent)}', '{Escape(cart.PaymentInfo)}')";
-            _ctx.Execute(query);
+            cart.Id = _ctx.Insert(query);
         }
 
         /// <inheritdoc />
@@ -49,7 +49,7 @@ namespace ElneTro.Data.Database.HFSQL.Query
 
         private static string Escape(object value)
         {
-            return value?.ToString()?.Replace("'", "''");
+            return value?.ToString()?.Replace("\\", "\\\\").Replace("'", "''");
         }
     }
 }

@@ -192,7 +192,7 @@ namespace ElneTro.Data.Database.HFSQL.Query
             string request = $"INSERT INTO BorneCategory (Name, State, Reference, Position, CreatedAt, UpdatedAt, CategoryParentId, HourStart, HourEnd) " +
                              $"VALUES ('{EscapeLiteral(model.Name)}', {model.State}, '{EscapeLiteral(model.Reference)}', '{model.Position}', '{model.CreatedAt:yyyyMMddHHmmss}', '{model.UpdatedAt:yyyyMMddHHmmss}', " +
                              $"{SqlValue(model.CategoryParentId)}, '{model.HourStart?.ToString("yyyyMMddHHmmss")}', '{model.HourEnd?.ToString("yyyyMMddHHmmss")}')";
-            _ctx.Execute(request);
+            model.Id = _ctx.Insert(request);
         }
 
         public void Update(DAO.Category model)

@@ -64,7 +64,7 @@ namespace ElneTro.Data.Database.HFSQL.Query
 
             string sql = $"INSERT INTO BorneCustom (Name, Type, State, Required) " + $"VALUES ('{model.Name?.Replace("'", "\\'")}', {model.Type}, {model.State}, {model.Required})";
 
-            _ctx.Execute(sql);
+            model.Id = _ctx.Insert(sql);
         }
 
         /* DELETE */

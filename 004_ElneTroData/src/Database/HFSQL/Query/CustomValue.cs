@@ -62,7 +62,7 @@ namespace ElneTro.Data.Database.HFSQL.Query
 
             string sql = $"INSERT INTO BorneCustomValue (Name, Description, PriceExtra, CustomId) " + $"VALUES ('{model.Name?.Replace("'", "\\'")}', '{model.Description?.Replace("'", "\\'")}', {SqlValue(model.PriceExtra)}, {model.CustomId})";
 
-            _ctx.Execute(sql);
+            model.Id = _ctx.Insert(sql);
         }
 
         /* UPDATE */

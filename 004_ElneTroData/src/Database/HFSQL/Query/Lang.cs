@@ -92,7 +92,7 @@ namespace ElneTro.Data.Database.HFSQL.Query
 
             string sql = $"INSERT INTO BorneLang (ISO, EntityType, EntityId, Name, [Value]) " + $"VALUES ('{model.ISO?.Replace("'", "\\'")}', {model.EntityType}, {model.EntityId}, '{model.Name?.Replace("'", "\\'")}', '{model.Value?.Replace("'", "\\'")}')";
 
-            _ctx.Execute(sql);
+            model.Id = _ctx.Insert(sql);
         }
     }
 }

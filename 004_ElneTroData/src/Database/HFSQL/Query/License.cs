@@ -18,12 +18,12 @@ namespace ElneTro.Data.Database.HFSQL.Query
         }
 
         /// <summary>
-        /// Doubles every single quote so a value can sit inside a quoted SQL literal, e.g. O'Brien
-        /// becomes O''Brien; null stays null and is concatenated as an empty string.
+        /// Doubles every backslash and single quote so a value can sit inside a quoted SQL literal,
+        /// e.g. O'Brien becomes O''Brien; null stays null and is concatenated as an empty string.
         /// </summary>
         private static string Escape(string value)
         {
-            return value?.Replace("'", "''");
+            return value?.Replace("\\", "\\\\").Replace("'", "''");
         }
 
         public DAO.License Get(string reference)

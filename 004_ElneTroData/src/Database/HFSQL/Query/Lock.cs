@@ -18,7 +18,7 @@ namespace ElneTro.Data.Database.HFSQL.Query
 
         private static string Escape(string value)
         {
-            return value?.Replace("'", "''");
+            return value?.Replace("\\", "\\\\").Replace("'", "''");
         }
 
         /// <summary>
@@ -49,7 +49,7 @@ namespace ElneTro.Data.Database.HFSQL.Query
             // Id is left for the database to assign; CreatedAt uses the same yyyyMMddHHmmss text
             // as the other dates.
             string str = "INSERT INTO BorneLock (CreatedAt, [Key], [Value], LifeTime) " + $"VALUES ('" + model.CreatedAt.ToString("yyyyMMddHHmmss") + "', " + $"'{Escape(model.Key)}', '{Escape(model.Value)}', {SqlValue(model.LifeTime)})";
-            _ctx.Execute(str);
+            model.Id = _ctx.Insert(str);
         }
 
         public void Update(DAO.Lock model)

@@ -19,7 +19,7 @@ namespace ElneTro.Data.Database.HFSQL.Query
 
         private static string Escape(string value)
         {
-            return value?.Replace("'", "''");
+            return value?.Replace("\\", "\\\\").Replace("'", "''");
         }
 
         public List<DAO.Menu> GetByProduct(int productId)
@@ -53,7 +53,7 @@ namespace ElneTro.Data.Database.HFSQL.Query
             // The quantity values are written inside quotes while Position and ProductId are not;
             // column order must match the VALUES list exactly.
             string str = $"INSERT INTO BorneMenu (Title, Position, MaxQuantity, MinQuantity, ExtraQuantity, ExcludeFromComposition, ProductId, JsonCondition, Filter) " + $"VALUES ('{Escape(model.Title)}', {model.Position}, '{model.MaxQuantity}', '{model.MinQuantity}', '{model.ExtraQuantity}', {SqlValue(model.ExcludeFromComposition)}, {model.ProductId}, " + $"'{Escape(model.JsonCondition)}', {SqlValue(model.Filter)})";
-            _ctx.Execute(str);
+            model.Id = _ctx.Insert(str);
         }
 
         public void Update(DAO.Menu model)

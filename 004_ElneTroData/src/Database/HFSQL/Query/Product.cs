@@ -251,7 +251,7 @@ namespace ElneTro.Data.Database.HFSQL.Query
                     $"{SqlValue(model.FetchLater)}, {SqlValue(model.TakeAwayPrice)}, '{EscapeLiteral(model.Resume)}', '{model.MinExtraQuantity}', {SqlValue(model.IsFlagship)}, " +
                     $"'{model.HourStart:yyyyMMddHHmmss}', '{model.HourEnd:yyyyMMddHHmmss}', {SqlValue(model.IsRestricted)})";
 
-            _ctx.Execute(sqlquery);
+            model.Id = _ctx.Insert(sqlquery);
         }
 
         public void CreateProductCategory(int productId, int categoryId)
