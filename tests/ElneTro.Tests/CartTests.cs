@@ -66,6 +66,23 @@ public class CartTests
 		Assert.Equal(new[] { "La salade basque" }, cart.StockControl().Select(p => p.Name));
 	}
 
+	[Fact]
+	public void AnOrderStoredOnHfsqlIsCompletedByItsId()
+	{
+		using var database = new KioskDatabase(hfsql: true);
+		var cart = NewCart();
+		cart.BarCode = "0042";
+		cart.PaymentInfo["card"] = "VISA \\ \"1\"";
+		var service = new ServiceCart();
+
+		service.Add(cart);
+		service.Update(cart, 1);
+
+		var stored = database.Db.Cart.Get(cart.Id);
+		Assert.Equal((1, "0042"), (stored.State, stored.Reference));
+		Assert.Equal(cart.PaymentInfo, Newtonsoft.Json.JsonConvert.DeserializeObject<Dictionary<string, string>>(stored.PaymentInfo));
+	}
+
 	private static Product Line(string reference, decimal price, int quantity = 1) =>
 		new Product { Id = reference.GetHashCode(), Reference = reference, Name = reference, Price = price, Quantity = quantity };
 

@@ -62,6 +62,19 @@ public class CatalogueTests
 	}
 
 	[Fact]
+	public void ANewProductOnHfsqlIsLinkedToItsCategory()
+	{
+		using var database = new KioskDatabase(hfsql: true);
+		Category drinks = new ServiceCategory().Add(new Category { Name = "Boissons", State = 1 });
+		var products = new ServiceProduct();
+
+		Product product = products.Add(NewProduct("P1", drinks));
+
+		// The HFSQL product read leaves its links out: read them as ServiceProduct.Update does.
+		Assert.Equal(new[] { drinks.Id }, database.Db.Product.GetProductCategoryList(product.Id).Select(pc => pc.CategoryId));
+	}
+
+	[Fact]
 	public void TheListsFilterSortAndSwitchInBulk()
 	{
 		using var database = new KioskDatabase();

@@ -113,7 +113,7 @@ public abstract class DataJobTests : IDisposable
 	}
 
 	[Fact]
-	public void UpgradeRunsTheScriptsNewerThanTheDatabaseAndStampsTheVersion()
+	public void UpgradeRunsTheScriptsNewerThanTheDatabaseOldestFirstAndStampsTheVersion()
 	{
 		IDataManager db = Install(false);
 		db.UpgradeDatabase();
@@ -122,8 +122,12 @@ public abstract class DataJobTests : IDisposable
 		var folder = Path.Combine(AppContext.BaseDirectory, "Database", Folder, "Script", "Update");
 		var newer = Path.Combine(folder, "1.5.0.sql");
 		var older = Path.Combine(folder, "0.9.0.sql");
+		// Each later script only finds the row the one before it left: 10.0 must follow 2.0.0.
+		var later = new[] { Path.Combine(folder, "2.0.0.sql"), Path.Combine(folder, "10.0.sql") };
 		File.WriteAllText(newer, $"INSERT INTO {Prefix}Lang (ISO, EntityType, EntityId, Name, Value) VALUES ('fr', 1, 1, 'Name', 'newer');");
 		File.WriteAllText(older, $"INSERT INTO {Prefix}Lang (ISO, EntityType, EntityId, Name, Value) VALUES ('fr', 1, 1, 'Name', 'older');");
+		File.WriteAllText(later[0], $"UPDATE {Prefix}Lang SET Value = '2.0.0' WHERE Value = 'newer';");
+		File.WriteAllText(later[1], $"UPDATE {Prefix}Lang SET Value = '10.0' WHERE Value = '2.0.0';");
 		try
 		{
 			// A newer program on the same database.
@@ -134,9 +138,10 @@ public abstract class DataJobTests : IDisposable
 		{
 			File.Delete(newer);
 			File.Delete(older);
+			Array.ForEach(later, File.Delete);
 		}
 
-		Assert.Equal(new[] { "newer" }, db.Lang.Get().Select(l => l.Value));
+		Assert.Equal(new[] { "10.0" }, db.Lang.Get().Select(l => l.Value));
 		Assert.Equal("2.0.0", Create("2.0.0").GetDatabaseVersion());
 	}
 
