@@ -6,10 +6,11 @@ using Microsoft.Data.Sqlite;
 namespace ElneTro.Tests;
 
 /// <summary>
-/// A new SQLite (or, through the runtime stand-in, HFSQL) database made by the data layer's own install steps (Init, ImportData and, for
-/// the demo catalogue, LoadDemo) and set as the program's database, on a machine whose config.ini
-/// is empty. The program's singletons (DataManagerFactory, LocalConfig, Param) follow it, so the
-/// tests that use it run in the "Database" collection, one at a time.
+/// A new SQLite (or, through the runtime stand-in, HFSQL) database made by the data layer's own
+/// install steps (Init, ImportData and, for the demo catalogue, LoadDemo) and set as the program's
+/// database, on a machine whose config.ini is empty. The program's singletons (DataManagerFactory,
+/// LocalConfig, Param) follow it, so the tests that use it run in the "Database" collection, one
+/// at a time.
 /// </summary>
 public sealed class KioskDatabase : IDisposable
 {
