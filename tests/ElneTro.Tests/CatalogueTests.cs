@@ -1,3 +1,4 @@
+using ElneTro.Data;
 using ElneTro.UI.Service;
 using ElneTro.UI.ViewModel;
 using Newtonsoft.Json;
@@ -72,6 +73,52 @@ public class CatalogueTests
 
 		// The HFSQL product read leaves its links out: read them as ServiceProduct.Update does.
 		Assert.Equal(new[] { drinks.Id }, database.Db.Product.GetProductCategoryList(product.Id).Select(pc => pc.CategoryId));
+	}
+
+	[Fact]
+	public void TheProductFormAndItsListsWorkOnHfsql()
+	{
+		using var database = new KioskDatabase(hfsql: true);
+		Category drinks = new ServiceCategory().Add(new Category { Name = "Boissons", State = 1 });
+		var products = new ServiceProduct();
+		Product cola = products.Add(NewProduct("P1"));
+		Product water = NewProduct("P2");
+		water.CustomList = new List<Custom> { new ServiceCustom().Add(new Custom { Name = "Glace", Type = 1 }) };
+		products.AddCustomProduct(products.Add(water));
+
+		// The form saves what it shows: no category ticked, then one.
+		products.Update(products.Get(cola.Id));
+		Product read = products.Get(cola.Id);
+		read.CategoryList = new List<Category> { new Category { Id = drinks.Id } };
+		products.Update(read);
+		Assert.Equal(new[] { "Boissons" }, products.Get(cola.Id).CategoryList.Select(c => c.Name));
+		Assert.Equal(new[] { "P1", "P2" }, products.GetAllByCategory(0, 1, "").Select(p => p.Reference));
+
+		products.AddReplacement(cola.Id, new List<int> { water.Id });
+		products.AddSuggestion(cola.Id, new List<int> { water.Id });
+		Assert.Equal(("Product P2", "Glace"), products.GetReplacementList(cola.Id).Select(p => (p.Name, p.CustomList.Single().Name)).Single());
+		Assert.Equal(new[] { water.Id }, products.GetSuggestionList(cola.Id).Select(p => p.Id));
+		// A deleted product leaves the other's lists.
+		products.Delete(water.Id);
+		Assert.Empty(products.GetReplacementList(cola.Id));
+		Assert.Empty(products.GetSuggestionList(cola.Id));
+	}
+
+	[Theory]
+	[InlineData(false)]
+	[InlineData(true)]
+	public void ADeletedCategoryLeavesItsChildrenAtTheTop(bool hfsql)
+	{
+		using var database = new KioskDatabase(hfsql: hfsql);
+		var categories = new ServiceCategory();
+		Category parent = categories.Add(new Category { Name = "Boissons", State = 1 });
+		categories.Add(new Category { Name = "Sodas", State = 1, CategoryParent = parent });
+
+		// As after a restart: a data manager that has not read the categories.
+		DataManagerFactory.Create(hfsql ? "hfsql" : "sqlite", database.Db.ConnectionString, "1.0.0");
+		categories.Delete(parent.Id);
+
+		Assert.Equal(new[] { "Sodas" }, categories.GetTree().Select(c => c.Name));
 	}
 
 	[Fact]
@@ -243,6 +290,22 @@ public class CatalogueTests
 		{
 			// Dispose lets the next Instance build a new cache, then releases the products' WPF
 			// images, which cannot be loaded here.
+			Assert.Throws<FileNotFoundException>(repository.Dispose);
+		}
+	}
+
+	[Fact]
+	public void RepositoryBuildsTheCatalogueOnHfsql()
+	{
+		using var database = new KioskDatabase(demo: true, hfsql: true);
+		Repository repository = Repository.Instance;
+		try
+		{
+			Assert.Equal(new[] { "Coca Cola", "Oasis", "Perrier" }, repository.CategoryList.Single(c => c.Name == "Boissons").ProductList.Select(p => p.Name).Order());
+			Assert.Equal(new[] { 3, 3, 3 }, repository.GetProduct("101").Menu.Select(m => m.ProductList.Count));
+		}
+		finally
+		{
 			Assert.Throws<FileNotFoundException>(repository.Dispose);
 		}
 	}

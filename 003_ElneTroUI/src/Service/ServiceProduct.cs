@@ -446,16 +446,21 @@ namespace ElneTro.UI.Service
                 {
                     newProdCatList.Add(new dao.ProductCategory
                     {
+                        ProductId = daoProduct.Id,
+                        CategoryId = c.Id,
                         Product = daoProduct,
                         Category = _db.Category.Get(c.Id)
                     });
                 }
                 else if(!string.IsNullOrEmpty(c.Reference))
                 {
+                    var category = _db.Category.Get(c.Reference);
                     newProdCatList.Add(new dao.ProductCategory
                     {
+                        ProductId = daoProduct.Id,
+                        CategoryId = category.Id,
                         Product = daoProduct,
-                        Category = _db.Category.Get(c.Reference)
+                        Category = category
                     });
                 }
             }

@@ -148,9 +148,11 @@ namespace ElneTro.Data.Database.HFSQL.Query
 
         public void Delete(int id)
         {
-            // Removes the product links before the category row, so no BorneProductCategory row is
-            // left pointing at the deleted category.
-            string request = $"DELETE FROM BorneProductCategory WHERE CategoryId = {id}; " +
+            // Moves the subcategories to the top level, then removes the product links before the
+            // category row, so no BorneCategory or BorneProductCategory row is left pointing at the
+            // deleted category.
+            string request = $"UPDATE BorneCategory SET CategoryParentId = NULL WHERE CategoryParentId = {id}; " +
+                             $"DELETE FROM BorneProductCategory WHERE CategoryId = {id}; " +
                              $"DELETE FROM BorneCategory WHERE Id = {id}";
             _ctx.Execute(request);
         }

@@ -32,6 +32,7 @@ namespace ElneTro.Data.Database.HFSQL.Query
             if (l != null)
             {
                 result = MapperMenu.MapList(l);
+                result.ForEach(m => m.MenuProduct = GetMenuProductList(m.Id));
             }
             return result;
         }

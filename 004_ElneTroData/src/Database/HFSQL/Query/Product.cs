@@ -30,6 +30,9 @@ namespace ElneTro.Data.Database.HFSQL.Query
             if (result != null)
             {
                 model = MapperProduct.Map(result);
+                model.ProductCategoryList = GetProductCategoryList(id);
+                foreach (var pc in model.ProductCategoryList)
+                    pc.Category = MapperCategory.Map(_ctx.FirstOrDefault($"SELECT * FROM BorneCategory WHERE Id = {pc.CategoryId}"));
             }
 
             return model;
@@ -155,9 +158,9 @@ namespace ElneTro.Data.Database.HFSQL.Query
             var where = string.Empty;
             var order = string.Empty;
 
-            var sqlquery = "SELECT * FROM BorneProduct JOIN BorneProductCategory ON BorneProduct.Id = BorneProductCategory.ProductId ";
+            var sqlquery = "SELECT * FROM BorneProduct ";
             if (categoryId > 0)
-                where += $"WHERE BorneProductCategory.CategoryId = {categoryId} ";
+                where += $"WHERE BorneProduct.Id IN (SELECT ProductId FROM BorneProductCategory WHERE CategoryId = {categoryId}) ";
 
             if (!string.IsNullOrEmpty(productSearch))
                 where += (string.IsNullOrEmpty(where) ? "WHERE " : "AND ") + $"(BorneProduct.Name LIKE '%{EscapeLiteral(productSearch)}%' OR BorneProduct.Reference LIKE '%{EscapeLiteral(productSearch)}%') ";
@@ -202,6 +205,8 @@ namespace ElneTro.Data.Database.HFSQL.Query
         {
             var sqlquery = $"DELETE FROM BorneProductCategory WHERE ProductId = {id}; " +
                             $"DELETE FROM BorneMenuProduct WHERE ProductId = {id}; " +
+                            $"DELETE FROM BorneReplacementProduct WHERE ReplacementId = {id}; " +
+                            $"DELETE FROM BorneSuggestionProduct WHERE SuggestionId = {id}; " +
                             $"DELETE FROM BorneProduct WHERE Id = {id}";
             _ctx.Execute(sqlquery);
         }
@@ -263,6 +268,8 @@ namespace ElneTro.Data.Database.HFSQL.Query
 
         public void CreateProductCategory(List<ProductCategory> modelList)
         {
+            if (modelList.Count == 0)
+                return;
             var sqlquery = "INSERT INTO BorneProductCategory (ProductId, CategoryId) VALUES ";
             foreach (var model in modelList)
             {
@@ -305,6 +312,11 @@ namespace ElneTro.Data.Database.HFSQL.Query
             {
                 resultList = MapperReplacementProduct.MapList(result);
             }
+            foreach (var item in resultList)
+            {
+                item.Replacement = Get(item.ReplacementId);
+                item.Replacement.CustomProductList = GetCustomProductList(item.ReplacementId);
+            }
 
             return resultList;
         }
@@ -342,6 +354,11 @@ namespace ElneTro.Data.Database.HFSQL.Query
             if (result != null)
             {
                 resultList = MapperSuggestionProduct.MapList(result);
+            }
+            foreach (var item in resultList)
+            {
+                item.Suggestion = Get(item.SuggestionId);
+                item.Suggestion.CustomProductList = GetCustomProductList(item.SuggestionId);
             }
 
             return resultList;
@@ -425,6 +442,7 @@ namespace ElneTro.Data.Database.HFSQL.Query
             if (result != null)
             {
                 resultList = MapperCustomProduct.MapList(result);
+                resultList.ForEach(cp => cp.Custom = DataManagerFactory.Instance.Custom.Get(cp.Custom_Id));
             }
 
             return resultList;

@@ -55,6 +55,7 @@ namespace ElneTro.Data.Database.MicrosoftDatabase.Query
         /// </summary>
         public void Delete(int id) {
             _ctx.ProductCategory.RemoveRange(GetProductCategoryList(id));
+            GetChild(id).ForEach(c => c.CategoryParentId = null);
             _ctx.Category.Remove(Get(id));
             _ctx.SaveChanges();
         }

@@ -100,6 +100,7 @@ namespace ElneTro.Data.Database.SQLite.Query
         {
             // Links are removed before the category itself, and both go in the same SaveChanges.
             _ctx.ProductCategory.RemoveRange(GetProductCategoryList(id));
+            GetChild(id).ForEach(c => c.CategoryParentId = null);
             // Get returns null for an unknown id, and Remove then throws before anything is saved.
             _ctx.Category.Remove(Get(id));
             _ctx.SaveChanges();
