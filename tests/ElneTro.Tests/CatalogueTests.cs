@@ -71,7 +71,6 @@ public class CatalogueTests
 
 		Product product = products.Add(NewProduct("P1", drinks));
 
-		// The HFSQL product read leaves its links out: read them as ServiceProduct.Update does.
 		Assert.Equal(new[] { drinks.Id }, database.Db.Product.GetProductCategoryList(product.Id).Select(pc => pc.CategoryId));
 	}
 
@@ -298,11 +297,16 @@ public class CatalogueTests
 	public void RepositoryBuildsTheCatalogueOnHfsql()
 	{
 		using var database = new KioskDatabase(demo: true, hfsql: true);
+		// The basque salad gets the demo option "Epice" and the first allergen.
+		database.Db.Product.AddAllergen(database.Db.Product.Get("201"), 1);
+		new ServiceProduct().AddCustomProduct(new Product { Id = 5, CustomList = new List<Custom> { new Custom { Id = 2 } } });
 		Repository repository = Repository.Instance;
 		try
 		{
 			Assert.Equal(new[] { "Coca Cola", "Oasis", "Perrier" }, repository.CategoryList.Single(c => c.Name == "Boissons").ProductList.Select(p => p.Name).Order());
 			Assert.Equal(new[] { 3, 3, 3 }, repository.GetProduct("101").Menu.Select(m => m.ProductList.Count));
+			Assert.Equal("Epice", repository.GetProduct("201").CustomList.Single().Name);
+			Assert.Equal("Anhydride sulfureux et sulfites", repository.GetProduct("201").AllergenList.Single().Name);
 		}
 		finally
 		{

@@ -33,6 +33,8 @@ namespace ElneTro.Data.Database.HFSQL.Query
                 model.ProductCategoryList = GetProductCategoryList(id);
                 foreach (var pc in model.ProductCategoryList)
                     pc.Category = MapperCategory.Map(_ctx.FirstOrDefault($"SELECT * FROM BorneCategory WHERE Id = {pc.CategoryId}"));
+                model.ProductAllergenList = GetProductAllergenList(id);
+                model.CustomProductList = GetCustomProductList(id);
             }
 
             return model;
@@ -427,6 +429,7 @@ namespace ElneTro.Data.Database.HFSQL.Query
             if (result != null)
             {
                 resultList = MapperProductAllergen.MapList(result);
+                resultList.ForEach(pa => pa.Allergen = DataManagerFactory.Instance.Allergen.Get(pa.Allergen_Id));
             }
 
             return resultList;
