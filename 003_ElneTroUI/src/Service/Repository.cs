@@ -182,6 +182,12 @@ namespace ElneTro.UI.Service
                     productDictionary[product.Id] = product;
                 }
 
+                // A replacement is the catalogue's own product, with its state, so the popup can add it.
+                foreach (var product in productDictionary.Values.Where(p => p.ReplacementList != null))
+                {
+                    product.ReplacementList = product.ReplacementList.Select(r => productDictionary.TryGetValue(r.Id, out Product c) ? c : r).ToList();
+                }
+
                 var serviceMenu = new ServiceMenu();
                 foreach (var product in productDictionary.Values.Where(p => p.IsMenu))
                 {
@@ -218,6 +224,7 @@ namespace ElneTro.UI.Service
             copy.MenuId = menuProduct.MenuId;
             copy.PriceExtra = menuProduct.PriceExtra;
             copy.MenuDefaultQuantity = menuProduct.MenuDefaultQuantity;
+            copy.Quantity = menuProduct.MenuDefaultQuantity ?? 0;
             copy.MenuMinQuantity = menuProduct.MenuMinQuantity;
             copy.MenuExtraQuantity = menuProduct.MenuExtraQuantity;
             copy.MenuMaxQuantity = menuProduct.MenuMaxQuantity;
