@@ -125,10 +125,11 @@ public class CashRegisterTests
 		using var ftp = StandIn.Ftp(folder);
 		database.SetParams(("CS_HOST", $"ftp://127.0.0.1:{ftp.Port}/"), ("CS_LOGIN", "user"), ("CS_PASSWORD", "pw"), ("TER_NUMBER", "2"), ("CS_SELLER", "7"),
 			("CS_TAX_20", "T1"), ("CS_TAX_10", "T2"), ("CS_TAX_7", "T3"), ("CS_TAX_5", "T4"), ("CS_PAYMENT_CARD", "CB"), ("CS_PAYMENT_DIF", "DIF"));
-		Product menu = Line("MN1", "Menu Burger", 12.9m, 1);
+		// Two menus, each with its fries removed and a cola at 0.50 extra.
+		Product menu = Line("MN1", "Menu Burger", 12.9m, 2);
 		menu.IsMenu = true;
-		menu.ProductList = new List<Product> { Line("I1", "Burger", 0m, 1), Line("I3", "Cola", 0m, 1, 0.2) };
-		menu.ProductList[1].PriceExtra = 0.5m;
+		menu.ProductList = new List<Product> { Line("I1", "Burger", 0m, 1), Line("I2", "Frites", 0m, 0), Line("I3", "Cola", 0m, 1, 0.2) };
+		menu.ProductList[2].PriceExtra = menu.ProductList[2].PriceExtraTotal = 0.5m;
 		var cart = NewCart(menu, Line("I2", "Frites", 3.5m, 2));
 		cart.Id = 1234567;
 
@@ -139,12 +140,12 @@ public class CashRegisterTests
 			string Read(string name) => File.ReadAllText(Path.Combine(folder, name + "_154567"));
 			Assert.Equal(new[]
 			{
-				"1\tMENU BURGER\t\t12.9\t12.9\tMN1\tT2\tCAT\t0\t7\t0\t\t0\t-1~MN1",
-				"1\tBURGER\tMenu\t0\t0\tI1\tT2\tCAT\t0\t7\t0\t\t0\tI1~2",
-				"1\tCOLA\tMenu\t0.5\t0.5\tI3\tT1\tCAT\t0\t7\t0\t\t0\tI3~1",
+				"2\tMENU BURGER\t\t12.9\t25.8\tMN1\tT2\tCAT\t0\t7\t0\t\t0\t-1~MN1",
+				"2\tBURGER\tMenu\t0\t0\tI1\tT2\tCAT\t0\t7\t0\t\t0\tI1~2",
+				"2\tCOLA\tMenu\t0.5\t1.0\tI3\tT1\tCAT\t0\t7\t0\t\t0\tI3~1",
 				"2\tFRITES\t\t3.5\t7.0\tI2\tT2\tCAT\t0\t7\t0\t\t0\t-1~I2",
 			}, Read("PET").Split(Environment.NewLine, StringSplitOptions.RemoveEmptyEntries));
-			Assert.Equal(("1\t7\t0\t1", "1", "CB\tBORNE\t19.9\t7"), (Read("EX").Trim(), Read("EP").Trim(), Read("ER").Trim()));
+			Assert.Equal(("1\t7\t0\t1", "1", "CB\tBORNE\t33.8\t7"), (Read("EX").Trim(), Read("EP").Trim(), Read("ER").Trim()));
 		}
 		finally
 		{

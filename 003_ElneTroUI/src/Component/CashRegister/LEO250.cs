@@ -51,18 +51,18 @@ namespace ElneTro.UI.Component.CashRegister
             foreach (Product product in cart.ProductList)
             {
                 // A menu with a product list is written as one header line and one line per
-                // component; anything else is a single line with quantity.
+                // component not removed (quantity 0); anything else is a single line with quantity.
                 if (product.IsMenu && product.ProductList != null)
                 {
-                    // Header line counts the menu once at its own price; the component lines carry
-                    // only their extra prices.
+                    // Header line counts the menus at their own price; the component lines carry
+                    // their quantity in all the menus and only their extra prices.
                     string[] line = new string[]
                     {
-                        "1",
+                        product.Quantity.ToString(),
                         CleanString(product.Name),
                         "",
                         product.Price.ToString().Replace(",", "."),
-                        product.Price.ToString().Replace(",", "."),
+                        (product.Price * product.Quantity).ToString().Replace(",", "."),
                         product.Reference,
                         taxDic[product.Tax.Rate],
                         product.CategoryReference,
@@ -75,18 +75,19 @@ namespace ElneTro.UI.Component.CashRegister
                     };
 
                     productBuilder.AppendLine(string.Join("\t", line));
-                    // Component index starts at 2; when it reaches the list count it wraps to 1,
-                    // e.g. three components get 2, 3, 1.
+                    // Component index starts at 2; when it reaches the count of components written
+                    // it wraps to 1, e.g. three components get 2, 3, 1.
                     int id = 2;
-                    foreach (Product extraProduct in product.ProductList)
+                    List<Product> componentList = product.ProductList.FindAll(p => p.Quantity > 0);
+                    foreach (Product extraProduct in componentList)
                     {
                         line = new string[]
                         {
-                            "1",
+                            (extraProduct.Quantity * product.Quantity).ToString(),
                             CleanString(extraProduct.Name),
                             "Menu",
                             extraProduct.PriceExtra.ToString().Replace(",", "."),
-                            extraProduct.PriceExtra.ToString().Replace(",", "."),
+                            (extraProduct.PriceExtraTotal * product.Quantity).ToString().Replace(",", "."),
                             extraProduct.Reference,
                             taxDic[extraProduct.Tax.Rate],
                             extraProduct.CategoryReference,
@@ -101,7 +102,7 @@ namespace ElneTro.UI.Component.CashRegister
                         productBuilder.AppendLine(string.Join("\t", line));
                         // The wrap compares against the list count, so the last line written
                         // always gets 1 unless only one component exists.
-                        id = product.ProductList.Count == id ? 1 : id + 1;
+                        id = componentList.Count == id ? 1 : id + 1;
                     }
                 }
                 else

@@ -393,9 +393,9 @@ namespace ElneTro.UI.View.Front
                                 // reads do not stack up ticks.
                                 _timerAds.Stop();
 
-                                // A null source means the slideshow is not showing yet. It is
-                                // cleared again just below, so the Ads window opens on every tick.
-                                if (contentScreenSaver.Source == null)
+                                // A hidden screen saver means the slideshow is not showing yet
+                                // (the Ads window's click hides it), so the Ads window opens once.
+                                if (modalScreenSaver.Visibility != Visibility.Visible)
                                 {
                                     _timerAds.Interval = TimeSpan.FromSeconds(10);
                                     Topmost = false;

@@ -409,7 +409,8 @@ namespace ElneTro.UI.View.Front
 			ModalFetchLater.Visibility = System.Windows.Visibility.Hidden;
 
 			// "0" skips the table number and goes straight to the loyalty or payment step; "1" and
-			// "2" show the table-number modal; any other value only closes the fetch-later modal.
+			// "2" show the table-number modal when it is asked for, else go on as "0"; any other
+			// value only closes the fetch-later modal.
 			switch (_param.TRESTLE_MANAGEMENT)
 			{
 				// Montrer traînantes à titre informatif
@@ -462,8 +463,9 @@ namespace ElneTro.UI.View.Front
 				case "1":
 					{
 						// The table number is asked for every order when TRESTLE_ONLYONSPOT is
-						// "0", and only for on-spot orders when it is "1"; otherwise the modal
-						// stays hidden and nothing moves on.
+						// "0", and only for on-spot orders when it is "1"; otherwise the order
+						// goes on as with "0".
+						if (!FrontViewModel.TrestleModule.IsAvailable) goto case "0";
 						ModalBasicTrestle.Visibility = FrontViewModel.TrestleModule.IsAvailable
 							? System.Windows.Visibility.Visible : System.Windows.Visibility.Hidden;
 					}
@@ -472,6 +474,7 @@ namespace ElneTro.UI.View.Front
 				// Demander de saisir le numéro de la fiche
 				case "2":
 					{
+						if (!FrontViewModel.TrestleModule.IsAvailable) goto case "0";
 						ModalBasicTrestle.Visibility = FrontViewModel.TrestleModule.IsAvailable
 						? System.Windows.Visibility.Visible : System.Windows.Visibility.Hidden;
 					}

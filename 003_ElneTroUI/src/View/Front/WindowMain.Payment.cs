@@ -127,7 +127,7 @@ namespace ElneTro.UI.View.Front
                 serviceCart.UpdateStock(cart);
             }
 
-            if (cart.Customer != null && !string.IsNullOrEmpty(_param.LOYALTY_REF))
+            if (cart.Customer?.Fidelity != null && !string.IsNullOrEmpty(_param.LOYALTY_REF))
             {
                 try
                 {
