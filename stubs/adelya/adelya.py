@@ -8,9 +8,10 @@ Every call carries Basic credentials "apiKey;login:password" and a json_data par
 query or in a form body; the answer is always 200 with an ApiReturn (code OK, or ERROR with
 errorCode and errorMessage). GET with {"FidelityCriteria": {"CardNumber"}} or {"Id"} answers the
 member (FidelityMember). PUT with {"FidelityCriteria": {...}} makes a member with a new card
-number from the fields it receives, and answers its id. PUT with {"FidelityTransaction": {...}}:
-"addCA" adds the sale (Montant) to the member's turnover and one point per whole euro;
-"addCredit" adds Montant (negative to spend) to the member's credit, which may not fall below 0.
+number from the fields it receives, active (criteria cn1 1) unless it sends cn1, and answers its
+id. PUT with {"FidelityTransaction": {...}}: "addCA" adds the sale (Montant) to the member's
+turnover and one point per whole euro; "addCredit" adds Montant (negative to spend) to the
+member's credit, which may not fall below 0.
 """
 import base64
 import json
@@ -73,7 +74,7 @@ class Adelya(BaseHTTPRequestHandler):
                 "email": criteria.get("Email"), "mobile": criteria.get("Mobile"), "birthday": criteria.get("cn72"),
                 "address": {"zip": address.get("ZipCode"), "town": address.get("City")},
                 "nbPoint": 0, "cumulPoint": 0, "nbCredit": 0.0, "cumulCredit": 0.0, "montantCA": 0.0, "cumulCA": 0.0,
-                "criteria": {k: v for k, v in criteria.items() if k.startswith("cn")}}
+                "criteria": {"cn1": 1, **{k: v for k, v in criteria.items() if k.startswith("cn")}}}
             return self.answer({}, id=member_id)
         transaction = data.get("FidelityTransaction", {})
         member = MEMBERS.get(str((transaction.get("Member") or {}).get("Id")))

@@ -526,13 +526,17 @@ namespace ElneTro.UI.Component.CashRegister.POPINA
                         priceMenu += (decimal)stepProduct.PriceExtraTotal - priceMenuExtra;
                     }
 
-                    productMenus.Add(new
+                    // A menu has no quantity here: one entry per menu ordered.
+                    for (int i = 0; i < product.Quantity; i++)
                     {
-                        reference = product.Reference,
-                        name = product.Name,
-                        announcedPrice = priceMenu,
-                        steps = stepProductList
-                    });
+                        productMenus.Add(new
+                        {
+                            reference = product.Reference,
+                            name = product.Name,
+                            announcedPrice = priceMenu,
+                            steps = stepProductList
+                        });
+                    }
                 }
                 if (!paid)
                 {
