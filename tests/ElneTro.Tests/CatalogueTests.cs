@@ -266,9 +266,10 @@ public class CatalogueTests
 	{
 		using var database = new KioskDatabase(demo: true);
 		var products = new ServiceProduct();
-		// A product with a replacement, and the menu's fries come once by default (its step 2).
-		Product burger = products.Add(NewProduct("P1"));
-		products.AddReplacement(burger.Id, new List<int> { products.Add(NewProduct("P2")).Id });
+		// A demo product given a replacement in the install's session, and the menu's fries come once
+		// by default (its step 2).
+		int salad = database.Db.Product.Get("201").Id;
+		products.AddReplacement(salad, new List<int> { database.Db.Product.Get("303").Id });
 		new ServiceMenu().AddProduct(2, new List<Product> { new Product { Id = database.Db.Product.Get("601").Id, MenuDefaultQuantity = 1 } });
 		Repository repository = Repository.Instance;
 		try
@@ -283,7 +284,7 @@ public class CatalogueTests
 			Product wrap = menu.Menu[1].ProductList.Single(p => p.Name == "Le wrap poulet");
 			Assert.Equal((2.5m, 1, "Le wrap poulet"), (wrap.PriceExtra, wrap.Data.State, wrap.Data.Name));
 			Assert.Equal(1, menu.Menu[1].ProductList.Single(p => p.Name == "Les frites").Quantity);
-			Assert.Equal(1, repository.GetProduct(burger.Id).ReplacementList.Single().Data.State);
+			Assert.Equal(1, repository.GetProduct(salad).ReplacementList.Single().Data.State);
 			Assert.Equal(new[] { "Oasis", null }, repository.GetProduct(new[] { "502", "999" }).Select(p => p?.Name));
 
 			// A product switched off leaves its category at the next merge.

@@ -526,6 +526,9 @@ namespace ElneTro.Data.Database.MicrosoftDatabase
                     CustomValue.Create(cusvalue);
                 }
             }
+            // The demo rows were made here with new, not read as proxies: once the context forgets
+            // them, the next reads load their lists.
+            _context.ChangeTracker.Clear();
         }
 
         public override void CheckIntegrity()

@@ -513,6 +513,9 @@ namespace ElneTro.Data.Database.SQLite
                     CustomValue.Create(customValue);
                 }
             }
+            // The demo rows were made here with new, not read as proxies: once the context forgets
+            // them, the next reads load their lists.
+            _context.ChangeTracker.Clear();
         }
 
         /// <summary>
