@@ -202,6 +202,30 @@ public class CartTests
 		Assert.Equal(new[] { 10m, 20m }, cart.ProductList.Select(p => p.Discount));
 	}
 
+	/// <summary>
+	/// With the fidelity rate and a voucher, the lines' amounts add up to the total; a deselected
+	/// voucher leaves no cart discount behind.
+	/// </summary>
+	[Fact]
+	public void TheLinesAddUpToTheTotalWithTheRateAndAVoucher()
+	{
+		var voucher = new Voucher { ValueType = "money", Discount = 5m, IsSelected = true };
+		var cart = CustomerCart(10m, voucher);
+		Assert.Equal(22.5m, cart.Amount);
+		Assert.Equal(new[] { 4.5m, 18m }, cart.ProductList.Select(p => p.Amount));
+
+		// A free-item voucher on A: the rate then covers A alone.
+		voucher.Discount = 0m;
+		voucher.ProductList = new List<Product> { Line("A", 10m) };
+		Assert.Equal(20m, cart.Amount);
+		Assert.Equal(new[] { 0m, 20m }, cart.ProductList.Select(p => p.Amount));
+
+		// A customer without a rate deselects the voucher.
+		cart.Customer.Fidelity.Discount = null;
+		voucher.IsSelected = false;
+		Assert.Equal((30m, 0m), (cart.Amount, cart.Discount));
+	}
+
 	[Fact]
 	public void AFreeItemVoucherMakesOneUnitOfItsProductFree()
 	{

@@ -299,6 +299,7 @@ public class Cart : INotifyPropertyChanged
         get
         {
             decimal amount = decimal.Zero;
+            this.Discount = decimal.Zero;
             foreach (Product product in this.ProductList)
             {
                 // The line's amount text is rebuilt from product.Amount before any discount. A
@@ -474,7 +475,7 @@ public class Cart : INotifyPropertyChanged
                             product.DiscountFormat = string.Format(CultureInfo.GetCultureInfo("fr-fr"), "-{0:0.00} %", discount * 100);
                             product.NotifyPropertyChanged("DiscountFormat");
                             amount -= globalProducDiscount;
-                            product.Discount = globalProducDiscount;
+                            product.Discount += globalProducDiscount;
                         }
                     }
                     else
@@ -521,11 +522,11 @@ public class Cart : INotifyPropertyChanged
 
         var sum = this.ProductList.Sum(p => p.AmountWithoutDiscount - p.Discount);
         // The caller's figure is compared with the sum of the lines after their discounts. When
-        // they differ, the caller's figure minus that sum is added to the first line's Discount.
+        // they differ, that sum minus the caller's figure is added to the first line's Discount.
         if (cartAmountWithoutDiscount != sum)
         {
             var firstProduct = this.ProductList.FirstOrDefault();
-            firstProduct.Discount += (cartAmountWithoutDiscount - sum);
+            firstProduct.Discount += (sum - cartAmountWithoutDiscount);
             firstProduct.DiscountFormat = string.Format(CultureInfo.GetCultureInfo("fr-fr"), "-{0:0.00} €", firstProduct.Discount);
             firstProduct.NotifyPropertyChanged("DiscountFormat");
         }
