@@ -71,6 +71,7 @@ public class ThermalPrinterTests
 			Assert.Contains("\x1B\x61\x01\x1B\x21\x28" + Encoding.Latin1.GetString(Encoding.GetEncoding("IBM865").GetBytes("Brasserie Élise")) + "\n\x1B\x21\x00", ticket);
 			Assert.Contains("\x1B\x61\x01\x1B\x21\x28*** SUR PLACE ***\n\x1B\x21\x00", ticket);
 			Assert.Contains("\x1B\x61\x00" + Encoding.Latin1.GetString(Encoding.GetEncoding("IBM865").GetBytes("1x Burger, PURÉE")) + "\x1B\x64\x01", ticket);
+			Assert.Contains($"{8.5m,9:N2} ", ticket);
 			Assert.Contains("1x Menu Maxi\x1B\x64\x01", ticket);
 			Assert.Contains("      Frites\x1B\x64\x01", ticket);
 			Assert.Contains("      Coca Cola\x1B\x64\x01\x1B\x61\x00      -> 1x Coca Cola\x1B\x64\x01", ticket);

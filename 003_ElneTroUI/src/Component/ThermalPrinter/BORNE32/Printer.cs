@@ -233,7 +233,7 @@ namespace ElneTro.UI.Component.ThermalPrinter.BORNE32
                     // The name and the amount are two separate segments: left-aligned, then
                     // right-aligned on its own line. The trailing space and the optional tax text
                     // stay on the amount segment.
-                    cartLine = cartLine + string.Format("[pl]{0}[rc][pr]{1,9:N2} ", product.Quantity.ToString() + "x " + productName, Math.Round(product.Amount, 2).ToString().Replace("€", "EUR"));
+                    cartLine = cartLine + string.Format("[pl]{0}[rc][pr]{1,9:N2} ", product.Quantity.ToString() + "x " + productName, Math.Round(product.Amount, 2));
 
                     if (Param.Instance.PRINTER_WRITE_TAX == "1")
                         cartLine += string.Format("  {0}", product.TaxFormat);

@@ -318,10 +318,9 @@ namespace ElneTro.UI.Component.ThermalPrinter.BORNE32
                 foreach (Product product in cart.ProductList)
                 {
                     string pName = (!string.IsNullOrEmpty(product.CustomContent)) ? product.Name + ", " + product.CustomContent.ToUpper() : product.Name;
-                    // The amount is formatted to a string before being passed in, so N2 has no
-                    // effect. Only the width 9 applies, right-padding the value, for example "0,5"
-                    // becomes six spaces plus "0,5".
-                    cartData += string.Format(@"[pl]{0}[rc][pr]{1,9:N2} ", $@"{product.Quantity}x {pName}", Math.Round(product.Amount, 2).ToString().Replace("€", "EUR"));
+                    // The amount gets two decimals and a width of 9, right-padding the value, for
+                    // example 0.5 becomes five spaces plus "0,50".
+                    cartData += string.Format(@"[pl]{0}[rc][pr]{1,9:N2} ", $@"{product.Quantity}x {pName}", Math.Round(product.Amount, 2));
 
                     if (Param.Instance.PRINTER_WRITE_TAX == "1")
                     {

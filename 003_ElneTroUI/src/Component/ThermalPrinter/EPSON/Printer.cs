@@ -305,13 +305,12 @@ namespace ElneTro.UI.Component.ThermalPrinter.EPSON
                     product = !string.IsNullOrEmpty(item.CustomContent) ? item.Name + ", " + item.CustomContent.ToUpper() : item.Name;
 
                     // The item line and its amount become two segments: the name left-aligned,
-                    // then the amount right-aligned on its own line. The amount is already a
-                    // string, so the ",9:N2" format has no effect beyond padding to nine
-                    // characters.
+                    // then the amount right-aligned on its own line, with two decimals and
+                    // padded to nine characters.
                     products += string.Format(
                         "[pl]{0}[rc][pr]{1,9:N2} ",
                         item.Quantity + "x " + product,
-                        Math.Round(item.Amount, 2).ToString().Replace("€", "EUR")
+                        Math.Round(item.Amount, 2)
                     );
 
                     // Tax is printed only when PRINTER_WRITE_TAX is exactly "1".

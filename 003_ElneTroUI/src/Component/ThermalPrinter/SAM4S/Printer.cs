@@ -304,7 +304,7 @@ namespace ElneTro.UI.Component.ThermalPrinter.SAM4S
                     // Each product becomes two lines: the quantity and name on the left, then the
                     // amount on the right, padded to nine characters, with the optional tax text
                     // after it.
-                    txtCart += string.Format("[pl]{0}[rc][pr]{1,9:N2} ", product.Quantity+ "x " + name, Math.Round(product.Amount, 2).ToString().Replace("€","EUR") );
+                    txtCart += string.Format("[pl]{0}[rc][pr]{1,9:N2} ", product.Quantity+ "x " + name, Math.Round(product.Amount, 2) );
                     
                     if (Param.Instance.PRINTER_WRITE_TAX == "1")
                     {
