@@ -43,7 +43,7 @@ namespace ElneTro.UI.Component.ThermalPrinter.BORNE32
         /// <returns></returns>
         public bool Test()
         {
-            string test = "[img]C:\\ProgramData\\lorberia\\borne\\img\\ticket.bmp" +
+            string test = "[img]" + LocalConfig.Instance.SharedFolderRoot + "\\img\\ticket.bmp" +
                 "[rc][br][rc][pl]Le 03/01/2022 10:42" +
                 "[rc][br][rc][h1]PDV DEMO" +
                 "[rc][br][rc][h0]1530" +
