@@ -139,11 +139,8 @@ namespace ElneTro.UI.Component.CustomLoader
             }
             else
             {
-                try
-                {
-                    ServiceTools.DownloadFileAsync(_basePath, "jdctmp", new Uri(_baseUrl + "beta/extlib.zip"));
-                }
-                catch (Exception)
+                ServiceTools.DownloadFileAsync(_basePath, "jdctmp", new Uri(_baseUrl + "beta/extlib.zip"));
+                if (!File.Exists(string.Format(@"{0}jdctmp.zip", _basePath)))
                 {
                     ServiceTools.DownloadFileAsync(_basePath, "jdctmp", new Uri(_baseUrl + "extlib.zip"));
                 }
