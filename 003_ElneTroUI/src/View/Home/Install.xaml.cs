@@ -278,7 +278,7 @@ public partial class Install : Window
 				}
 				break;
 			case "sqlserver":
-				_connectionString = $"Data Source={_installHost};Initial Catalog={_installDatabase};User ID={_installLogin};Password={_installPassword};MultipleActiveResultSets=True";
+				_connectionString = $"Data Source={_installHost};Initial Catalog={_installDatabase};User ID={_installLogin};Password={_installPassword};MultipleActiveResultSets=True;TrustServerCertificate=True";
 				iniData["database"]["connectionString"] = _connectionString;
 				break;
 			case "sqlite":
@@ -486,7 +486,7 @@ public partial class Install : Window
 				}
 				try
 				{
-					string connectionString = $"Data Source={installHost.Text};Initial Catalog={installDatabase};User ID={installLogin.Text};Password={installPassword.Text}";
+					string connectionString = $"Data Source={installHost.Text};Initial Catalog={installDatabase};User ID={installLogin.Text};Password={installPassword.Text};TrustServerCertificate=True";
 					System.Windows.MessageBox.Show(DataManagerFactory.Create(databaseType.Name, connectionString, Assembly.GetExecutingAssembly().GetName().Version.ToString()).DatabaseExist() ? "Succès de la connexion" : "Echec de la connexion");
 				}
 				catch (Exception ex2)
