@@ -35,25 +35,9 @@ namespace ElneTro.UI.ViewModel
         public bool Filtered { get; set; }
         public Style CategoryStyle { get; set; } = new Style();
         /// <summary>
-        /// The label of the state switch button, with the same rule as ProductData.StateButton.
+        /// The label of the state switch button: ProductData.StateButton's rule.
         /// </summary>
-        public string StateButton
-        {
-            get
-            {
-                switch (this.State)
-                {
-                    case 0:
-                        return "Activer";
-                    case 1:
-                        return "Désactiver";
-                    case 2:
-                        return "Désactiver";
-                    default:
-                        return "";
-                }
-            }
-        }
+        public string StateButton => new ProductData { State = this.State }.StateButton;
     }
 
     /// <summary>
