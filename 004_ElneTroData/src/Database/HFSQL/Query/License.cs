@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using Microsoft.EntityFrameworkCore;
 using ElneTro.Data.DAO;
 using ElneTro.Data.Database.HFSQL.Mapper;
 using ElneTro.Data.Query;

@@ -317,7 +317,6 @@ namespace ElneTro.Data.Database.HFSQL.Query
             foreach (var item in resultList)
             {
                 item.Replacement = Get(item.ReplacementId);
-                item.Replacement.CustomProductList = GetCustomProductList(item.ReplacementId);
             }
 
             return resultList;
@@ -360,7 +359,6 @@ namespace ElneTro.Data.Database.HFSQL.Query
             foreach (var item in resultList)
             {
                 item.Suggestion = Get(item.SuggestionId);
-                item.Suggestion.CustomProductList = GetCustomProductList(item.SuggestionId);
             }
 
             return resultList;
