@@ -2,10 +2,10 @@
 """Stand-in for the update server of the external libraries (extlib) that LoaderGALVONEX
 downloads.
 
-Usage: python3 extlib.py <port> [version]   (listens on 127.0.0.1; set the config.ini key
+Usage: python3 extlib.py <port>   (listens on 127.0.0.1; set the config.ini key
 [general] extlibUrl to http://127.0.0.1:<port>/KEZIABORNE/).
 
-At start it builds one release, numbered by the version given (1.0.0.0 by default): an archive
+At start it builds one release, numbered 1.0.0.0: an archive
 extlib.zip holding the folder VelmetiaII/ and a file VelmetiaII/KII_bib_Borne_QuickOPen.dll that
 names the release (a stand-in file, not a .NET assembly), and a version file VersionKIIBorne.xml
 whose <version> is the release's number. It serves both under any folder (the program asks
@@ -60,5 +60,5 @@ class Updates(BaseHTTPRequestHandler):
 
 
 if __name__ == "__main__":
-    Updates.files = release(sys.argv[2] if len(sys.argv) > 2 else "1.0.0.0")
+    Updates.files = release("1.0.0.0")
     ThreadingHTTPServer(("127.0.0.1", int(sys.argv[1])), Updates).serve_forever()

@@ -19,7 +19,6 @@ import ssl
 import subprocess
 import sys
 import tempfile
-from datetime import datetime, timezone
 from http.server import BaseHTTPRequestHandler, ThreadingHTTPServer
 
 CATALOGUE_DATE = "2024-03-01T09:00:00.000Z"
@@ -97,7 +96,6 @@ class Popina(BaseHTTPRequestHandler):
             if not isinstance(body.get("order"), dict):
                 return self.answer(400, {"error": "NO_ORDER"})
             del body["token"]
-            body["receivedAt"] = datetime.now(timezone.utc).isoformat()
             ORDERS.append(body)
             return self.answer(200, {"number": len(ORDERS)})
         self.answer(404, {"error": "NOT_FOUND"})

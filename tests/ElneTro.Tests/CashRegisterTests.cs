@@ -1,9 +1,7 @@
 using System.Collections.ObjectModel;
-using System.Net.Http;
 using System.Text;
 using ElneTro.Common;
 using ElneTro.UI.Component.CashRegister;
-using ElneTro.UI.Component.CashRegister.POPINA;
 using ElneTro.UI.Service;
 using ElneTro.UI.ViewModel;
 using Microsoft.Data.Sqlite;

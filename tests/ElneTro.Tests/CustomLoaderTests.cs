@@ -1,5 +1,4 @@
 using System.IO.Compression;
-using System.Net.Http;
 using ElneTro.Common;
 using ElneTro.UI.Component.CustomLoader;
 using ElneTro.UI.Service;

@@ -1,4 +1,3 @@
-using System.Net.Http;
 using ElneTro.UI.Component.Hubos;
 using ElneTro.UI.Service;
 using Newtonsoft.Json.Linq;

@@ -1,4 +1,3 @@
-using System.Net.Http;
 using System.Text;
 using ElneTro.Common;
 using ElneTro.UI.Component.Loyalty;

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Linq;
 using ElneTro.UI.ViewModel;
 
 namespace ElneTro.UI.View.Display

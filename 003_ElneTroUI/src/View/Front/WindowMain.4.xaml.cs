@@ -466,8 +466,7 @@ namespace ElneTro.UI.View.Front
 						// "0", and only for on-spot orders when it is "1"; otherwise the order
 						// goes on as with "0".
 						if (!FrontViewModel.TrestleModule.IsAvailable) goto case "0";
-						ModalBasicTrestle.Visibility = FrontViewModel.TrestleModule.IsAvailable
-							? System.Windows.Visibility.Visible : System.Windows.Visibility.Hidden;
+						ModalBasicTrestle.Visibility = System.Windows.Visibility.Visible;
 					}
 					break;
 
@@ -475,8 +474,7 @@ namespace ElneTro.UI.View.Front
 				case "2":
 					{
 						if (!FrontViewModel.TrestleModule.IsAvailable) goto case "0";
-						ModalBasicTrestle.Visibility = FrontViewModel.TrestleModule.IsAvailable
-						? System.Windows.Visibility.Visible : System.Windows.Visibility.Hidden;
+						ModalBasicTrestle.Visibility = System.Windows.Visibility.Visible;
 					}
 					break;
 			}

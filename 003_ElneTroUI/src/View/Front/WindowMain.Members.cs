@@ -11,7 +11,6 @@ using ElneTro.UI.Component.CustomLoader;
 using ElneTro.UI.Component.Design;
 using ElneTro.UI.Component.Loyalty;
 using ElneTro.UI.Controller;
-using ElneTro.UI.Service;
 using ElneTro.UI.View.Display;
 using ElneTro.UI.ViewControl;
 using ElneTro.UI.ViewModel;
