@@ -1,7 +1,6 @@
 using ElneTro.Common;
 using ElneTro.UI.Controller.Modules;
 using ElneTro.UI.View.Front;
-using ElneTro.UI.ViewModel;
 
 namespace ElneTro.UI.Controller;
 

@@ -24,7 +24,7 @@ using ElneTro.UI.View.Front;
 using ElneTro.UI.ViewModel;
 using System.IO;
 using System.Windows.Media.Effects;
-using Param = Common.Param;
+using Param = ViewModel.Param;
 using LocalData = Common.LocalConfig;
 
 public class DalroRexTheme : ADesign

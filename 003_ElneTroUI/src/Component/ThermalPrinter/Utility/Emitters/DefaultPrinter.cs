@@ -3,7 +3,6 @@
  * command. Text goes out in the IBM865 code page, as the printers encode their body text.
  */
 using System;
-using System.Linq;
 using System.Text;
 using ElneTro.UI.Component.ThermalPrinter.Utility.Emitters.Enums;
 using ElneTro.UI.Component.ThermalPrinter.Utility.Extensions;
