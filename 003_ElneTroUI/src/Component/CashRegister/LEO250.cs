@@ -218,6 +218,7 @@ namespace ElneTro.UI.Component.CashRegister
                     fs.Close();
                     rs.Close();
                 }
+                reqFTP.GetResponse().Close();
             }
         }
 
