@@ -138,8 +138,8 @@ namespace ElneTro.UI.Component.CashRegister.POPINA
                 System.Net.Http.HttpResponseMessage response = httpClient.SendAsync(request).Result;
                 if (response.StatusCode == HttpStatusCode.OK)
                 {
-                    ServiceTools.DeleteDatabase();
                     var data = JsonConvert.DeserializeObject<PopinaData>(response.Content.ReadAsStringAsync().Result);
+                    ServiceTools.DeleteDatabase();
                     List<Custom> lstCustom = new();
                     foreach (var productCustom in data.Restaurant.CustomList)
                     {
@@ -382,27 +382,34 @@ namespace ElneTro.UI.Component.CashRegister.POPINA
 
                         foreach (PopinaSelectionProduct p in category.SelectionProductList)
                         {
-                            int productId = lstProduct.Where(x => x.Reference == p.ProductReference).FirstOrDefault().Id;
-                            lstProductCategories.Add(new()
+                            int? productId = lstProduct.Where(x => x.Reference == p.ProductReference).FirstOrDefault()?.Id;
+                            if (productId is not null)
                             {
-                                CategoryId = category2.Id,
-                                ProductId = productId,
-                                Position = p.Position
-                            });
+                                lstProductCategories.Add(new()
+                                {
+                                    CategoryId = category2.Id,
+                                    ProductId = productId.Value,
+                                    Position = p.Position
+                                });
+                            }
                         }
                     }
 
                     serviceProduct.AddProductCategory(lstProductCategories);
 
-                    new ServiceParameter().Update(new List<Parameter>()
+                    var printer = data.Restaurant.PrinterList?.FirstOrDefault();
+                    if (printer != null)
                     {
-                        new()
+                        new ServiceParameter().Update(new List<Parameter>()
                         {
-                            Key = "PRINTER_PORT",
-                            Value = data.Restaurant.PrinterList.FirstOrDefault().Reference
-                        }
-                    });
-                    LocalConfig.Instance.Write("printer", "port", data.Restaurant.PrinterList.FirstOrDefault().Reference);
+                            new()
+                            {
+                                Key = "PRINTER_PORT",
+                                Value = printer.Reference
+                            }
+                        });
+                        LocalConfig.Instance.Write("printer", "port", printer.Reference);
+                    }
                 }
                 else
                 {
