@@ -155,7 +155,7 @@ namespace ElneTro.UI.Component.CashRegister
                         .Sum(p => p.BasePriceTax > 0 && p.PriceExtraTotal == 0 ? (p.BasePriceTax ?? 0M) * product.Quantity * p.Quantity : p.PriceExtraTotal * product.Quantity);
 
                     // plus la différence de prix pour les produits de TVA différente
-                    excludedProductAmount += product.ProductList.Where(p => p.ExcludeFromComposition != true && product.Tax.Rate != p.Tax.Rate && p.Tax.Rate > 0 && (p.PriceExtraTotal > 0 || (p.BasePriceTax > 0)))
+                    excludedProductAmount += product.ProductList.Where(p => p.ExcludeFromComposition != true && product.Tax.Rate != p.Tax.Rate && p.Tax.Rate > 0 && product.Tax.Rate > 0 && (p.PriceExtraTotal > 0 || (p.BasePriceTax > 0)))
                         .Sum(p => p.BasePriceTax > 0 ? (p.BasePriceTax ?? 0M) * product.Quantity * p.Quantity : (p.PriceExtraTotal == 0 ? p.Price : p.PriceExtraTotal) * product.Quantity);
 
 
@@ -368,8 +368,8 @@ namespace ElneTro.UI.Component.CashRegister
             else
             {
                 // A customer with no last name is named after the part of the email before "@".
-                // This throws if the email is also null.
-                velmetia_commande.velmetia_commande_nomclient = string.IsNullOrEmpty(cart.Customer.Lastname) ? cart.Customer.Email.Split('@')[0] : cart.Customer.Lastname;
+                // Without an email either, the customer is named "ANONYME".
+                velmetia_commande.velmetia_commande_nomclient = string.IsNullOrEmpty(cart.Customer.Lastname) ? (cart.Customer.Email?.Split('@')[0] ?? "ANONYME") : cart.Customer.Lastname;
                 velmetia_commande.velmetia_commande_emailclient = cart.Customer.Email?.ToLower(); ;
                 velmetia_commande.velmetia_commande_codeclient = cart.Customer.Reference;
             }
