@@ -63,15 +63,15 @@ namespace ElneTro.UI.Component.Loyalty.Adelya
                 {
                     AdelyaData result = JsonConvert.DeserializeObject<AdelyaData>(response.Content.ReadAsStringAsync().Result);
 
-                    // Returns null only when the service reports an error and also sends no
-                    // member. An error that still carries a member falls through and is mapped.
-                    if (AdelyaError(result) && result.Customer == null)
+                    // Any error is logged. Returns null whenever the service sends no member; an
+                    // error that still carries a member falls through and is mapped.
+                    AdelyaError(result);
+                    if (result.Customer == null)
                     {
                         return null;
                     }
 
-                    // Nothing below checks the member or its address for null, so a reply without
-                    // them throws NullReferenceException.
+                    // A missing address leaves the mapped address fields empty.
                     AdelyaCustomerData customer = result.Customer;
 
                     var customerTemp = new Customer
@@ -91,10 +91,10 @@ namespace ElneTro.UI.Component.Loyalty.Adelya
                         {
                             new Address
                             {
-                                Country = customer.Address.Country,
-                                City = customer.Address.Town,
-                                Line3 = customer.Address.Line1,
-                                Zipcode = customer.Address.Zip
+                                Country = customer.Address?.Country,
+                                City = customer.Address?.Town,
+                                Line3 = customer.Address?.Line1,
+                                Zipcode = customer.Address?.Zip
                             }
                         },
                         Fidelity = new Fidelity
@@ -150,7 +150,7 @@ namespace ElneTro.UI.Component.Loyalty.Adelya
             {
                 client.DefaultRequestHeaders.Authorization = new System.Net.Http.Headers.AuthenticationHeaderValue("Basic", this.Auth);
 
-                var request = new HttpRequestMessage(HttpMethod.Put, _url + "?json_data=" + param);
+                var request = new HttpRequestMessage(HttpMethod.Put, _url + "?json_data=" + Uri.EscapeDataString(param));
 
                 var response = client.SendAsync(request).Result;
                 if (response.StatusCode == HttpStatusCode.OK)
@@ -208,10 +208,10 @@ namespace ElneTro.UI.Component.Loyalty.Adelya
                         {
                             new Address
                             {
-                                Country = customer.Address.Country,
-                                City = customer.Address.Town,
-                                Line3 = customer.Address.Line1,
-                                Zipcode = customer.Address.Zip
+                                Country = customer.Address?.Country,
+                                City = customer.Address?.Town,
+                                Line3 = customer.Address?.Line1,
+                                Zipcode = customer.Address?.Zip
                             }
                         },
                             Fidelity = new Fidelity
@@ -363,9 +363,9 @@ namespace ElneTro.UI.Component.Loyalty.Adelya
                                     Thread.Sleep(5000);
 
                                     // GetCustomer returns null for an inactive member, an unknown
-                                    // card or a failed call, so dereferencing Fidelity here throws
-                                    // in those cases.
-                                    return GetCustomer(cart.Customer.Reference).Fidelity;
+                                    // card or a failed call, and null is returned here in those
+                                    // cases.
+                                    return GetCustomer(cart.Customer.Reference)?.Fidelity;
                                 }
 
                                 return null;
@@ -376,7 +376,7 @@ namespace ElneTro.UI.Component.Loyalty.Adelya
                             return null;
                         }
 
-                        return GetCustomer(cart.Customer.Reference).Fidelity;
+                        return GetCustomer(cart.Customer.Reference)?.Fidelity;
                     }
                     return null;
                 }
@@ -417,7 +417,7 @@ namespace ElneTro.UI.Component.Loyalty.Adelya
                         if (!AdelyaError(result))
                         {
                             Thread.Sleep(5000);
-                            return GetCustomer(cart.Customer.Reference).Fidelity;
+                            return GetCustomer(cart.Customer.Reference)?.Fidelity;
                         }
                         return null;
                     }
