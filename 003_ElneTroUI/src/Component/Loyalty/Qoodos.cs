@@ -205,7 +205,8 @@ namespace ElneTro.UI.Component.Loyalty
 							{
 								// Each product gets a back-link to its voucher, but only on the
 								// multi-product path.
-								p.LinkedVoucher = voucher;
+								if (p != null)
+									p.LinkedVoucher = voucher;
 							});
 						}
 						else
