@@ -73,7 +73,7 @@ namespace ElneTro.UI.Component.Terminal.Nepting
             Library.SetNepField(message_aller, "MERCHANT_TRS_ID", TransactionId);
 
             // A return value of 1 means the request was sent. Any other value falls through to the
-            // cleanup at the end, which frees only the outgoing message.
+            // cleanup at the end, which frees both messages.
             if (Library.SendNepMessage(message_aller) == 1)
             {
                 // One receive attempt, then up to 40 more, each preceded by a 2 s sleep. That is
@@ -144,6 +144,7 @@ namespace ElneTro.UI.Component.Terminal.Nepting
             }
 
             Library.FreeNepMessage(message_aller);
+            Library.FreeNepMessage(message_retour);
             Library.CloseNepLib();
 
             TransactionStatus = TransactionStatus.Aborted;
