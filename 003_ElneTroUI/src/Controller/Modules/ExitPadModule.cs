@@ -66,6 +66,7 @@ public class ExitPadModule : IExitPadModule, INotifyPropertyChanged
     public void Show()
     {
         ExitCode = String.Empty;
+        OnPropertyChanged(nameof(ExitCode));
         _windowMain.ModalExit.Visibility = Visibility.Visible;
         _windowMain.ModalConsumptionChoice.Visibility = Visibility.Collapsed;
     }
