@@ -14,7 +14,7 @@ public static class ImageLoaderService
     {
         string finalPath = File.Exists(path) ? path : fallbackPath;
 
-        return _cache.GetOrAdd(finalPath, key =>
+        var image = _cache.GetOrAdd(finalPath, key =>
         {
             try
             {
@@ -34,5 +34,10 @@ public static class ImageLoaderService
                 return null;
             }
         });
+
+        if (image == null)
+            _cache.TryRemove(finalPath, out _);
+
+        return image;
     }
 }
