@@ -8,7 +8,7 @@ using System.Linq;
 namespace ElneTro.UI.Service
 {
     /// <summary>
-    /// Each method opens its own database context and never disposes it, so no tracked entity is
+    /// Each method opens its own database context and disposes it on return, so no tracked entity is
     /// shared between calls.
     /// </summary>
     public class ServiceAPI
@@ -20,7 +20,8 @@ namespace ElneTro.UI.Service
         /// </summary>
         public bool ProductExists(string reference)
         {
-            var productDAO = new DatabaseEntities().Product.Where(p => p.Reference == reference).FirstOrDefault();
+            using DatabaseEntities db = new DatabaseEntities();
+            var productDAO = db.Product.Where(p => p.Reference == reference).FirstOrDefault();
             if(productDAO != null)
             {
                 return true;
@@ -35,7 +36,7 @@ namespace ElneTro.UI.Service
         /// </summary>
         public void ProductUpdateState(string reference, int state)
         {
-            DatabaseEntities db = new DatabaseEntities();
+            using DatabaseEntities db = new DatabaseEntities();
             var productDAO = db.Product.Where(p => p.Reference == reference).FirstOrDefault();
             if (productDAO != null)
             {
@@ -47,7 +48,7 @@ namespace ElneTro.UI.Service
 
         public void ProductUpdatePrice(string reference, decimal price)
         {
-            DatabaseEntities db = new DatabaseEntities();
+            using DatabaseEntities db = new DatabaseEntities();
             var productDAO = db.Product.Where(p => p.Reference == reference).FirstOrDefault();
             if (productDAO != null)
             {
@@ -63,7 +64,7 @@ namespace ElneTro.UI.Service
         /// </summary>
         public void ProductUpdateStock(string reference, int stock)
         {
-            DatabaseEntities db = new DatabaseEntities();
+            using DatabaseEntities db = new DatabaseEntities();
             var productDAO = db.Product.Where(p => p.Reference == reference).FirstOrDefault();
             if (productDAO != null)
             {
@@ -77,7 +78,8 @@ namespace ElneTro.UI.Service
         #region Category
         public bool CategoryExists(string reference)
         {
-            var categoryDAO = new DatabaseEntities().Category.Where(c => c.Reference == reference).FirstOrDefault();
+            using DatabaseEntities db = new DatabaseEntities();
+            var categoryDAO = db.Category.Where(c => c.Reference == reference).FirstOrDefault();
             if (categoryDAO != null)
             {
                 return true;
@@ -92,7 +94,7 @@ namespace ElneTro.UI.Service
         /// </summary>
         public Category CategoryAdd(Category model)
         {
-            DatabaseEntities db = new DatabaseEntities();
+            using DatabaseEntities db = new DatabaseEntities();
 
             var categoryDAO = new Data.DAO.Category()
             {
@@ -127,7 +129,7 @@ namespace ElneTro.UI.Service
         /// </summary>
         public Category CategoryUpdate(Category model)
         {
-            DatabaseEntities db = new DatabaseEntities();
+            using DatabaseEntities db = new DatabaseEntities();
 
             Data.DAO.Category categoryDAO = db.Category.Where(c => c.Id == model.Id).FirstOrDefault();
 
@@ -154,7 +156,7 @@ namespace ElneTro.UI.Service
 
         public void CategoryUpdateState(string reference, int state)
         {
-            DatabaseEntities db = new DatabaseEntities();
+            using DatabaseEntities db = new DatabaseEntities();
 
             Data.DAO.Category categoryDAO = db.Category.Where(c => c.Reference == reference).FirstOrDefault();
             if(categoryDAO != null)
@@ -172,7 +174,7 @@ namespace ElneTro.UI.Service
         /// </summary>
         public bool CheckDatabase(string connectionString)
         {
-            var db = new DbContext(connectionString);
+            using var db = new DbContext(connectionString);
 
             if (db.Database.Exists())
             {
