@@ -19,9 +19,13 @@ namespace ElneTro.UI.Service
 
         public Category Get(int categoryId)
         {
-            // A missing id gives a null categoryDAO and the next line throws a
-            // NullReferenceException instead of CATEGORY_NOT_FOUND.
+            // A missing id gives a null categoryDAO, reported as CATEGORY_NOT_FOUND.
             Data.DAO.Category categoryDAO = _db.Category.Get(categoryId);
+
+            if (categoryDAO == null)
+            {
+                throw new Exception("CATEGORY_NOT_FOUND");
+            }
 
             // The parent is reloaded only to read its Id, which equals CategoryParentId; this
             // costs an extra query.
