@@ -6,6 +6,7 @@ using ElneTro.UI.ViewModel;
 using System;
 using System.Collections.Generic;
 using System.Configuration;
+using System.Globalization;
 using System.Linq;
 using System.Windows;
 
@@ -252,9 +253,9 @@ namespace ElneTro.UI.Service
                 new Parameter { Key = "CS_TAX_20", Value = p.CS_TAX_20.ToString() },
                 new Parameter { Key = "CS_TAX_5", Value = p.CS_TAX_5.ToString() },
                 new Parameter { Key = "CS_TAX_7", Value = p.CS_TAX_7.ToString() },
-                new Parameter { Key = "CS_API_URL", Value = p.CS_API_URL.ToString() },
-                new Parameter { Key = "CS_API_LOGIN", Value = p.CS_API_LOGIN.ToString() },
-                new Parameter { Key = "CS_API_PASSWORD", Value = p.CS_API_PASSWORD.ToString() },
+                new Parameter { Key = "CS_API_URL", Value = p.CS_API_URL },
+                new Parameter { Key = "CS_API_LOGIN", Value = p.CS_API_LOGIN },
+                new Parameter { Key = "CS_API_PASSWORD", Value = p.CS_API_PASSWORD },
                 new Parameter { Key = "CS_TYPE", Value = p.CS_TYPE },
                 new Parameter { Key = "CS_POS", Value = p.CS_POS },
                 new Parameter { Key = "CS_BEC", Value = p.CS_BEC },
@@ -405,11 +406,10 @@ namespace ElneTro.UI.Service
                 paramList.TRESTLE_ONLYONSPOT = !string.IsNullOrEmpty(localConfig.Data["general"]["trestleOnlyOnspot"]) ? localConfig.Data["general"]["trestleOnlyOnspot"] : paramList.TRESTLE_ONLYONSPOT;
                 paramList.TRESTLE_BIPPER = !string.IsNullOrEmpty(localConfig.Data["general"]["trestleBipper"]) ? localConfig.Data["general"]["trestleBipper"] : paramList.TRESTLE_BIPPER;
                 
-                // The decimal point is swapped for a comma before Convert.ToDecimal, which parses
-                // with the current culture. Under a comma-decimal culture, "1.5" becomes "1,5" and
-                // reads as 1.5. Under a culture that uses the comma as a group separator, the same
-                // text reads as 15. A missing or empty entry gives 1.
-                localConfig.RepositoryTimer = !string.IsNullOrEmpty(localConfig.Data["general"]["repositoryTimer"]) ? Convert.ToDecimal(localConfig.Data["general"]["repositoryTimer"]?.Replace(".", ",")) : 1;
+                // A comma is swapped for a decimal point and the text is parsed with the invariant
+                // culture, so "1.5" and "1,5" both read as 1.5 on any machine. A missing or empty
+                // entry gives 1.
+                localConfig.RepositoryTimer = !string.IsNullOrEmpty(localConfig.Data["general"]["repositoryTimer"]) ? Convert.ToDecimal(localConfig.Data["general"]["repositoryTimer"]?.Replace(",", "."), CultureInfo.InvariantCulture) : 1;
             }
 
             // Printer overrides are kept as strings, including speed, following the same non-empty
