@@ -132,8 +132,8 @@ namespace ElneTro.UI.Service
         #endregion
         #region NETWORK
         /// <summary>
-        /// Only the first interface reporting Up is examined. An Up interface with an empty
-        /// physical address gives false even when later interfaces are up.
+        /// Interfaces reporting Up are examined in turn until one has a non-empty physical
+        /// address. Up interfaces with an empty physical address are passed over.
         /// </summary>
         public static bool NetworkAvailable()
         {
@@ -143,7 +143,8 @@ namespace ElneTro.UI.Service
                 if (networkInterface.OperationalStatus == OperationalStatus.Up)
                 {
                     str += networkInterface.GetPhysicalAddress().ToString();
-                    break;
+                    if (!string.IsNullOrEmpty(str))
+                        break;
                 }
             }
             return !string.IsNullOrEmpty(str);
