@@ -174,9 +174,15 @@ namespace ElneTro.UI.View.Display.Landscape.Management.ViewProduct
         /// </summary>
         private void VirtualKeyboard_Click(object sender, System.Windows.RoutedEventArgs e)
         {
-            // Under .NET 6, Process.Start with a path runs the executable directly without the
-            // shell. It throws if the file is absent.
-            System.Diagnostics.Process.Start(@"C:\Program Files\Common Files\Microsoft Shared\Ink\TabTip.exe");
+            // The keyboard is started through the shell. If it is absent or cannot be started,
+            // the click does nothing.
+            try
+            {
+                System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(@"C:\Program Files\Common Files\Microsoft Shared\Ink\TabTip.exe") { UseShellExecute = true });
+            }
+            catch (System.ComponentModel.Win32Exception)
+            {
+            }
         }
 
         private void CustomManagement_Click(object sender, System.Windows.RoutedEventArgs e)
