@@ -89,7 +89,14 @@ namespace ElneTro.UI.View.Display.Landscape.Management.ViewProduct
 
             if (result == MessageBoxResult.Yes)
             {
-                new ServiceMenu().Delete(System.Convert.ToInt32((sender as Button).Tag));
+                int id = System.Convert.ToInt32((sender as Button).Tag);
+                new ServiceMenu().Delete(id);
+
+                if (this._menuSelected != null && this._menuSelected.Id == id)
+                {
+                    this._menuSelected = null;
+                    this.btnProductAdd.Visibility = Visibility.Hidden;
+                }
 
                 this.listViewMenu.ItemsSource = new ServiceMenu().Get((this.DataContext as Product).Id);
             }
