@@ -73,7 +73,7 @@ namespace ElneTro.UI.View.Display.Landscape.Management
         {
             // The whole window handles MouseDown, so dragging works from any point of the window,
             // and only when the DRAGANDDROP parameter is "1".
-            if (_param.DRAGANDDROP == "1")
+            if (_param.DRAGANDDROP == "1" && e.ChangedButton == MouseButton.Left && e.LeftButton == MouseButtonState.Pressed)
             {
                 DragMove();
             } 
