@@ -74,6 +74,7 @@ public partial class CategoryPage
         {
             _parent.Close();
             Application.Current.Shutdown();
+            return;
         }
 
         var items = _repository.GetCategoryFull(_category);
