@@ -385,7 +385,7 @@ namespace ElneTro.UI.View.Front
                     {
                         productCount += product.Quantity;
                         product.PriceExtraTotal = ExtraPriceCalcul(product, productCount, stepExtraQuantity);
-                        product.PriceToAdd = ExtraPriceCalculNext(selectedProduct, productCount, stepExtraQuantity);
+                        product.PriceToAdd = ExtraPriceCalculNext(product, productCount, stepExtraQuantity);
 
                         product.NotifyPropertyChanged("Quantity");
                         product.NotifyPropertyChanged("PriceExtraFormat");
@@ -428,9 +428,9 @@ namespace ElneTro.UI.View.Front
 
                 selectedProduct.PriceToAdd = productCount - selectedProduct.Quantity + 1 > stepExtraQuantity
                     ? (selectedProduct.Quantity + 1) * selectedProduct.PriceExtra
-                    : (productCount - stepExtraQuantity) < 0
+                    : (productCount + 1 - stepExtraQuantity) < 0
                         ? 0
-                        : (productCount - stepExtraQuantity).Value * selectedProduct.PriceExtra;
+                        : (productCount + 1 - stepExtraQuantity).Value * selectedProduct.PriceExtra;
 
                 return productCount - selectedProduct.Quantity > stepExtraQuantity
                     ? selectedProduct.Quantity * selectedProduct.PriceExtra
@@ -505,8 +505,8 @@ namespace ElneTro.UI.View.Front
                         p.NotifyPropertyChanged("PriceExtraFormat");
                         p.NotifyPropertyChanged("StateMenu");
                         p.NotifyPropertyChanged("PriceToAddFormat");
-                        product.NotifyPropertyChanged("MenuSelected");
-                        product.NotifyPropertyChanged("IsSelected");
+                        p.NotifyPropertyChanged("MenuSelected");
+                        p.NotifyPropertyChanged("IsSelected");
 
                     });
 
@@ -553,7 +553,7 @@ namespace ElneTro.UI.View.Front
             int productCount = _menuSelected.ProductList.Sum(p => p.Quantity);
             if (this._param.AUTO_MENU_STEPS == "1")
             {
-                if (productCount >= _menuSelected.MaxQuantity)
+                if (_menuSelected.MaxQuantity > 0 && productCount >= _menuSelected.MaxQuantity)
                 {
                     StepNext();
                 }
