@@ -76,12 +76,17 @@ namespace ElneTro.UI.View.Front
                 context.Display.StyleAdapter(_categories, false);
             }
 
-            // Six or fewer categories fit without scrolling. The arrows are only hidden, never
-            // shown again, so a later longer list keeps them hidden.
+            // Six or fewer categories fit without scrolling. The arrows are hidden for a short
+            // list and shown again for a longer one.
             if(_categories!= null && _categories.Count < 7)
             {
                 arrowBottom.Visibility = Visibility.Hidden;
                 arrowTop.Visibility = Visibility.Hidden;
+            }
+            else if (_categories != null)
+            {
+                arrowBottom.Visibility = Visibility.Visible;
+                arrowTop.Visibility = Visibility.Visible;
             }
 
             Categories.ItemsSource = _categories;
