@@ -106,9 +106,9 @@ namespace ElneTro.UI.View.Front
                         // check below uses the raw code instead.
                         customer = loyalty.GetCustomer(inputCode.ToLower().Trim());
                     }
-                    catch (Exception)
+                    catch (Exception ex)
                     {
-                        exception = String.Format(this.Resources["customerScanWaiting"].ToString(), inputCode);
+                        exception = ex.Message;
                         if (this.cart.Customer != null) ServiceLock.Unlock(LockType.Card, this.cart.Customer.Reference);
                         customer = null;
                     }
