@@ -447,8 +447,8 @@ namespace ElneTro.UI.View.Front
                             : addedToCart;
 
                     // The confirmation popup opens only for a menu that counts as added and a
-                    // linked product whose status is SOLDOUT_INSTANT.
-                    bool linkedProductStatusOk = (addedToCart == true && object1.productLinkedStatus == (int)Enum.ProductEnum.ProductStatus.SOLDOUT_INSTANT);
+                    // linked product whose status is not SOLDOUT_INSTANT.
+                    bool linkedProductStatusOk = (addedToCart == true && object1.productLinkedStatus != (int)Enum.ProductEnum.ProductStatus.SOLDOUT_INSTANT);
                     if (linkedProductStatusOk)
                     {
                         window_._presenterSingleton.initMenuConfirmPopup(object1);
