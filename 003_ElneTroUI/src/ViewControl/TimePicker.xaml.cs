@@ -64,9 +64,10 @@ namespace ElneTro.UI.ViewControl
 			{
 				if (SelectedHour.Minutes.Where(x => x.Enabled).FirstOrDefault() != null)
 				{
-					SelectedHour.Minutes.Where(x => x.IsSelected).FirstOrDefault().IsSelected = false;
+					var deselectedMinute = SelectedHour.Minutes.Where(x => x.IsSelected).FirstOrDefault();
+					deselectedMinute.IsSelected = false;
+					deselectedMinute.NotifyPropertyChanged("IsSelected");
 					SelectedHour.Minutes.Where(x => x.Enabled).FirstOrDefault().IsSelected = true;
-					SelectedHour.Minutes.Where(x => x.IsSelected).FirstOrDefault().NotifyPropertyChanged("IsSelected");
 					SelectedHour.Minutes.Where(x => x.Enabled).FirstOrDefault().NotifyPropertyChanged("IsSelected");
 				}
 				else
