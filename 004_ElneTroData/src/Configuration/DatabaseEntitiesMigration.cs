@@ -756,13 +756,13 @@ namespace ElneTro.Data.Configuration
 
             // Read on every call, even when ADS_ADDRESS already exists, so the config must provide
             // general/sharedFolderRoot or this lookup will fail during seeding. Example: a root of
-            // "server\share" gives the value "\server\share\ads\".
+            // "\\server\share" gives the value "\\server\share\ads\".
             string folderPath = Common.LocalConfig.Instance.Data["general"]["sharedFolderRoot"];
             if (!paramList.ContainsKey("ADS_ADDRESS"))
             {
-                // The value is built from the root read above, with one leading backslash added
-                // and "\ads\" appended.
-                defaultParamList.Add(new Params { Key = "ADS_ADDRESS", Value = @"\" + folderPath + @"\ads\", Description = "Adresse HTTP de la pub" });
+                // The value is the root read above, which already holds the share's leading
+                // backslashes, with "\ads\" appended.
+                defaultParamList.Add(new Params { Key = "ADS_ADDRESS", Value = folderPath + @"\ads\", Description = "Adresse HTTP de la pub" });
             }
 
             if (!paramList.ContainsKey("DISPLAY_MODE_FRONT"))
