@@ -15,7 +15,7 @@ namespace ElneTro.Data.Database.HFSQL.Mapper
             dynamic prueba = value.ToString();
             //2022050710041052
 
-            if (!string.IsNullOrEmpty(prueba) && prueba.Length >= 13)
+            if (!string.IsNullOrEmpty(prueba) && prueba.Length >= 14)
             {
                 // Digits are read as yyyyMMddHHmmss, so "20220507100410" gives 7 May 2022
                 // 10:04:10; any digits past these are ignored.
