@@ -14,8 +14,8 @@ namespace ElneTro.Data.Database.HFSQL.Mapper
         {
             SuggestionProduct value = new SuggestionProduct()
             {
-                ProductId = Convert.ToInt16(model.productid),
-                SuggestionId = Convert.ToInt16(model.suggestionid),
+                ProductId = Convert.ToInt32(model.productid),
+                SuggestionId = Convert.ToInt32(model.suggestionid),
             };
 
             return value;
