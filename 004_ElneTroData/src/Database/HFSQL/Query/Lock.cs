@@ -63,7 +63,7 @@ namespace ElneTro.Data.Database.HFSQL.Query
         public void Reset()
         {
             // Removes every lock row whose Key is set; rows with a null Key stay.
-            string sql = $"DELETE FROM BorneLock WHERE Key IS NOT NULL";
+            string sql = $"DELETE FROM BorneLock WHERE [Key] IS NOT NULL";
             _ctx.Execute(sql);
         }
     }
