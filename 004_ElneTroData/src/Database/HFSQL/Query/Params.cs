@@ -56,7 +56,8 @@ namespace ElneTro.Data.Database.HFSQL.Query
                 query = "SELECT * FROM BorneParams WHERE [Key] = '" + EscapeKey(key) + "'";
 
                 var _rows = _ctx.FirstOrDefault(query);
-                ret.Add(MapperParams.Map(_rows));
+                if (_rows != null)
+                    ret.Add(MapperParams.Map(_rows));
             }
 
             return ret;
