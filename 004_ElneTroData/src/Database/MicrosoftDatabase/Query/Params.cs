@@ -52,7 +52,7 @@ namespace ElneTro.Data.Database.MicrosoftDatabase.Query
                     _ctx.SaveChanges();
                 }
             }
-            catch (Exception) { }
+            catch (Exception) { if (!_ctx.Params.Any(x => x.Key == model.Key)) throw; }
         }
     }
 }
