@@ -179,13 +179,18 @@ namespace ElneTro.Data.Database.MicrosoftDatabase.Query
         /// <param name="id">Identifiant du produit</param>
         public void Delete(int id)
         { 
+            var product = Get(id);
+            if (product == null)
+            {
+                return;
+            }
+
             //Deleting the product from productcategory table
             _ctx.ProductCategory.RemoveRange(GetProductCategoryList(id));
 
-            // Get(id) is loaded twice in this method, once here and once for the Remove below, and
-            // it is never checked for null. An id with no product row throws here, after the
-            // ProductCategory removals are queued but before SaveChanges runs.
-            if (Get(id).IsMenu) // if the product is a menu
+            // The product is loaded once at the start. An id with no product row returns before
+            // any removal is queued.
+            if (product.IsMenu) // if the product is a menu
             {
                 //Deleting the concerning menuProduct
                 _ctx.MenuProduct.RemoveRange(GetMenuProductList(id));
@@ -201,7 +206,7 @@ namespace ElneTro.Data.Database.MicrosoftDatabase.Query
             }
 
             // Deleting the product in product table
-            _ctx.Product.Remove(Get(id));
+            _ctx.Product.Remove(product);
             // Every removal queued above is sent in this single SaveChanges call. The link rows
             // and the product are therefore committed together or, if the save throws, not at all.
             _ctx.SaveChanges();
