@@ -94,6 +94,8 @@ namespace ElneTro.Data.Database.SQLite.Query
             catch (Exception)
             {
                 // Key exist
+                if (!_ctx.Params.Any(x => x.Key == model.Key))
+                    throw;
             }
         }
     }
