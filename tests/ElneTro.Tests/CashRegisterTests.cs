@@ -91,6 +91,31 @@ public class CashRegisterTests
 	}
 
 	[Fact]
+	public void VelmetiaIIChargesTheExtraOfAMenuWithoutTaxRate()
+	{
+		using var database = new KioskDatabase();
+		string host = NewRegister(database);
+		// A menu with no tax rate of its own, and a cola taxed at 20 % at 0.50 extra.
+		Product menu = Line("MN1", "Menu Burger", 12.9m, 1, 0);
+		menu.IsMenu = true;
+		menu.ProductList = new List<Product> { Line("I1", "Burger", 0m, 1), Line("I3", "Cola", 0m, 1, 0.2) };
+		menu.ProductList[1].PriceExtraTotal = 0.5m;
+		var cart = NewCart(menu);
+		cart.ConsumptionChoice = "onspot";
+
+		try
+		{
+			CashRegisterFactory.Get("KEZIAII").Send(cart, true);
+
+			Assert.Equal("13.4", (string)Assert.Single(RegisterOrders(host))["lignesDocument"]["1"]["ttc"]);
+		}
+		finally
+		{
+			Repository.Instance.Dispose();
+		}
+	}
+
+	[Fact]
 	public void VelmetiaIILoadsTheCustomerTheRegisterHolds()
 	{
 		using var database = new KioskDatabase();
