@@ -112,4 +112,20 @@ public class LoyaltyTests
 		Assert.Equal(19m, loyalty.SendTicket(cart).Balance);
 		Assert.Equal(19m, loyalty.GetCustomer(created.Reference).Fidelity.Balance);
 	}
+
+	[Fact]
+	public void AdelyaKeepsThePlusSignOfANewMembersEmail()
+	{
+		using var database = new KioskDatabase();
+		using var adelya = new StandIn("adelya");
+		database.SetParams(("LOYALTY_REF", "ADELYA"), ("LOYALTY_LOGIN", "kiosk"), ("LOYALTY_PASSWORD", "pw"), ("LOYALTY_SECRET", "api-key"));
+		PointAt(adelya.Url + "/apiv1/webapi.do");
+
+		Customer created = LoyaltyFactory.Get(LoyaltyFactory.Name.ADELYA).AddCustomer(new Customer
+		{
+			Lastname = "Durand", Email = "anna+kiosk@example.com", Birthday = new DateTime(1990, 5, 1), AddressList = new List<Address> { new Address { City = "Lyon" } }
+		});
+
+		Assert.Equal("anna+kiosk@example.com", created.Email);
+	}
 }
