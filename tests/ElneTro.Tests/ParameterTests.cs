@@ -100,6 +100,29 @@ public class ParameterTests
 	}
 
 	[Fact]
+	public void TheSettingsPageSavesWhenTheRegisterApiIsUnset()
+	{
+		using var database = new KioskDatabase();
+		LocalConfig config = LocalConfig.Instance;
+		config.Write("printer", "type", "EPSON");
+		database.SetParams(("CS_API_URL", null), ("CS_API_LOGIN", null), ("CS_API_PASSWORD", null));
+		try
+		{
+			var service = new ServiceParameter();
+			ParamManagement settings = service.GetAllManagement();
+			settings.SHOP_NAME = "Chez Paul";
+
+			service.Update(settings);
+
+			Assert.Equal("Chez Paul", database.Db.Params.Get("SHOP_NAME").Value);
+		}
+		finally
+		{
+			config.Remove();
+		}
+	}
+
+	[Fact]
 	public void TheStartAfterTheInstallReadsTheSettingsTheInstallStored()
 	{
 		using var database = new KioskDatabase();
