@@ -201,7 +201,13 @@ namespace ElneTro.UI.View.Display.Landscape.Management.ViewParam
 
         private void VirtualKeyboard_Click(object sender, RoutedEventArgs e)
         {
-            Process.Start("C:\\Program Files\\Common Files\\Microsoft Shared\\Ink\\TabTip.exe");
+            try
+            {
+                Process.Start(new ProcessStartInfo("C:\\Program Files\\Common Files\\Microsoft Shared\\Ink\\TabTip.exe") { UseShellExecute = true });
+            }
+            catch (Win32Exception)
+            {
+            }
         }
 
         private void BtnImportProducts_Click(object sender, RoutedEventArgs e)
