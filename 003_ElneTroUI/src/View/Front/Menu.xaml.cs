@@ -54,7 +54,7 @@ namespace ElneTro.UI.View.Front
             // null here, since Count is read right after.
             GetCategories();
             //on scroll en haut de la liste des catégories et on force le premier accueil
-            if(_categories.Count > 0)
+            if(_categories != null && _categories.Count > 0)
             {
                 // With no target category, the first one is selected and opened so the page never
                 // shows without a selection.
@@ -120,9 +120,9 @@ namespace ElneTro.UI.View.Front
             if (_repository.CategoryList == null)
             {
                 // Without categories the kiosk cannot run, so the application shuts down.
-                // Execution still continues to the next line until the shutdown takes effect.
                 _parent.Close();
                 System.Windows.Application.Current.Shutdown();
+                return;
             }
             _categories = _repository.GetCategoryFull(_category);
             foreach (var category in _categories)
