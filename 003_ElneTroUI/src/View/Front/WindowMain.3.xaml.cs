@@ -239,7 +239,7 @@ namespace ElneTro.UI.View.Front
         private void Header_MouseDown(object sender, MouseButtonEventArgs e)
         {
             // Window dragging from the header is enabled only when DRAGANDDROP is "1".
-            if (_param.DRAGANDDROP == "1")
+            if (_param.DRAGANDDROP == "1" && e.ChangedButton == MouseButton.Left && e.LeftButton == MouseButtonState.Pressed)
             {
                 this.DragMove();
             }
