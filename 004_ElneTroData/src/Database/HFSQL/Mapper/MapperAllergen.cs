@@ -7,14 +7,14 @@ namespace ElneTro.Data.Database.HFSQL.Mapper
     public class MapperAllergen
     {
         /// <summary>
-        /// Converts one dynamic row into an Allergen. The id goes through Convert.ToInt16, so a
-        /// value outside the Int16 range throws an OverflowException.
+        /// Converts one dynamic row into an Allergen. The id goes through Convert.ToInt32, so a
+        /// value outside the Int32 range throws an OverflowException.
         /// </summary>
         public static Allergen Map(dynamic model)
         {
             Allergen allergen = new Allergen()
             {
-                Id = Convert.ToInt16(model.id),
+                Id = Convert.ToInt32(model.id),
                 Color = (string)model.color,
                 Name = (string)model.name
             };
