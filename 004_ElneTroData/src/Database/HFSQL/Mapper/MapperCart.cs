@@ -5,7 +5,7 @@ namespace ElneTro.Data.Database.HFSQL.Mapper
     public class MapperCart : AMapper
     {
         /// <summary>
-        /// Id and State go through Convert.ToInt16, so values outside -32768..32767 throw
+        /// State goes through Convert.ToInt16, so a value outside -32768..32767 throws
         /// OverflowException and the row fails to map. A null column converts to 0 rather than
         /// throwing.
         /// </summary>
@@ -13,7 +13,7 @@ namespace ElneTro.Data.Database.HFSQL.Mapper
         {
             return new Cart
             {
-                Id = Convert.ToInt16(model.id),
+                Id = Convert.ToInt32(model.id),
                 Amount = MapDecimal(model.amount),
                 CartContent = model.cartcontent,
                 ConsumptionType = model.consumptiontype,
