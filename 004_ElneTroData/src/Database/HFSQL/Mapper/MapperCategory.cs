@@ -6,13 +6,13 @@ namespace ElneTro.Data.Database.HFSQL.Mapper
     public class MapperCategory : AMapper
     {
         /// <summary>
-        /// Fields bind at run time, so a missing column throws only when read. Id and State must
-        /// fit in a short, or Convert throws.
+        /// Fields bind at run time, so a missing column throws only when read. State must fit in a
+        /// short, or Convert throws.
         /// </summary>
         public static DAO.Category Map(dynamic model) =>
             new DAO.Category
             {
-                Id = Convert.ToInt16(model.id),
+                Id = Convert.ToInt32(model.id),
                 Name = (string)model.name,
                 State = Convert.ToInt16(model.state),
                 Reference = (string)model.reference,
