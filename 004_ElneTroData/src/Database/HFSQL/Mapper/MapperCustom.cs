@@ -5,14 +5,14 @@ namespace ElneTro.Data.Database.HFSQL.Mapper;
 public class MapperCustom
 {
     /// <summary>
-    /// Each numeric column is narrowed to Int16, so a value outside -32768..32767 throws
+    /// Type and State are narrowed to Int16, so a value outside -32768..32767 throws
     /// OverflowException rather than wrapping.
     /// </summary>
     public static Data.DAO.Custom Map(dynamic model)
     {
         return new Data.DAO.Custom
         {
-            Id = Convert.ToInt16(model.id),
+            Id = Convert.ToInt32(model.id),
             Name = model.name,
             Type = Convert.ToInt16(model.type),
             State = Convert.ToInt16(model.state),
