@@ -5,15 +5,15 @@ namespace ElneTro.Data.Database.HFSQL.Mapper;
 public class MapperCustomProduct
 {
     /// <summary>
-    /// Both ids are narrowed to Int16; an id above 32767 throws OverflowException instead of being
-    /// truncated.
+    /// Both ids are read as Int32; an id above 2147483647 throws OverflowException instead of
+    /// being truncated.
     /// </summary>
     public static Data.DAO.CustomProduct Map(dynamic model)
     {
         return new Data.DAO.CustomProduct
         {
-            Custom_Id = Convert.ToInt16(model.custom_id),
-            Product_Id = Convert.ToInt16(model.product_id)
+            Custom_Id = Convert.ToInt32(model.custom_id),
+            Product_Id = Convert.ToInt32(model.product_id)
         };
     }
 
