@@ -11,18 +11,18 @@ namespace ElneTro.Data.Database.HFSQL.Mapper
     public class MapperCustomValue
     {
         /// <summary>
-        /// Convert.ToInt16 throws on ids outside the Int16 range. An empty priceextra reads as
+        /// Convert.ToInt32 throws on ids outside the Int32 range. An empty priceextra reads as
         /// null.
         /// </summary>
         public static CustomValue Map(dynamic model)
         {
             return new CustomValue()
             {
-                Id = Convert.ToInt16(model.id),
+                Id = Convert.ToInt32(model.id),
                 Name = model.name,
                 Description = model.description,
                 PriceExtra = AMapper.MapDecimal(model.priceextra),
-                CustomId = Convert.ToInt16(model.customid)
+                CustomId = Convert.ToInt32(model.customid)
             };
         }
 
