@@ -7,13 +7,13 @@ namespace ElneTro.Data.Database.HFSQL.Mapper
     public class MapperDatabaseHistory : AMapper
     {
         /// <summary>
-        /// Id must fit in Int16. The updatedat value goes through MapDateTime unchanged.
+        /// Id must fit in Int32. The updatedat value goes through MapDateTime unchanged.
         /// </summary>
         public static DatabaseHistory Map(dynamic model)
         {
             return new DatabaseHistory()
             {
-                Id = Convert.ToInt16(model.id),
+                Id = Convert.ToInt32(model.id),
                 UpdatedAt = MapDateTime(model.updatedat)
             };
         }
