@@ -8,15 +8,15 @@ namespace ElneTro.Data.Database.HFSQL.Mapper
     public class MapperDatabaseVersion: AMapper
     {
         /// <summary>
-        /// Id is narrowed with Convert.ToInt16, so a value outside -32768..32767 (e.g. 40000)
-        /// throws OverflowException. IsNew is true only when isnew equals exactly 1; 0, 2 or any
+        /// Id is read with Convert.ToInt32, so a value outside the Int32 range throws
+        /// OverflowException. IsNew is true only when isnew equals exactly 1; 0, 2 or any
         /// other value gives false.
         /// </summary>
         public static DatabaseVersion Map(dynamic model)
         {
             DatabaseVersion value = new DatabaseVersion
             {
-                Id = Convert.ToInt16(model.id),
+                Id = Convert.ToInt32(model.id),
                 Version = model.version,
                 UpdatedAt = MapDateTime(model.updatedat),
                 IsNew = (model.isnew == 1) ? true : false
