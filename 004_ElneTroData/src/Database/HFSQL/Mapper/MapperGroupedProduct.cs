@@ -8,15 +8,15 @@ namespace ElneTro.Data.Database.HFSQL.Mapper
     public class MapperGroupedProduct
     {
         /// <summary>
-        /// Both ids go through Convert.ToInt16, so either one outside -32768..32767 throws
+        /// Both ids go through Convert.ToInt32, so either one outside the Int32 range throws
         /// OverflowException.
         /// </summary>
         public static GroupedProduct Map(dynamic model)
         {
             GroupedProduct value = new GroupedProduct
             {
-                ProductId = Convert.ToInt16(model.productid),
-                GroupedProductId = Convert.ToInt16(model.groupedproductid)
+                ProductId = Convert.ToInt32(model.productid),
+                GroupedProductId = Convert.ToInt32(model.groupedproductid)
             };
 
             return value;
