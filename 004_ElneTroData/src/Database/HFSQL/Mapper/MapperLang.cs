@@ -7,17 +7,17 @@ namespace ElneTro.Data.Database.HFSQL.Mapper
     public class MapperLang
     {
         /// <summary>
-        /// Convert.ToInt16 throws OverflowException for numbers outside -32768..32767 and turns a
-        /// null id, entity type or entity id into 0.
+        /// Convert throws OverflowException for an id or entity id outside the Int32 range and an
+        /// entity type outside -32768..32767, and turns a null id, entity type or entity id into 0.
         /// </summary>
         public static Lang Map(dynamic model)
         {
             Lang lang = new()
             {
-                Id = Convert.ToInt16(model.id),
+                Id = Convert.ToInt32(model.id),
                 ISO = (string)model.iso,
                 EntityType = Convert.ToInt16(model.entitytype),
-                EntityId = Convert.ToInt16(model.entityid),
+                EntityId = Convert.ToInt32(model.entityid),
                 Name = (string)model.name,
                 Value = (string)model.value,
             };
