@@ -10,10 +10,10 @@ namespace ElneTro.Data.Database.HFSQL.Mapper
         {
             LinkedProduct p = new LinkedProduct();
 
-            // Convert.ToInt16 throws OverflowException outside -32768..32767 and FormatException
+            // Convert.ToInt32 throws OverflowException outside the Int32 range and FormatException
             // on non-numeric text; a null column becomes 0.
-            p.LinkedId = Convert.ToInt16(model.linkedid);
-            p.ProductId = Convert.ToInt16(model.productid);
+            p.LinkedId = Convert.ToInt32(model.linkedid);
+            p.ProductId = Convert.ToInt32(model.productid);
             p.Required = AMapper.MapInt(model.required);
 
             return p;
