@@ -9,13 +9,13 @@ namespace ElneTro.Data.Database.HFSQL.Mapper
     {
         /// <summary>
         /// Fields are read by name at runtime through dynamic binding, so a missing column fails
-        /// only when this runs; Convert.ToInt16 throws when a value exceeds Int16 range.
+        /// only when this runs; Convert.ToInt32 throws when a value exceeds Int32 range.
         /// </summary>
         public static Lock Map(dynamic model)
         {
             return new Lock
             {
-                Id = Convert.ToInt16(model.id),
+                Id = Convert.ToInt32(model.id),
                 CreatedAt = MapDateTime(model.createdat),
                 Key = (string)model.key,
                 Value = (string)model.value,
