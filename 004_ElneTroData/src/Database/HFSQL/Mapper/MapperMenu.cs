@@ -13,11 +13,11 @@ public class MapperMenu: AMapper
     public static Menu Map(dynamic model)
     {
 
-        // Id passes through Convert.ToInt16, so values outside the 16-bit range throw
+        // Id passes through Convert.ToInt32, so values outside the 32-bit range throw
         // OverflowException.
         Menu result = new Menu
         {
-            Id = (int)Convert.ToInt16(model.id),
+            Id = (int)Convert.ToInt32(model.id),
             Title = (string)model.title, 
             Position = (int)Convert.ToInt32(model.position), 
             MaxQuantity = (int?)MapInt(model.maxquantity), 
