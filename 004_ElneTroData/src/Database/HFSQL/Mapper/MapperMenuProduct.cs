@@ -9,10 +9,10 @@ namespace ElneTro.Data.Database.HFSQL.Mapper
         public static MenuProduct Map(dynamic model)
         {
             MenuProduct p = new MenuProduct();
-            // Convert.ToInt16 throws OverflowException for identifiers outside -32768..32767 and
+            // Convert.ToInt32 throws OverflowException for identifiers outside the Int32 range and
             // rounds fractional values, e.g. 2.5 becomes 2; a null value yields 0.
-            p.MenuId = Convert.ToInt16(model.menuid);
-            p.ProductId = Convert.ToInt16(model.productid);
+            p.MenuId = Convert.ToInt32(model.menuid);
+            p.ProductId = Convert.ToInt32(model.productid);
             p.PriceExtra = MapDecimal(model.priceextra);
             // Quantities and position go through the inherited MapInt rather than Convert.
             p.DefaultQuantity = MapInt(model.defaultquantity);
