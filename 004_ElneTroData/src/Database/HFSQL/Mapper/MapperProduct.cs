@@ -13,9 +13,9 @@ namespace ElneTro.Data.Database.HFSQL.Mapper
         {
             DAO.Product p = new DAO.Product();
 
-            // Convert.ToInt16 throws OverflowException for ids above 32767 and FormatException for
-            // non-numeric text.
-            p.Id = Convert.ToInt16(model.id);
+            // Convert.ToInt32 throws OverflowException for ids above 2147483647 and FormatException
+            // for non-numeric text.
+            p.Id = Convert.ToInt32(model.id);
             p.Name = model.name;
             p.Description = model.description;
             p.Price = MapDecimal(model.price);
