@@ -20,8 +20,8 @@ namespace ElneTro.Data.Database.HFSQL.Mapper
         {
             var result = new DAO.ProductAllergen
             {
-                Allergen_Id = Convert.ToInt16(model.allergen_id),
-                Product_Id = Convert.ToInt16(model.product_id),
+                Allergen_Id = Convert.ToInt32(model.allergen_id),
+                Product_Id = Convert.ToInt32(model.product_id),
             };
 
             return result;
