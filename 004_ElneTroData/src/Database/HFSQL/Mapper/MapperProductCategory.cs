@@ -20,8 +20,8 @@ namespace ElneTro.Data.Database.HFSQL.Mapper
         {
             var result = new ElneTro.Data.DAO.ProductCategory
             {
-                ProductId = Convert.ToInt16(model.productid),
-                CategoryId = Convert.ToInt16(model.categoryid),
+                ProductId = Convert.ToInt32(model.productid),
+                CategoryId = Convert.ToInt32(model.categoryid),
                 Position = MapInt((model.position)),
 
             };
