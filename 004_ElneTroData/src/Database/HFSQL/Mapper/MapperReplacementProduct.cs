@@ -14,8 +14,8 @@ namespace ElneTro.Data.Database.HFSQL.Mapper
         {
             ReplacementProduct value = new ReplacementProduct()
             {
-                ProductId = Convert.ToInt16(model.productid),
-                ReplacementId = Convert.ToInt16(model.replacementid),
+                ProductId = Convert.ToInt32(model.productid),
+                ReplacementId = Convert.ToInt32(model.replacementid),
             };
 
             return value;
