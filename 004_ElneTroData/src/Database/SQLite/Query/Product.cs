@@ -117,7 +117,8 @@ public class Product : IProduct
     /// </summary>
     public void Delete(int id)
     {
-
+        if (Get(id) == null)
+            return;
         // On supprime ses liens avec les catégories
         _ctx.ProductCategory.RemoveRange(GetProductCategoryList(id));
         // On supprime les menus si ce produit en est un
