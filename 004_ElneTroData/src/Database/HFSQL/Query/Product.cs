@@ -207,6 +207,8 @@ namespace ElneTro.Data.Database.HFSQL.Query
         {
             var sqlquery = $"DELETE FROM BorneProductCategory WHERE ProductId = {id}; " +
                             $"DELETE FROM BorneMenuProduct WHERE ProductId = {id}; " +
+                            $"DELETE FROM BorneMenuProduct WHERE MenuId IN (SELECT Id FROM BorneMenu WHERE ProductId = {id}); " +
+                            $"DELETE FROM BorneMenu WHERE ProductId = {id}; " +
                             $"DELETE FROM BorneReplacementProduct WHERE ReplacementId = {id}; " +
                             $"DELETE FROM BorneSuggestionProduct WHERE SuggestionId = {id}; " +
                             $"DELETE FROM BorneProduct WHERE Id = {id}";
