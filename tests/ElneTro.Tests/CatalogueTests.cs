@@ -103,6 +103,15 @@ public class CatalogueTests
 		Assert.Empty(products.GetSuggestionList(cola.Id));
 	}
 
+	[Fact]
+	public void SuggestionsOfIdsAbove32767AreReadOnHfsql()
+	{
+		using var database = new KioskDatabase(hfsql: true);
+		database.Db.Product.CreateSuggestionProduct(new ElneTro.Data.DAO.SuggestionProduct { ProductId = 40000, SuggestionId = 40001 });
+
+		Assert.Equal(new[] { 40001 }, database.Db.Repository.GetSuggestionId(40000));
+	}
+
 	[Theory]
 	[InlineData(false)]
 	[InlineData(true)]
