@@ -106,9 +106,9 @@ namespace ElneTro.UI.View.Front
                         // check below uses the raw code instead.
                         customer = loyalty.GetCustomer(inputCode.ToLower().Trim());
                     }
-                    catch (Exception)
+                    catch (Exception ex)
                     {
-                        exception = String.Format(this.Resources["customerScanWaiting"].ToString(), inputCode);
+                        exception = ex.Message;
                         if (this.cart.Customer != null) ServiceLock.Unlock(LockType.Card, this.cart.Customer.Reference);
                         customer = null;
                     }
@@ -239,7 +239,7 @@ namespace ElneTro.UI.View.Front
         private void Header_MouseDown(object sender, MouseButtonEventArgs e)
         {
             // Window dragging from the header is enabled only when DRAGANDDROP is "1".
-            if (_param.DRAGANDDROP == "1")
+            if (_param.DRAGANDDROP == "1" && e.ChangedButton == MouseButton.Left && e.LeftButton == MouseButtonState.Pressed)
             {
                 this.DragMove();
             }
