@@ -12,19 +12,19 @@ namespace ElneTro.Data.Database.HFSQL.Mapper
             DateTime result = new DateTime();
             if (value == null || value == "00000000000000000")
                 return null;
-            dynamic prueba = value.ToString();
+            dynamic dateText = value.ToString();
             //2022050710041052
 
-            if (!string.IsNullOrEmpty(prueba) && prueba.Length >= 14)
+            if (!string.IsNullOrEmpty(dateText) && dateText.Length >= 14)
             {
                 // Digits are read as yyyyMMddHHmmss, so "20220507100410" gives 7 May 2022
                 // 10:04:10; any digits past these are ignored.
-                var year = Convert.ToInt16(prueba.Substring(0, 4));
-                var month = Convert.ToInt16(prueba.Substring(4, 2));
-                var day = Convert.ToInt16(prueba.Substring(6, 2));
-                var hour= Convert.ToInt16(prueba.Substring(8, 2));
-                var minute = Convert.ToInt16(prueba.Substring(10, 2));
-                var second = Convert.ToInt16(prueba.Substring(12, 2));
+                var year = Convert.ToInt16(dateText.Substring(0, 4));
+                var month = Convert.ToInt16(dateText.Substring(4, 2));
+                var day = Convert.ToInt16(dateText.Substring(6, 2));
+                var hour= Convert.ToInt16(dateText.Substring(8, 2));
+                var minute = Convert.ToInt16(dateText.Substring(10, 2));
+                var second = Convert.ToInt16(dateText.Substring(12, 2));
 
                 result = new DateTime(year, month, day, hour, minute, second);
             }
