@@ -123,8 +123,8 @@ namespace ElneTro.UI.View.Display.Landscape.Management.ViewCategory
             {
                 ServiceCategory _serviceCategory = new ServiceCategory();
                 _serviceCategory.Delete(categorySelected.Id);
-                var TestereListCategory = ListCategory.ItemsSource as System.Collections.ObjectModel.ObservableCollection<Category>;
-                TestereListCategory.Remove(TestereListCategory.Where(c => c.Id == categorySelected.Id).FirstOrDefault());
+                var categories = ListCategory.ItemsSource as System.Collections.ObjectModel.ObservableCollection<Category>;
+                categories.Remove(categories.Where(c => c.Id == categorySelected.Id).FirstOrDefault());
             }
         }
 
