@@ -64,7 +64,7 @@ namespace ElneTro.UI.Component.Loyalty
 				HttpRequestMessage httpRequestMessage = new HttpRequestMessage(HttpMethod.Post, $"{_url}oauth/access_token");
 				// This is an OAuth password grant with franchise scope, using the class's client
 				// credentials and the kiosk login and password from Param.
-				JObject val = (JObject)(object)JToken.FromObject((object)new
+				JObject tokenRequest = (JObject)JToken.FromObject(new
 				{
 					client_id = clientId,
 					client_secret = clientSecret,
@@ -73,14 +73,14 @@ namespace ElneTro.UI.Component.Loyalty
 					username = _param.LOYALTY_LOGIN,
 					password = _param.LOYALTY_PASSWORD
 				});
-				httpRequestMessage.Content = new StringContent(((object)val).ToString(), Encoding.UTF8, "application/json");
+				httpRequestMessage.Content = new StringContent(tokenRequest.ToString(), Encoding.UTF8, "application/json");
 				HttpResponseMessage result = httpClient.SendAsync(httpRequestMessage).Result;
 				// Only status 200 counts as success; any other status is logged and gives null
 				// instead of an exception.
 				if (result.StatusCode == System.Net.HttpStatusCode.OK)
 				{
-					JObject val2 = JObject.Parse(result.Content.ReadAsStringAsync().Result);
-					return ((JToken)val2).Value<string>("access_token");
+					JObject tokenResponse = JObject.Parse(result.Content.ReadAsStringAsync().Result);
+					return tokenResponse.Value<string>("access_token");
 				}
 				ServiceLog.Write($"qoodos error - get token {result.StatusCode}");
 				return null;
@@ -245,27 +245,27 @@ namespace ElneTro.UI.Component.Loyalty
 				// The rewards to redeem are the ids of the vouchers the customer selected on the
 				// cart.
 				List<string> reward_ids = cart.Customer.Fidelity.VoucherList.Where((Voucher v) => v.IsSelected).Select((Voucher v) => v.Id).ToList();
-				dynamic val = new ExpandoObject();
-				val.user_id = cart.Customer.ExternalId;
-				val.device_id = _param.LOYALTY_ENTITY;
+				dynamic checkin = new ExpandoObject();
+				checkin.user_id = cart.Customer.ExternalId;
+				checkin.device_id = _param.LOYALTY_ENTITY;
 				// When no loyalty value is passed, 0 points are sent.
-				val.points = loyalty ?? 0;
+				checkin.points = loyalty ?? 0;
 				// A "cc" payment sends the cart amount plus any selected rewards. Any other
 				// payment is sent only as a pure reward redemption with amount 0. With no reward
 				// selected, null is returned and the service is not called.
 				if (cart.PaymentType == "cc")
 				{
-					val.amount = cart.Amount;
+					checkin.amount = cart.Amount;
 					if (reward_ids.Count > 0)
 					{
-						val.reward_ids = reward_ids;
+						checkin.reward_ids = reward_ids;
 					}
 				}
 				else if (reward_ids != null && reward_ids.Count > 0)
 				{
-					val.type = "reward";
-					val.amount = 0;
-					val.reward_ids = reward_ids;
+					checkin.type = "reward";
+					checkin.amount = 0;
+					checkin.reward_ids = reward_ids;
 				}
 				else
 				{
@@ -276,20 +276,20 @@ namespace ElneTro.UI.Component.Loyalty
 				httpClient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", Token);
 				httpClient.DefaultRequestHeaders.Add("version", version);
 				httpClient.DefaultRequestHeaders.Add("source", source);
-				HttpRequestMessage obj = new HttpRequestMessage(HttpMethod.Post, $"{_url}checkins");
+				HttpRequestMessage checkinRequest = new HttpRequestMessage(HttpMethod.Post, $"{_url}checkins");
 				// The ExpandoObject becomes a JSON object holding only the members set above, so
 				// type and reward_ids are absent when they were not assigned.
-				JObject val2 = (JObject)JToken.FromObject(val);
-				obj.Content = new StringContent(((object)val2).ToString(), Encoding.UTF8, "application/json");
+				JObject checkinJson = (JObject)JToken.FromObject(checkin);
+				checkinRequest.Content = new StringContent(checkinJson.ToString(), Encoding.UTF8, "application/json");
 				LocalConfig instance = LocalConfig.Instance;
 				// The request body is logged only when the local config's general section has
 				// debug set to "1".
 				if (instance.Data["general"] != null && !string.IsNullOrEmpty(instance.Data["general"]["debug"]) && instance.Data["general"]["debug"] == "1")
 				{
-					ServiceLog.Write($"qoodos json send {((object)val2).ToString()}");
+					ServiceLog.Write($"qoodos json send {checkinJson.ToString()}");
 				}
 
-				HttpResponseMessage result = httpClient.SendAsync(obj).Result;
+				HttpResponseMessage result = httpClient.SendAsync(checkinRequest).Result;
 				if (result.StatusCode == System.Net.HttpStatusCode.OK)
 				{
 					QoodosResponseTicketAdd qoodosResponseTicketAdd = JsonConvert.DeserializeObject<QoodosResponseTicketAdd>(result.Content.ReadAsStringAsync().Result);
@@ -386,7 +386,7 @@ namespace ElneTro.UI.Component.Loyalty
 				HttpRequestMessage httpRequestMessage = new HttpRequestMessage(HttpMethod.Post, $"{_url}/users");
 				// The email is sent in lower case; the address, birthday and other Customer fields
 				// are not sent.
-				JObject val = (JObject)JToken.FromObject(new
+				JObject userRequest = (JObject)JToken.FromObject(new
 				{
 					email = model.Email?.ToLower(),
 					firstname = model.Firstname,
@@ -395,7 +395,7 @@ namespace ElneTro.UI.Component.Loyalty
 					optin_mobile = model.OptinMobile,
 					optin_email = model.OptinEmail
 				});
-				httpRequestMessage.Content = new StringContent(((object)val).ToString(), Encoding.UTF8, "application/json");
+				httpRequestMessage.Content = new StringContent(userRequest.ToString(), Encoding.UTF8, "application/json");
 				HttpResponseMessage result = httpClient.SendAsync(httpRequestMessage).Result;
 				if (result.StatusCode == System.Net.HttpStatusCode.OK)
 				{
