@@ -33,10 +33,10 @@ namespace ElneTro.Data.Database.HFSQL.Query
 
                 foreach (DAO.Custom custom in data)
                 {
-                    var custrom = CustomJoin(custom);
+                    var joinedCustom = CustomJoin(custom);
 
-                    custom.CustomValueList = custrom.CustomValueList;
-                    custom.CustomProductList = custrom.CustomProductList;
+                    custom.CustomValueList = joinedCustom.CustomValueList;
+                    custom.CustomProductList = joinedCustom.CustomProductList;
                 }
             }
             return data;
