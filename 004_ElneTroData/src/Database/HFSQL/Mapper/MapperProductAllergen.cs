@@ -40,8 +40,8 @@ namespace ElneTro.Data.Database.HFSQL.Mapper
             // and one bad row stops the whole batch.
             foreach (var item in value)
             {
-                var ProdutAllergen = MapperProductAllergen.Map(item);
-                result.Add(ProdutAllergen);
+                var productAllergen = MapperProductAllergen.Map(item);
+                result.Add(productAllergen);
             }
 
             return result;
