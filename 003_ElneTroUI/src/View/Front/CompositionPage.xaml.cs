@@ -799,18 +799,18 @@ namespace ElneTro.UI.View.Front
                 {
                     if (!string.IsNullOrEmpty(nextMenu.MenuCondition))
                     {
-                        bool temp = CheckStepCondition(nextMenu);
-                        while (!temp && nextMenu != null)
+                        bool stepConditionMet = CheckStepCondition(nextMenu);
+                        while (!stepConditionMet && nextMenu != null)
                         {
                             nextMenu = GetNextMenu(nextMenu.Id);
 
                             if (nextMenu != null && !string.IsNullOrEmpty(nextMenu.MenuCondition))
                             {
-                                temp = CheckStepCondition(nextMenu);
+                                stepConditionMet = CheckStepCondition(nextMenu);
                             }
                             else
                             {
-                                temp = true;
+                                stepConditionMet = true;
                             }
                         }
 
