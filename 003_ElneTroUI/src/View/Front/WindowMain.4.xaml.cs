@@ -192,7 +192,7 @@ namespace ElneTro.UI.View.Front
 			// The cart receives a clone, so later changes to the catalog product's selections do
 			// not alter the line already in the cart; IsInCart is notified on the original, which
 			// the catalog displays.
-			Product productTest = (Product)product.Clone();
+			Product productCopy = (Product)product.Clone();
 			// Set to null before adding so exactly one confirm handler is active and handlers from
 			// an earlier product are dropped.
 			_eventCustomConfirm = null;
@@ -207,7 +207,7 @@ namespace ElneTro.UI.View.Front
 			if ((product.Data.State == 1 && !product.IsOutOfStock)
 				|| product.IsBooking)
 			{
-				if (productTest.HasRequiredCustom)
+				if (productCopy.HasRequiredCustom)
 				{
 					foreach (Custom custom in product.CustomList)
 					{
@@ -222,7 +222,7 @@ namespace ElneTro.UI.View.Front
 				}
 				else
 				{
-					if (productTest.IsMenu)
+					if (productCopy.IsMenu)
 					{
 						// Composition pages get their own handlers, so the shared ones are cleared
 						// before leaving the options flow.
@@ -230,11 +230,11 @@ namespace ElneTro.UI.View.Front
 						_eventCustomSelect = null;
 						_eventCustomConfirm = null;
 						popupSuggestion.Visibility = Visibility.Hidden;
-						ChangePage(new CompositionPage(this, _param, null, productTest));
+						ChangePage(new CompositionPage(this, _param, null, productCopy));
 					}
 					else
 					{
-						cart.AddProduct(productTest);
+						cart.AddProduct(productCopy);
 						product.NotifyPropertyChanged("IsInCart");
 						CartProduct.Items.MoveCurrentToLast();
 						CartProduct.ScrollIntoView(CartProduct.Items.CurrentItem);
@@ -575,7 +575,7 @@ namespace ElneTro.UI.View.Front
 
 		public void AddToCart(Product product)
 		{
-			Product productTest = (Product)product.Clone();
+			Product productCopy = (Product)product.Clone();
 			_eventCustomConfirm = null;
 			_eventCustomConfirm += new EventCustomConfirm(() =>
 			{
@@ -588,7 +588,7 @@ namespace ElneTro.UI.View.Front
 			if ((product.Data.State == 1 && !product.IsOutOfStock)
 				|| product.IsBooking)
 			{
-				if (productTest.HasRequiredCustom)
+				if (productCopy.HasRequiredCustom)
 				{
 					foreach (Custom custom in product.CustomList)
 					{
@@ -601,17 +601,17 @@ namespace ElneTro.UI.View.Front
 				}
 				else
 				{
-					if (productTest.IsMenu)
+					if (productCopy.IsMenu)
 					{
 						_eventLang = null;
 						_eventCustomSelect = null;
 						_eventCustomConfirm = null;
 						popupSuggestion.Visibility = Visibility.Hidden;
-						ChangePage(new CompositionPage(this, _param, null, productTest));
+						ChangePage(new CompositionPage(this, _param, null, productCopy));
 					}
 					else
 					{
-						cart.AddProduct(productTest);
+						cart.AddProduct(productCopy);
 						product.NotifyPropertyChanged("IsInCart");
 						CartProduct.Items.MoveCurrentToLast();
 						CartProduct.ScrollIntoView(CartProduct.Items.CurrentItem);
