@@ -47,8 +47,8 @@ namespace ElneTro.UI.Component.CustomLoader
 
                     foreach (var design in paramListApi)
                     {
-                        var _d = paramListApi.Where(d => d.Key == design.Key).FirstOrDefault();
-                        design.Value = _d == null ? design.Value : _d.Value;
+                        var match = paramListApi.Where(d => d.Key == design.Key).FirstOrDefault();
+                        design.Value = match == null ? design.Value : match.Value;
                         parameters.Add(design);
                     }
                 }
@@ -93,10 +93,10 @@ namespace ElneTro.UI.Component.CustomLoader
             // We have network !
             this.State = CustomLoaderState.Pending;
 
-            var algoPath = Path.Combine(_basePath, "VelmetiaII", "KII_bib_Borne_QuickOPen.dll");
-            if (File.Exists(algoPath))
+            var libraryPath = Path.Combine(_basePath, "VelmetiaII", "KII_bib_Borne_QuickOPen.dll");
+            if (File.Exists(libraryPath))
             {
-                string version = FileVersionInfo.GetVersionInfo(algoPath).FileVersion;
+                string version = FileVersionInfo.GetVersionInfo(libraryPath).FileVersion;
                 XmlDocument xDoc = new XmlDocument();
                 if (!LocalConfig.Instance.BetaMode)
                 {
@@ -149,19 +149,19 @@ namespace ElneTro.UI.Component.CustomLoader
             {
                 foreach (ZipArchiveEntry entry in archive.Entries)
                 {
-                    var fileExamplePath = Path.GetFullPath(Path.Combine(string.Format(@"{0}", _basePath), entry.FullName));
-                    if (!fileExamplePath.StartsWith(string.Format(@"{0}", _basePath), StringComparison.OrdinalIgnoreCase))
+                    var entryPath = Path.GetFullPath(Path.Combine(string.Format(@"{0}", _basePath), entry.FullName));
+                    if (!entryPath.StartsWith(string.Format(@"{0}", _basePath), StringComparison.OrdinalIgnoreCase))
                         throw new IOException("Trying to extract file outside of destination directory. See this link for more info: https://snyk.io/research/zip-slip-vulnerability");
 
-                    var test = entry.FullName.Split('/').First();
-                    if (!Directory.Exists(string.Format(@"{0}{1}", _basePath, test)))
+                    var topFolder = entry.FullName.Split('/').First();
+                    if (!Directory.Exists(string.Format(@"{0}{1}", _basePath, topFolder)))
                     {
-                        Directory.CreateDirectory(Path.Combine(_basePath, test));
+                        Directory.CreateDirectory(Path.Combine(_basePath, topFolder));
                     }
 
-                    if (!Directory.Exists(fileExamplePath))
+                    if (!Directory.Exists(entryPath))
                     {
-                        entry.ExtractToFile(fileExamplePath, true);
+                        entry.ExtractToFile(entryPath, true);
                     }
                 }
             }
