@@ -199,12 +199,12 @@ public partial class ProductPage : UserControl
             // product without showing the popup again.
             productTmp.HasReplacement = false;
             _parent.replacementDefault.ItemsSource = new List<ViewModel.Product> { productTmp };
-            _parent._eventAddToCart = (productReplacment) => {
+            _parent._eventAddToCart = (replacement) => {
                 // A replacement is added only if it is in state 1 or bookable; otherwise the
                 // choice does nothing.
-                if (productReplacment.Data.State == 1 || productReplacment.IsBooking == true)
+                if (replacement.Data.State == 1 || replacement.IsBooking == true)
                 {
-                    AddToCartProduct(productReplacment);
+                    AddToCartProduct(replacement);
 
                 }
             };
