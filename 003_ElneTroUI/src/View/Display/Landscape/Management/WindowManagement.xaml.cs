@@ -59,12 +59,12 @@ namespace ElneTro.UI.View.Display.Landscape.Management
             ManagementFrame.Content = new PageProduct();
         }
 
-        private void Button_Click(object sender, RoutedEventArgs e)
+        private void BtnParam_Click(object sender, RoutedEventArgs e)
         {
             ManagementFrame.Content = new ViewParam.PageParam();
         }
 
-        private void Button_Click_1(object sender, RoutedEventArgs e)
+        private void BtnClose_Click(object sender, RoutedEventArgs e)
         {
             Close();
         }
