@@ -21,7 +21,7 @@ public partial class Ads
         DataContext = _mainWindow.DataContext;
     }
 
-    private void Button_Click(object sender, RoutedEventArgs e)
+    private void Ad_Click(object sender, RoutedEventArgs e)
     {
         _mainWindow.Topmost = true;
         _mainWindow.modalAds.Visibility = Visibility.Hidden;
