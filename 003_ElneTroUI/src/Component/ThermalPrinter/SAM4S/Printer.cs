@@ -445,10 +445,10 @@ namespace ElneTro.UI.Component.ThermalPrinter.SAM4S
                         // Only the vouchers the customer selected are printed, but the discount
                         // total below covers every product in the cart.
                         var avantages = cart.Customer.Fidelity.VoucherList.Where(v => v.IsSelected).ToList();
-                        string avan = string.Empty;
+                        string vouchers = string.Empty;
                         foreach (var av in avantages)
                         {
-                            avan += "[pl]Avantage: " + av.Name.Replace("€"," EUR") +"[rc]";
+                            vouchers += "[pl]Avantage: " + av.Name.Replace("€"," EUR") +"[rc]";
                         }
 
                         var totalRemise = cart.ProductList.Sum(x => x.Discount);
@@ -456,21 +456,21 @@ namespace ElneTro.UI.Component.ThermalPrinter.SAM4S
                         {
                             // The fr-fr culture gives a comma decimal, so 3.5 prints as "3,50
                             // EUR".
-                            avan += "[pr]Total remises " + string.Format(System.Globalization.CultureInfo.GetCultureInfo("fr-fr"), "{0:0.00}", Math.Round(totalRemise, 2)) + " EUR[rc]";
+                            vouchers += "[pr]Total remises " + string.Format(System.Globalization.CultureInfo.GetCultureInfo("fr-fr"), "{0:0.00}", Math.Round(totalRemise, 2)) + " EUR[rc]";
                         }
                         value = value.Replace("[customer]", string.Format("[h3]*** VOTRE FIDELITE ***[rc][br][rc][pl]{0} {1}[rc][pr]réf {2}[rc]{3}[br][rc][h3]Solde {4}[rc][br][rc]", cart.Customer.Firstname, cart.Customer.Lastname, cart.Customer.Reference
-                            , avan , cart.Customer.Fidelity?.BalanceFormat));
+                            , vouchers , cart.Customer.Fidelity?.BalanceFormat));
                     }
                     else if (cart.Customer.Fidelity != null && cart.Customer.Fidelity.Amount > 0)
                     {
-                        var montantui = "";
+                        var loyaltyUsed = "";
                         if (cart.LoyaltyUsed > 0)
                         {
-                            montantui = "[pr]Cagnotte utilisée " + string.Format(System.Globalization.CultureInfo.GetCultureInfo("fr-fr"), "{0:0.00}", Math.Round(cart.LoyaltyUsed, 2)) + " EUR[rc]";
+                            loyaltyUsed = "[pr]Cagnotte utilisée " + string.Format(System.Globalization.CultureInfo.GetCultureInfo("fr-fr"), "{0:0.00}", Math.Round(cart.LoyaltyUsed, 2)) + " EUR[rc]";
                         }
                         value = value.Replace("[customer]", string.Format("[h3]*** VOTRE FIDELITE ***[rc][br][rc][pl]{0} {1}[rc][pr]réf {2}[rc]{3}[br][rc][h3]Solde {4}[rc][br][rc]", cart.Customer.Firstname, cart.Customer.Lastname, 
                             cart.Customer.Reference,
-                            montantui,
+                            loyaltyUsed,
                             string.Format(System.Globalization.CultureInfo.GetCultureInfo("fr-fr"), "{0:0.00}", Math.Round((double)cart.Customer.Fidelity?.Amount, 2))
                             ));
                     }
