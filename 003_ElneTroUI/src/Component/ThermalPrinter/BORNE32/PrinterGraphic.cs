@@ -238,10 +238,10 @@ namespace ElneTro.UI.Component.ThermalPrinter.BORNE32
                             {
                                 // QR uses error-correction level Q with 4 pixels per module, and
                                 // is centred horizontally on the page.
-                                Bitmap qrCraft = new QRCoder.QRCode(qrGenerator.CreateQrCode(trames[l].Replace("[qrcode]", ""), QRCoder.QRCodeGenerator.ECCLevel.Q)).GetGraphic(4);
+                                Bitmap qrBitmap = new QRCoder.QRCode(qrGenerator.CreateQrCode(trames[l].Replace("[qrcode]", ""), QRCoder.QRCodeGenerator.ECCLevel.Q)).GetGraphic(4);
 
-                                graph.DrawImage(qrCraft, w / 2 - qrCraft.Width / 2, h);
-                                h += qrCraft.Height + add;
+                                graph.DrawImage(qrBitmap, w / 2 - qrBitmap.Width / 2, h);
+                                h += qrBitmap.Height + add;
                             }
                         }
 
@@ -441,18 +441,18 @@ namespace ElneTro.UI.Component.ThermalPrinter.BORNE32
                         // is summed over every cart line and shown only when positive.
                         var vouchersUsed = cart.Customer.Fidelity.VoucherList.Where(v => v.IsSelected).ToList();
 
-                        string vu = string.Empty;
+                        string vouchers = string.Empty;
 
                         foreach (Voucher v in vouchersUsed)
                         {
-                            vu += "[pl]Avantage: " + v.Name.Replace("€", " EUR") + "[rc]";
+                            vouchers += "[pl]Avantage: " + v.Name.Replace("€", " EUR") + "[rc]";
                         }
 
                         decimal discountMoney = cart.ProductList.Sum(x => x.Discount);
 
                         if (discountMoney > 0)
                         {
-                            vu = vu + "[pr]Total remises " + string.Format(System.Globalization.CultureInfo.GetCultureInfo("fr-fr"), @"{0:0.00}", Math.Round(discountMoney, 2)) + " EUR[rc]";
+                            vouchers = vouchers + "[pr]Total remises " + string.Format(System.Globalization.CultureInfo.GetCultureInfo("fr-fr"), @"{0:0.00}", Math.Round(discountMoney, 2)) + " EUR[rc]";
                         }
 
                         template = template.Replace(
@@ -462,18 +462,18 @@ namespace ElneTro.UI.Component.ThermalPrinter.BORNE32
                                 ,cart.Customer.Firstname
                                 ,cart.Customer.Lastname
                                 ,cart.Customer.Reference
-                                ,vu
+                                ,vouchers
                                 ,cart.Customer.Fidelity?.BalanceFormat
                             )
                         );
                     }
                     else if (cart.Customer.Fidelity != null && cart.Customer.Fidelity.Amount > 0.0M)
                     {
-                        string v = "";
+                        string loyaltyUsed = "";
 
                         if (cart.LoyaltyUsed > 0)
                         {
-                            v = "[pr]Cagnotte utilisée " + string.Format(System.Globalization.CultureInfo.GetCultureInfo("fr-fr"), @"{0:0.00}", Math.Round(cart.LoyaltyUsed, 2)) + " EUR[rc]";
+                            loyaltyUsed = "[pr]Cagnotte utilisée " + string.Format(System.Globalization.CultureInfo.GetCultureInfo("fr-fr"), @"{0:0.00}", Math.Round(cart.LoyaltyUsed, 2)) + " EUR[rc]";
                         }
 
                         template = template.Replace(
@@ -483,7 +483,7 @@ namespace ElneTro.UI.Component.ThermalPrinter.BORNE32
                                 ,cart.Customer.Firstname
                                 ,cart.Customer.Lastname
                                 ,cart.Customer.Reference
-                                ,v
+                                ,loyaltyUsed
                                 ,string.Format(System.Globalization.CultureInfo.GetCultureInfo("fr-fr"), @"{0:0.00}", Math.Round((double)cart.Customer.Fidelity?.Amount, 2))
                             )
                         );
