@@ -174,10 +174,10 @@ namespace ElneTro.UI.View.Display.Landscape.Management.ViewProduct
         {
             // Focusing a name box selects its row, so editing a custom also makes it the target
             // for new values.
-            var customT = (sender as TextBox).Tag as Custom;
-            listViewCustom.SelectedValue = customT;
+            var custom = (sender as TextBox).Tag as Custom;
+            listViewCustom.SelectedValue = custom;
 
-            if (customT != null)
+            if (custom != null)
             {
                 _customSelected = listViewCustom.SelectedValue as Custom;
 
