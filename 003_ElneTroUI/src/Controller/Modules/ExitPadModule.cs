@@ -38,10 +38,10 @@ public class ExitPadModule : IExitPadModule, INotifyPropertyChanged
 
     public void SetInputNumber(string input)
     {
-        var nexCode = ExitCode + input;
-        if (nexCode.Length < 5)
+        var nextCode = ExitCode + input;
+        if (nextCode.Length < 5)
         {
-            ExitCode = nexCode;
+            ExitCode = nextCode;
             OnPropertyChanged(nameof(ExitCode));
         }
     }
