@@ -471,11 +471,11 @@ public class Cart : INotifyPropertyChanged
                         foreach (var product in ProductList
                                      .Where(x => globalProductDiscount.Contains(x.Reference)).ToList())
                         {
-                            decimal globalProducDiscount = product.Amount * discount;
+                            decimal lineDiscount = product.Amount * discount;
                             product.DiscountFormat = string.Format(CultureInfo.GetCultureInfo("fr-fr"), "-{0:0.00} %", discount * 100);
                             product.NotifyPropertyChanged("DiscountFormat");
-                            amount -= globalProducDiscount;
-                            product.Discount += globalProducDiscount;
+                            amount -= lineDiscount;
+                            product.Discount += lineDiscount;
                         }
                     }
                     else
