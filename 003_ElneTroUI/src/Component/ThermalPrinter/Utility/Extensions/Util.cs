@@ -14,9 +14,9 @@ namespace ElneTro.UI.Component.ThermalPrinter.Utility.Extensions
             bool failed = false;
             foreach (var item in items)
             {
-                if (item is T thingy)
+                if (item is T typedItem)
                 {
-                    list.Add(thingy);
+                    list.Add(typedItem);
                 }
                 else if (item is IEnumerable<T> enumerable)
                 {
