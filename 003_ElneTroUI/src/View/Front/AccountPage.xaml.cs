@@ -49,7 +49,7 @@ namespace ElneTro.UI.View.Front
             if ( !string.IsNullOrEmpty ( _param.LOYALTY_RULES ) )
             {
                 loyaltyRules.Visibility = Visibility.Visible;
-                WebBrowerTerms.NavigateToString ( _param.LOYALTY_RULES );
+                WebBrowserTerms.NavigateToString ( _param.LOYALTY_RULES );
             }
 
             // One loyalty reference shows the voucher list, and only when the customer has at

@@ -105,7 +105,7 @@ namespace ElneTro.UI.View.Front
         /// Uses the same Wb_LoadCompleted handler as webBrowser and loyaltyRulesBrowser, so that
         /// handler serves all three browsers.
         /// </summary>
-        internal WebBrowser WebBrowerTerms = new WebBrowser();
+        internal WebBrowser WebBrowserTerms = new WebBrowser();
         internal Grid ModalConsumptionChoice = new Grid();
         internal Image backgroundModalConsumption = new Image();
         internal Image logoModalConsumption = new Image();
@@ -357,7 +357,7 @@ namespace ElneTro.UI.View.Front
             cguButton.Click += OpenTerms_Click;
             var customerCancel = NewButton(CustomerCancel_Click);
             var customerAdd = NewButton(CustomerAdd_Click);
-            WebBrowerTerms.LoadCompleted += Wb_LoadCompleted;
+            WebBrowserTerms.LoadCompleted += Wb_LoadCompleted;
             var closeTerms = NewButton(CloseTerms_Click);
             qrcode.Height = 200;
             qrcodegifLight.Visibility = Visibility.Collapsed;
@@ -395,9 +395,9 @@ namespace ElneTro.UI.View.Front
                 Row(Toggle(customerOptinEmail), Text(new TextBlock(), "customerOptinEmail")),
                 Row(Toggle(customerCGU), Text(cguText, "customerCgu"), Text(cguButton, "customerCguRead")),
                 customerAddKeyboard, Row(Cancel(Text(customerCancel, "cancel")), Confirm(Text(customerAdd, "validate"))));
-            WebBrowerTerms.Width = 800;
-            WebBrowerTerms.Height = 600;
-            Overlay(ModalTerms, WebBrowerTerms, Text(closeTerms, "close"));
+            WebBrowserTerms.Width = 800;
+            WebBrowserTerms.Height = 600;
+            Overlay(ModalTerms, WebBrowserTerms, Text(closeTerms, "close"));
 
             // Consumption mode and language
             var consumptionExit = NewDoubleClickButton(Button_CodeExit_Open);

@@ -356,7 +356,7 @@ namespace ElneTro.UI.View.Front
         {
             if (!string.IsNullOrEmpty(_param.CGU))
             {
-                WebBrowerTerms.NavigateToString(_param.CGU);
+                WebBrowserTerms.NavigateToString(_param.CGU);
             }
             ModalTerms.Visibility = Visibility.Visible;
         }
