@@ -172,7 +172,7 @@ namespace ElneTro.UI.Component.CashRegister.POPINA
                             Reference = productParCaisse.Reference,
                             CreatedAt = productParCaisse.CreatedAt,
                             UpdatedAt = DateTime.Now,
-                            Price = (decimal)productParCaisse.Price.Amount / 100,
+                            Price = productParCaisse.Price.Amount / 100,
                             Tax = new Tax()
                             {
                                 Rate = (double)productParCaisse.Price.TaxPercentage / 100
@@ -221,7 +221,7 @@ namespace ElneTro.UI.Component.CashRegister.POPINA
                         {
                             Reference = menu.Reference,
                             Name = menu.Name,
-                            Price = (decimal)menu.NormalPrice.Amount / 100,
+                            Price = menu.NormalPrice.Amount / 100,
                             Tax = new Tax(),
                             TakeAwayPrice = (menu.TakeoutPrice != null ? menu.TakeoutPrice.Amount / 100 : default(decimal?)),
                             TakeAwayTax = new Tax(),
@@ -530,7 +530,7 @@ namespace ElneTro.UI.Component.CashRegister.POPINA
                             takeaway = 0,
                             customs = customList
                         });
-                        priceMenu += (decimal)stepProduct.PriceExtraTotal - priceMenuExtra;
+                        priceMenu += stepProduct.PriceExtraTotal - priceMenuExtra;
                     }
 
                     // A menu has no quantity here: one entry per menu ordered.

@@ -100,7 +100,7 @@ namespace ElneTro.UI.Component.Loyalty.Adelya
                         Fidelity = new Fidelity
                         {
                             Amount = (decimal)customer.NumberCredit,
-                            Balance = (decimal)customer.NumberPoint,
+                            Balance = customer.NumberPoint,
                         }
                     };
 
@@ -217,7 +217,7 @@ namespace ElneTro.UI.Component.Loyalty.Adelya
                             Fidelity = new Fidelity
                             {
                                 Amount = (decimal)customer.NumberCredit,
-                                Balance = (decimal)customer.NumberPoint,
+                                Balance = customer.NumberPoint,
                             }
                         };
 
