@@ -69,7 +69,7 @@ namespace ElneTro.UI.View.Display.Landscape.Management.ViewParam
             // mode, anything else in print-queue mode.
             if(_paramList.PRINTER_PORT != null)
             {
-                this.InitPrinter((bool) _paramList.PRINTER_PORT.Contains("COM"));
+                this.InitPrinter(_paramList.PRINTER_PORT.Contains("COM"));
             } 
             BrandPrinterChange((string)PrinterType.SelectedValue);
 
@@ -121,7 +121,7 @@ namespace ElneTro.UI.View.Display.Landscape.Management.ViewParam
 
             // Mode 1 lists serial ports, for example "COM3". Mode 2 lists local and connected
             // print queues.
-            if ((bool)isCOM)
+            if (isCOM)
             {
                 PrinterMode.SelectedValue = 1;
 

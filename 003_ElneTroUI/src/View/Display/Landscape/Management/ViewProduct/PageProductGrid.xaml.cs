@@ -44,7 +44,7 @@ namespace ElneTro.UI.View.Display.Landscape.Management.ViewProduct
 
             // Category, order and search are handed on so the form can come back to this grid with
             // the same listing.
-            _frame.Content = new PageProductForm(typeof(PageProductGrid), _frame, (int)p.Id, "image", _category, _order, _search);
+            _frame.Content = new PageProductForm(typeof(PageProductGrid), _frame, p.Id, "image", _category, _order, _search);
         }
     }
 }

@@ -87,7 +87,7 @@ namespace ElneTro.UI.View.Display.Landscape.Management.ViewProduct
 
             // Only ticked rows are collected, and the confirmation counts come from this list, so
             // it can be zero.
-            List<int> id = _products.Where(p => p.IsSelected == true).Select(p => (int)p.Id).ToList();
+            List<int> id = _products.Where(p => p.IsSelected == true).Select(p => p.Id).ToList();
 
             // With no action picked, the value is 0, which falls to the default message.
             int action = cbxGroupAction.SelectedItem == null ? 0 : ((dynamic)cbxGroupAction.SelectedItem).Ref;
