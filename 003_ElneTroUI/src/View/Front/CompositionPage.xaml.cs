@@ -895,7 +895,7 @@ namespace ElneTro.UI.View.Front
 
             if (_product.MinExtraQuantity != null && _product.MinExtraQuantity > extraProductSelectedCount)
             {
-                _parent.missingExtraQuantity.Text = string.Format(((object)(this._parent.Resources["compositionMissingExtraQuantity"])).ToString(), _product.MinExtraQuantity - extraProductSelectedCount);
+                _parent.missingExtraQuantity.Text = string.Format(this._parent.Resources["compositionMissingExtraQuantity"].ToString(), _product.MinExtraQuantity - extraProductSelectedCount);
 
                 _parent.popupCompositionMenuMinExtraQuantity.Visibility = Visibility.Visible;
 
@@ -905,7 +905,7 @@ namespace ElneTro.UI.View.Front
             if (requiredlinkedProduct.Count > 0)
             {
                 _parent.linkedProduct.Visibility = Visibility.Visible;
-                _parent.textblockSuggestion.Text = ((object)(this._parent.Resources[("compositionRequiredLinkedProduct")])).ToString();
+                _parent.textblockSuggestion.Text = this._parent.Resources[("compositionRequiredLinkedProduct")].ToString();
                 _parent.menuAddToCartButton.Visibility = Visibility.Collapsed;
             }
             else
@@ -1121,7 +1121,7 @@ namespace ElneTro.UI.View.Front
                 Custom oCustom = productSelected.CustomList.Where(c => c.IsRequired && !c.CustomValueList.Where(cv => cv.Selected).Any()).FirstOrDefault();
                 if (oCustom != null)
                 {
-                    string format = ((object)Resources["customWarning"]).ToString();
+                    string format = Resources["customWarning"].ToString();
                     _parent.customWarning.Text = string.Format(format, oCustom.Name);
                     _parent.customWarning.Visibility = Visibility.Visible;
                 }
@@ -1319,7 +1319,7 @@ namespace ElneTro.UI.View.Front
         {
             (this._parent.DataContext as WindowContext).Display.StyleAdapter(productList,
                 this._parent.LeftMenuContainer.Visibility != Visibility.Visible,
-                (this.Resources["displayCompositionGridFull"] != null) && ((object)this.Resources["displayCompositionGridFull"]).ToString() == "1");
+                (this.Resources["displayCompositionGridFull"] != null) && this.Resources["displayCompositionGridFull"].ToString() == "1");
 
             if (this.Resources["compositionActionBarTop"] != null)
             {
