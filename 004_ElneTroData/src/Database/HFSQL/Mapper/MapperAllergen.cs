@@ -12,14 +12,12 @@ namespace ElneTro.Data.Database.HFSQL.Mapper
         /// </summary>
         public static Allergen Map(dynamic model)
         {
-            Allergen allergen = new Allergen()
+            return new Allergen()
             {
                 Id = Convert.ToInt32(model.id),
                 Color = (string)model.color,
                 Name = (string)model.name
             };
-
-            return allergen;
         }
 
         public static List<Allergen> MapList(List<dynamic> value)

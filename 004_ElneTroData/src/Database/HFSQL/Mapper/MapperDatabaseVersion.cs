@@ -14,15 +14,13 @@ namespace ElneTro.Data.Database.HFSQL.Mapper
         /// </summary>
         public static DatabaseVersion Map(dynamic model)
         {
-            DatabaseVersion value = new DatabaseVersion
+            return new DatabaseVersion
             {
                 Id = Convert.ToInt32(model.id),
                 Version = model.version,
                 UpdatedAt = MapDateTime(model.updatedat),
                 IsNew = (model.isnew == 1) ? true : false
             };
-
-            return value;
         }
 
         public static List<DatabaseVersion> MapList(List<object> value)

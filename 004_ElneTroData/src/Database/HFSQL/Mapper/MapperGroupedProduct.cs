@@ -13,13 +13,11 @@ namespace ElneTro.Data.Database.HFSQL.Mapper
         /// </summary>
         public static GroupedProduct Map(dynamic model)
         {
-            GroupedProduct value = new GroupedProduct
+            return new GroupedProduct
             {
                 ProductId = Convert.ToInt32(model.productid),
                 GroupedProductId = Convert.ToInt32(model.groupedproductid)
             };
-
-            return value;
         }
 
         public static List<GroupedProduct> MapList(List<object> value)

@@ -12,7 +12,7 @@ namespace ElneTro.Data.Database.HFSQL.Mapper
         /// </summary>
         public static Lang Map(dynamic model)
         {
-            Lang lang = new()
+            return new()
             {
                 Id = Convert.ToInt32(model.id),
                 ISO = (string)model.iso,
@@ -21,7 +21,6 @@ namespace ElneTro.Data.Database.HFSQL.Mapper
                 Name = (string)model.name,
                 Value = (string)model.value,
             };
-            return lang;
         }
 
         public static List<Lang> MapList(List<dynamic> value)

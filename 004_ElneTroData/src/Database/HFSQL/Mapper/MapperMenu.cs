@@ -15,7 +15,7 @@ public class MapperMenu: AMapper
 
         // Id passes through Convert.ToInt32, so values outside the 32-bit range throw
         // OverflowException.
-        Menu result = new Menu
+        return new Menu
         {
             Id = (int)Convert.ToInt32(model.id),
             Title = (string)model.title, 
@@ -28,9 +28,6 @@ public class MapperMenu: AMapper
             JsonCondition = (string)model.jsoncondition, 
             Filter = (int?)MapInt(model.filter)
         };
-
-        
-        return result;
     }
     /// <summary>
     /// Output keeps input order, one Menu per row; an empty list yields an empty list.

@@ -18,13 +18,11 @@ namespace ElneTro.Data.Database.HFSQL.Mapper
         /// <returns></returns>
         public static DAO.ProductAllergen Map(dynamic model)
         {
-            var result = new DAO.ProductAllergen
+            return new DAO.ProductAllergen
             {
                 Allergen_Id = Convert.ToInt32(model.allergen_id),
                 Product_Id = Convert.ToInt32(model.product_id),
             };
-
-            return result;
         }
 
         /// <summary>

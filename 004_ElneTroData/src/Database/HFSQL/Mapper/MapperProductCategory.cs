@@ -18,14 +18,13 @@ namespace ElneTro.Data.Database.HFSQL.Mapper
         /// <returns></returns>
         public static ElneTro.Data.DAO.ProductCategory Map(dynamic model)
         {
-            var result = new ElneTro.Data.DAO.ProductCategory
+            return new ElneTro.Data.DAO.ProductCategory
             {
                 ProductId = Convert.ToInt32(model.productid),
                 CategoryId = Convert.ToInt32(model.categoryid),
                 Position = MapInt((model.position)),
 
             };
-            return result;
         }
 
         /// <summary>

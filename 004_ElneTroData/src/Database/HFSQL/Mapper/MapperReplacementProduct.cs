@@ -12,13 +12,11 @@ namespace ElneTro.Data.Database.HFSQL.Mapper
         /// </summary>
         public static ReplacementProduct Map(dynamic model)
         {
-            ReplacementProduct value = new ReplacementProduct()
+            return new ReplacementProduct()
             {
                 ProductId = Convert.ToInt32(model.productid),
                 ReplacementId = Convert.ToInt32(model.replacementid),
             };
-
-            return value;
         }
         /// <summary>
         /// Maps rows in order; an empty list gives an empty result, and any row that fails to

@@ -12,13 +12,11 @@ namespace ElneTro.Data.Database.HFSQL.Mapper
         /// </summary>
         public static SuggestionProduct Map(dynamic model)
         {
-            SuggestionProduct value = new SuggestionProduct()
+            return new SuggestionProduct()
             {
                 ProductId = Convert.ToInt32(model.productid),
                 SuggestionId = Convert.ToInt32(model.suggestionid),
             };
-
-            return value;
         }
         /// <summary>
         /// Maps rows in order; an empty list gives an empty result, and any row that fails to
