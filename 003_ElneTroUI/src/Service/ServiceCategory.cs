@@ -29,8 +29,7 @@ namespace ElneTro.UI.Service
 
             // The parent is reloaded only to read its Id, which equals CategoryParentId; this
             // costs an extra query.
-            Category category = new Category { Id = categoryDAO.Id, Name = categoryDAO.Name, State = categoryDAO.State, Position = categoryDAO.Position, Reference = categoryDAO.Reference, CreatedAt = categoryDAO.CreatedAt, UpdatedAt = categoryDAO.UpdatedAt, HourStart = categoryDAO.HourStart, HourEnd = categoryDAO.HourEnd, CategoryParent = categoryDAO.CategoryParentId == null ? null : new Category() { Id = _db.Category.Get((int)categoryDAO.CategoryParentId).Id } };
-            return category;
+            return new Category { Id = categoryDAO.Id, Name = categoryDAO.Name, State = categoryDAO.State, Position = categoryDAO.Position, Reference = categoryDAO.Reference, CreatedAt = categoryDAO.CreatedAt, UpdatedAt = categoryDAO.UpdatedAt, HourStart = categoryDAO.HourStart, HourEnd = categoryDAO.HourEnd, CategoryParent = categoryDAO.CategoryParentId == null ? null : new Category() { Id = _db.Category.Get((int)categoryDAO.CategoryParentId).Id } };
         }
 
         /// <summary>

@@ -157,9 +157,7 @@ namespace ElneTro.UI.ViewControl
 					throw new Exception("minute not selected");
 				}
 
-				var hour = new TimeOnly(SelectedHour.Value, minute.Value);
-
-				return hour;
+				return new TimeOnly(SelectedHour.Value, minute.Value);
 			}
 		}
 
