@@ -634,7 +634,7 @@ namespace ElneTro.UI.ViewModel
             get
             {
                 // Only state 1 reads as available.
-                return State == 1 ? "Disponible" : "Non disponible";
+                return State == ProductState.Valid ? "Disponible" : "Non disponible";
             }
         }
         [JsonIgnore]

@@ -215,7 +215,7 @@ namespace ElneTro.UI.Component.Loyalty
 							Product product2 = repository.GetProduct(externalId);
 							// A single product must exist and have Data.State 1; otherwise the
 							// voucher is disabled.
-							if (product2 == null || product2.Data.State != 1)
+							if (product2 == null || product2.Data.State != ProductState.Valid)
 							{
 								voucher.State = 0;
 							}

@@ -93,7 +93,7 @@ public partial class CategoryPage
         {
             _parent.ChangePage(new CategoryPage(_parent, _param, target));
         }
-        else if (target.ProductList.Count == 1 && target.ProductList.First().IsMenu && target.ProductList.First().Data.State == 1)
+        else if (target.ProductList.Count == 1 && target.ProductList.First().IsMenu && target.ProductList.First().Data.State == ProductState.Valid)
         {
             // A clone is composed so edits in the composition page do not alter the repository's
             // product.

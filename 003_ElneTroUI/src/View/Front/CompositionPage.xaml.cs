@@ -141,7 +141,7 @@ namespace ElneTro.UI.View.Front
 
                     _parent._eventAddToCart = (Product p) =>
                     {
-                        if (p.Data.State == 1 || p.IsBooking)
+                        if (p.Data.State == ProductState.Valid || p.IsBooking)
                         {
                             AddToCartProduct(p);
                         }
@@ -470,7 +470,7 @@ namespace ElneTro.UI.View.Front
 
         private void MenuItemAdd(Product product)
         {
-            if (product.Data.State != 1 && !product.IsBooking)
+            if (product.Data.State != ProductState.Valid && !product.IsBooking)
             {
                 return;
             }
@@ -1237,7 +1237,7 @@ namespace ElneTro.UI.View.Front
         {
             Product p = (Product)product.Clone();
 
-            if ((product.Data.State != 1 && !product.IsBooking) || (product.IsOutOfStock && !product.IsBooking))
+            if ((product.Data.State != ProductState.Valid && !product.IsBooking) || (product.IsOutOfStock && !product.IsBooking))
             {
                 _parent.popupReplacement.Visibility = Visibility.Hidden;
                 return;
@@ -1251,7 +1251,7 @@ namespace ElneTro.UI.View.Front
 
                 _parent._eventAddToCart = (Product p) =>
                 {
-                    if (p.Data.State == 1 || p.IsBooking)
+                    if (p.Data.State == ProductState.Valid || p.IsBooking)
                     {
                         AddToCartProduct(p);
                     }

@@ -162,7 +162,7 @@ public partial class ProductPage : UserControl
         }
 
         // Only products in state 1 that are in stock, or bookable products, can be added.
-        if ((product.Data.State == 1 && product.IsOutOfStock == false) || product.IsBooking == true) 
+        if ((product.Data.State == ViewModel.ProductState.Valid && product.IsOutOfStock == false) || product.IsBooking == true) 
         {
             // CHECK DES DESC
             if (!String.IsNullOrEmpty(product.Description) && 
@@ -183,7 +183,7 @@ public partial class ProductPage : UserControl
 
         // A product that is unavailable and not bookable closes the replacement and grouped popups
         // and adds nothing.
-        if ((product.Data.State != 1 && product.IsBooking == false) || (product.IsOutOfStock && product.IsBooking == false))
+        if ((product.Data.State != ViewModel.ProductState.Valid && product.IsBooking == false) || (product.IsOutOfStock && product.IsBooking == false))
         {
             _parent.popupReplacement.Visibility = Visibility.Hidden;
             _parent.popupGroupedProduct.Visibility = Visibility.Hidden;
@@ -202,7 +202,7 @@ public partial class ProductPage : UserControl
             _parent._eventAddToCart = (productReplacment) => {
                 // A replacement is added only if it is in state 1 or bookable; otherwise the
                 // choice does nothing.
-                if (productReplacment.Data.State == 1 || productReplacment.IsBooking == true)
+                if (productReplacment.Data.State == ViewModel.ProductState.Valid || productReplacment.IsBooking == true)
                 {
                     AddToCartProduct(productReplacment);
 

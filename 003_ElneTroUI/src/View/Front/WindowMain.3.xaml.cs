@@ -360,7 +360,7 @@ namespace ElneTro.UI.View.Front
                     {
                         // A null suggestion list counts as empty. Only suggestions whose
                         // Data.State is 1 are offered.
-                        suggestionList.AddRange(repository.GetSuggestionList(product.Id)?.Where(x => x.Data.State == 1).ToList() ?? new List<Product>());
+                        suggestionList.AddRange(repository.GetSuggestionList(product.Id)?.Where(x => x.Data.State == ProductState.Valid).ToList() ?? new List<Product>());
                     }
 
                     // Keeps one entry per product Id, because several cart products can suggest

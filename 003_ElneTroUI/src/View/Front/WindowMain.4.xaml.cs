@@ -204,7 +204,7 @@ namespace ElneTro.UI.View.Front
 			_eventCustomSelect += new EventCustomSelect(UpdateCustom);
 
 			// Produit activé non hors stock ou mode booking
-			if ((product.Data.State == 1 && !product.IsOutOfStock)
+			if ((product.Data.State == ProductState.Valid && !product.IsOutOfStock)
 				|| product.IsBooking)
 			{
 				if (productTest.HasRequiredCustom)
@@ -585,7 +585,7 @@ namespace ElneTro.UI.View.Front
 			_eventCustomSelect += new EventCustomSelect(UpdateCustom);
 
 			// Produit activé non hors stock ou mode booking
-			if ((product.Data.State == 1 && !product.IsOutOfStock)
+			if ((product.Data.State == ProductState.Valid && !product.IsOutOfStock)
 				|| product.IsBooking)
 			{
 				if (productTest.HasRequiredCustom)

@@ -48,7 +48,7 @@ namespace ElneTro.UI.View.Display.Landscape.Management.ViewProduct
 
             // Add reads both tax rates and the state, so a new product starts with them.
             _product = productId == 0
-                ? new Product { Tax = new Tax(), TakeAwayTax = new Tax(), CategoryList = new List<Category>(), Data = new ProductData { State = 1 } }
+                ? new Product { Tax = new Tax(), TakeAwayTax = new Tax(), CategoryList = new List<Category>(), Data = new ProductData { State = ProductState.Valid } }
                 : new ServiceProduct().Get(productId);
 
             List<Category> categories = new ServiceCategory().GetAll();

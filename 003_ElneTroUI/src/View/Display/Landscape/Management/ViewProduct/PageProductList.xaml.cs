@@ -111,11 +111,11 @@ namespace ElneTro.UI.View.Display.Landscape.Management.ViewProduct
                     {
                         // The state is written through the service before the rows are updated.
                         // Raising Data refreshes the button label without reloading the list.
-                        new ServiceProduct().UpdateState(id, 1);
+                        new ServiceProduct().UpdateState(id, ProductState.Valid);
                         foreach (var productId in id)
                         {
                             var product = _products.Where(p => p.Id == productId).FirstOrDefault(); 
-                            product.Data.State = 1; 
+                            product.Data.State = ProductState.Valid; 
                             product.NotifyPropertyChanged("Data");
                         }
                     }
