@@ -204,14 +204,14 @@ namespace ElneTro.UI.Service
                     category.ProductList = productDictionary.Values
                         .Where(p => p.Data.State != 0 && p.CategoryList.Any(c => c.Id == category.Id))
                         .OrderBy(p => p.Position).ToList();
-                    List<Category> childList = categoryDictionary.Values.Where(c => c.State == 1 && c.CategoryParentId == category.Id).OrderBy(c => c.Position).ToList();
+                    List<Category> childList = categoryDictionary.Values.Where(c => c.State == CategoryState.Valid && c.CategoryParentId == category.Id).OrderBy(c => c.Position).ToList();
                     category.CategoryChildList = childList.Count > 0 ? childList : null;
                 }
 
                 _categoryDictionary = categoryDictionary;
                 _productDictionary = productDictionary;
                 CategoryBaseList = categoryDictionary.Values.ToList();
-                CategoryList = categoryDictionary.Values.Where(c => c.State == 1).OrderBy(c => c.Position).ToList();
+                CategoryList = categoryDictionary.Values.Where(c => c.State == CategoryState.Valid).OrderBy(c => c.Position).ToList();
             }
         }
 

@@ -28,7 +28,7 @@ namespace ElneTro.UI.View.Display.Landscape.Management.ViewCategory
             InitializeComponent();
             _frame = frame;
 
-            _category = categoryId == 0 ? new Category { State = 1 } : new ServiceCategory().Get(categoryId);
+            _category = categoryId == 0 ? new Category { State = CategoryState.Valid } : new ServiceCategory().Get(categoryId);
 
             // Id 0 is the "no parent" entry; the category itself cannot be its own parent.
             List<Category> parents = new List<Category> { new Category { Id = 0, Name = "-- Aucune --" } };

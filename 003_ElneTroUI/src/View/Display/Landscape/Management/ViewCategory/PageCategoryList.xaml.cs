@@ -73,13 +73,13 @@ namespace ElneTro.UI.View.Display.Landscape.Management.ViewCategory
                     if (MessageBox.Show($"Etes vous sûr de vouloir activer ces {ListIdCatToApply.Count()} categories ?", "Confirmation", MessageBoxButton.YesNo) == MessageBoxResult.Yes)
                     {
                         ServiceCategory serviceCategory = new ServiceCategory();
-                        serviceCategory.UpdateState(ListIdCatToApply, 1);
+                        serviceCategory.UpdateState(ListIdCatToApply, CategoryState.Valid);
                         foreach (int categoryId in ListIdCatToApply)
                         {
                             Category catToUpdate = appliquerListCat.Where(p => p.Id == categoryId).FirstOrDefault();
                             // State is set locally rather than reloaded, and StateButton is raised
                             // by hand so the toggle button label refreshes.
-                            catToUpdate.State = 1;
+                            catToUpdate.State = CategoryState.Valid;
                             catToUpdate.NotifyPropertyChanged("StateButton");
                         }
                     }
