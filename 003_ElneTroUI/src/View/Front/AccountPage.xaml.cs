@@ -423,7 +423,7 @@ namespace ElneTro.UI.View.Front
             // Type 2 toggles each value on its own. Any other type selects the clicked value and
             // clears the rest of the group. The background and text notifications refresh the
             // bound visuals.
-            if ( currentCustom.Type == 2 )
+            if ( currentCustom.Type == CustomType.Multiple )
             {
                 var customValueSelected = currentCustom.CustomValueList.Where ( cv => cv.Id == customValue.Id )
                                                                         .FirstOrDefault ( );

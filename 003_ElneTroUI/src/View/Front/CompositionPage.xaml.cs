@@ -1152,7 +1152,7 @@ namespace ElneTro.UI.View.Front
         {
             Custom oCustom = ((_parent.customContent.ItemsSource as ObservableCollection<Custom>).Where(x => x.CustomValueList.Any(cv => cv.Id == customValue.Id)).FirstOrDefault());
 
-            if (oCustom.Type == 2)
+            if (oCustom.Type == CustomType.Multiple)
             {
                 CustomValue oCustomValue = oCustom.CustomValueList.Where(cv => cv.Id == customValue.Id).FirstOrDefault();
 

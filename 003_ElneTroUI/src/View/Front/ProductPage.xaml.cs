@@ -318,7 +318,7 @@ public partial class ProductPage : UserControl
         ViewModel.Custom custom = (_parent.customContent.ItemsSource as ObservableCollection<ViewModel.Custom>).Where(x => x.CustomValueList.Any(cv => cv.Id == customValue.Id)).FirstOrDefault();
         // Type 2 lets each value be toggled on its own; any other type keeps exactly one selected
         // value in the custom.
-        if (custom.Type == 2)
+        if (custom.Type == ViewModel.CustomType.Multiple)
         {
             ViewModel.CustomValue valueSelected = custom.CustomValueList.Where(cv => cv.Id == customValue.Id).FirstOrDefault();
             valueSelected.Selected = !valueSelected.Selected;

@@ -580,7 +580,7 @@ namespace ElneTro.UI.View.Front
             var custom = (this.customContent.ItemsSource as ObservableCollection<Custom>).Where(x => x.CustomValueList.Any(cv => cv.Id == customValue.Id)).FirstOrDefault();
 
             // Selection
-            if (custom.Type == 2)
+            if (custom.Type == CustomType.Multiple)
             {
                 var cv = custom.CustomValueList.Where(cv => cv.Id == customValue.Id).FirstOrDefault();
                 cv.Selected = !cv.Selected;
