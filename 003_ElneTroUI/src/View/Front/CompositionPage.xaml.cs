@@ -141,7 +141,7 @@ namespace ElneTro.UI.View.Front
 
                     _parent._eventAddToCart = (Product p) =>
                     {
-                        if (p.Data.State == 1 || p.IsBooking)
+                        if (p.Data.State == ProductState.Valid || p.IsBooking)
                         {
                             AddToCartProduct(p);
                         }
@@ -470,7 +470,7 @@ namespace ElneTro.UI.View.Front
 
         private void MenuItemAdd(Product product)
         {
-            if (product.Data.State != 1 && !product.IsBooking)
+            if (product.Data.State != ProductState.Valid && !product.IsBooking)
             {
                 return;
             }
@@ -895,7 +895,7 @@ namespace ElneTro.UI.View.Front
 
             if (_product.MinExtraQuantity != null && _product.MinExtraQuantity > extraProductSelectedCount)
             {
-                _parent.missingExtraQuantity.Text = string.Format(((object)(this._parent.Resources["compositionMissingExtraQuantity"])).ToString(), _product.MinExtraQuantity - extraProductSelectedCount);
+                _parent.missingExtraQuantity.Text = string.Format(this._parent.Resources["compositionMissingExtraQuantity"].ToString(), _product.MinExtraQuantity - extraProductSelectedCount);
 
                 _parent.popupCompositionMenuMinExtraQuantity.Visibility = Visibility.Visible;
 
@@ -905,7 +905,7 @@ namespace ElneTro.UI.View.Front
             if (requiredlinkedProduct.Count > 0)
             {
                 _parent.linkedProduct.Visibility = Visibility.Visible;
-                _parent.textblockSuggestion.Text = ((object)(this._parent.Resources[("compositionRequiredLinkedProduct")])).ToString();
+                _parent.textblockSuggestion.Text = this._parent.Resources[("compositionRequiredLinkedProduct")].ToString();
                 _parent.menuAddToCartButton.Visibility = Visibility.Collapsed;
             }
             else
@@ -1121,7 +1121,7 @@ namespace ElneTro.UI.View.Front
                 Custom oCustom = productSelected.CustomList.Where(c => c.IsRequired && !c.CustomValueList.Where(cv => cv.Selected).Any()).FirstOrDefault();
                 if (oCustom != null)
                 {
-                    string format = ((object)Resources["customWarning"]).ToString();
+                    string format = Resources["customWarning"].ToString();
                     _parent.customWarning.Text = string.Format(format, oCustom.Name);
                     _parent.customWarning.Visibility = Visibility.Visible;
                 }
@@ -1152,7 +1152,7 @@ namespace ElneTro.UI.View.Front
         {
             Custom oCustom = ((_parent.customContent.ItemsSource as ObservableCollection<Custom>).Where(x => x.CustomValueList.Any(cv => cv.Id == customValue.Id)).FirstOrDefault());
 
-            if (oCustom.Type == 2)
+            if (oCustom.Type == CustomType.Multiple)
             {
                 CustomValue oCustomValue = oCustom.CustomValueList.Where(cv => cv.Id == customValue.Id).FirstOrDefault();
 
@@ -1237,7 +1237,7 @@ namespace ElneTro.UI.View.Front
         {
             Product p = (Product)product.Clone();
 
-            if ((product.Data.State != 1 && !product.IsBooking) || (product.IsOutOfStock && !product.IsBooking))
+            if ((product.Data.State != ProductState.Valid && !product.IsBooking) || (product.IsOutOfStock && !product.IsBooking))
             {
                 _parent.popupReplacement.Visibility = Visibility.Hidden;
                 return;
@@ -1251,7 +1251,7 @@ namespace ElneTro.UI.View.Front
 
                 _parent._eventAddToCart = (Product p) =>
                 {
-                    if (p.Data.State == 1 || p.IsBooking)
+                    if (p.Data.State == ProductState.Valid || p.IsBooking)
                     {
                         AddToCartProduct(p);
                     }
@@ -1319,7 +1319,7 @@ namespace ElneTro.UI.View.Front
         {
             (this._parent.DataContext as WindowContext).Display.StyleAdapter(productList,
                 this._parent.LeftMenuContainer.Visibility != Visibility.Visible,
-                (this.Resources["displayCompositionGridFull"] != null) && ((object)this.Resources["displayCompositionGridFull"]).ToString() == "1");
+                (this.Resources["displayCompositionGridFull"] != null) && this.Resources["displayCompositionGridFull"].ToString() == "1");
 
             if (this.Resources["compositionActionBarTop"] != null)
             {

@@ -162,7 +162,7 @@ public partial class ProductPage : UserControl
         }
 
         // Only products in state 1 that are in stock, or bookable products, can be added.
-        if ((product.Data.State == 1 && product.IsOutOfStock == false) || product.IsBooking == true) 
+        if ((product.Data.State == ViewModel.ProductState.Valid && product.IsOutOfStock == false) || product.IsBooking == true) 
         {
             // CHECK DES DESC
             if (!String.IsNullOrEmpty(product.Description) && 
@@ -183,7 +183,7 @@ public partial class ProductPage : UserControl
 
         // A product that is unavailable and not bookable closes the replacement and grouped popups
         // and adds nothing.
-        if ((product.Data.State != 1 && product.IsBooking == false) || (product.IsOutOfStock && product.IsBooking == false))
+        if ((product.Data.State != ViewModel.ProductState.Valid && product.IsBooking == false) || (product.IsOutOfStock && product.IsBooking == false))
         {
             _parent.popupReplacement.Visibility = Visibility.Hidden;
             _parent.popupGroupedProduct.Visibility = Visibility.Hidden;
@@ -202,7 +202,7 @@ public partial class ProductPage : UserControl
             _parent._eventAddToCart = (replacement) => {
                 // A replacement is added only if it is in state 1 or bookable; otherwise the
                 // choice does nothing.
-                if (replacement.Data.State == 1 || replacement.IsBooking == true)
+                if (replacement.Data.State == ViewModel.ProductState.Valid || replacement.IsBooking == true)
                 {
                     AddToCartProduct(replacement);
 
@@ -318,7 +318,7 @@ public partial class ProductPage : UserControl
         ViewModel.Custom custom = (_parent.customContent.ItemsSource as ObservableCollection<ViewModel.Custom>).Where(x => x.CustomValueList.Any(cv => cv.Id == customValue.Id)).FirstOrDefault();
         // Type 2 lets each value be toggled on its own; any other type keeps exactly one selected
         // value in the custom.
-        if (custom.Type == 2)
+        if (custom.Type == ViewModel.CustomType.Multiple)
         {
             ViewModel.CustomValue valueSelected = custom.CustomValueList.Where(cv => cv.Id == customValue.Id).FirstOrDefault();
             valueSelected.Selected = !valueSelected.Selected;

@@ -360,7 +360,7 @@ namespace ElneTro.UI.View.Front
                     {
                         // A null suggestion list counts as empty. Only suggestions whose
                         // Data.State is 1 are offered.
-                        suggestionList.AddRange(repository.GetSuggestionList(product.Id)?.Where(x => x.Data.State == 1).ToList() ?? new List<Product>());
+                        suggestionList.AddRange(repository.GetSuggestionList(product.Id)?.Where(x => x.Data.State == ProductState.Valid).ToList() ?? new List<Product>());
                     }
 
                     // Keeps one entry per product Id, because several cart products can suggest
@@ -580,7 +580,7 @@ namespace ElneTro.UI.View.Front
             var custom = (this.customContent.ItemsSource as ObservableCollection<Custom>).Where(x => x.CustomValueList.Any(cv => cv.Id == customValue.Id)).FirstOrDefault();
 
             // Selection
-            if (custom.Type == 2)
+            if (custom.Type == CustomType.Multiple)
             {
                 var cv = custom.CustomValueList.Where(cv => cv.Id == customValue.Id).FirstOrDefault();
                 cv.Selected = !cv.Selected;
