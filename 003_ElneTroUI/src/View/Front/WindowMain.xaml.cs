@@ -26,7 +26,7 @@ namespace ElneTro.UI.View.Front
     /// </summary>
     public partial class WindowMain : Window
     {
-        // The page events, called as delegates by the window and its pages (WindowMain.2 to .5).
+        // The page events, called as delegates by the window and its pages (WindowMain.Startup, .Cart, .Popups, .DeliveryContact).
         public delegate void EventLang();
         public delegate void EventCustomSelect(ViewModel.CustomValue customValue);
         public delegate void EventCustomConfirm();
@@ -74,7 +74,7 @@ namespace ElneTro.UI.View.Front
 
 #if OTHER_VERSION
         // Another version of this window, left out of the build (README): its constructor repeats
-        // the one of WindowMain.2, and its members use the configuration, API, singleton and
+        // the one of WindowMain.Startup, and its members use the configuration, API, singleton and
         // animation classes of that version, which this program does not have. The Event* classes
         // below are that version's page events; this one calls the delegates above.
 
