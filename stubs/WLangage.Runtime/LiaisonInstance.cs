@@ -1,5 +1,5 @@
 /*
- * Stand-in for the WLangage host runtime that the wrappers of 001_WL and 002_WL call; the real
+ * Stand-in for the WLangage host runtime that the wrappers of K2_HyperfileManager and ObdaRia call; the real
  * runtime and its WDL libraries are not available here. It carries the wrappers' call protocol:
  * PrepareAppel starts a call on the current thread, AddParam stages its arguments, the call runs
  * on a runtime object of the named class, by-ref arguments are written back for pGetParam and the

@@ -1,6 +1,6 @@
 /*
  * Stand-in for the Nepting POS library NepPosDLL32.dll and the S300 card terminal behind it
- * (003_ElneTroUI/src/Component/Terminal/Nepting: Library.cs declares the entry points, S300.cs
+ * (ElneTro.UI/src/Component/Terminal/Nepting: Library.cs declares the entry points, S300.cs
  * calls them), for Linux, where the maker's Windows library cannot load.
  *
  * Build: g++ -shared -fPIC -o NepPosDLL32.dll NepPosDLL32.cpp

@@ -3,7 +3,7 @@ using WL;
 namespace ElneTro.Tests;
 
 /// <summary>
-/// The wrappers of 001_WL and 002_WL, through the runtime stand-in.
+/// The wrappers of K2_HyperfileManager and ObdaRia, through the runtime stand-in.
 /// </summary>
 [Collection("Database")]
 public class WrapperTests

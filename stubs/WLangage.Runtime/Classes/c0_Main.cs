@@ -1,6 +1,6 @@
 /*
  * Part of the WLangage runtime stand-in (see LiaisonInstance.cs): the procedures c0_Main of the
- * register link (002_WL), standing in for the VelmetiaII cash register they reach. The register's
+ * register link (ObdaRia), standing in for the VelmetiaII cash register they reach. The register's
  * database is a local SQLite database per host and database name, kept in the temporary folder
  * (velmetia-standin/<host>-<database>.db): the orders it receives go to the table Commande, each
  * with the next register id, and the customer named by an order (any code but the anonymous "0")
