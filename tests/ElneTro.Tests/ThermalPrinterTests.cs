@@ -99,6 +99,36 @@ public class ThermalPrinterTests
 	}
 
 	/// <summary>
+	/// A booking order whose contact step was not shown (no delivery schedule) has no name or
+	/// phone: the register takes it and its ticket prints under the booking header.
+	/// </summary>
+	[Fact]
+	public void ABookingOrderWithoutContactIsRegisteredAndPrinted()
+	{
+		Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
+		using var database = new KioskDatabase();
+		using var printer = new PseudoTerminal();
+		CashRegisterTests.NewRegister(database);
+		database.SetParams(("PRINTER_TEMPLATE", "[cart]"));
+		LocalConfig.Instance.Data["printer"]["type"] = "EPSON";
+		LocalConfig.Instance.Data["printer"]["port"] = printer.SlavePath;
+		LocalConfig.Instance.Data["printer"]["speed"] = "9600";
+		ServiceParameter.Merge(Param.Instance);
+		var cart = CashRegisterTests.NewCart(CashRegisterTests.Line("I1", "Burger", 8.5m, 1));
+		cart.ConsumptionChoice = "booking";
+		try
+		{
+			cart.Reference = CashRegisterFactory.Get(Param.Instance.CS_TYPE).Send(cart, true);
+			ThermalPrinterFactory.Get(Param.Instance.PRINTER_TYPE).Print(cart);
+			Assert.Contains("*** PRE-COMMANDE ***", Encoding.Latin1.GetString(printer.Read()));
+		}
+		finally
+		{
+			Repository.Instance.Dispose();
+		}
+	}
+
+	/// <summary>
 	/// The seeded templates open with [img]ticket.bmp: each template archive, unpacked into the
 	/// shared folder, holds that image in a form the printers' emitter loads.
 	/// </summary>

@@ -354,7 +354,7 @@ namespace ElneTro.UI.Component.CashRegister
             velmetia_commande.Velmetia_Commande_Synchro = _param.HUBOS_ORDER_STATE == "9" ? "1" : "0";
 
             // Ajout des infos du client si la commande avec le modèle reservation 
-            if (cart.ConsumptionChoice == "booking" && cart.PaymentInfo != null && cart.PaymentInfo["BookingName"] != null && cart.PaymentInfo["BookingPhone"] != null)
+            if (cart.ConsumptionChoice == "booking" && cart.PaymentInfo != null && cart.PaymentInfo.GetValueOrDefault("BookingName") != null && cart.PaymentInfo.GetValueOrDefault("BookingPhone") != null)
             {
                 velmetia_commande.velmetia_commande_nota = cart.PaymentInfo["BookingName"] + " " + cart.PaymentInfo["BookingPhone"];
             }

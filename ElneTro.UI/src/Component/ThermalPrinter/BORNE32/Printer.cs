@@ -293,7 +293,7 @@ namespace ElneTro.UI.Component.ThermalPrinter.BORNE32
                             // The booking name and phone are shown only when both keys are
                             // non-null. The indexer throws if a key is absent, since the
                             // dictionary type is not checked with ContainsKey here.
-                            if (cart.PaymentInfo != null && cart.PaymentInfo["BookingName"] != null && cart.PaymentInfo["BookingPhone"] != null)
+                            if (cart.PaymentInfo != null && cart.PaymentInfo.GetValueOrDefault("BookingName") != null && cart.PaymentInfo.GetValueOrDefault("BookingPhone") != null)
                                 cartLine = $"[h3]*** PRE-COMMANDE ***[rc][br][rc][br][rc]" + $"[h3]POUR LE {cart.DeliverySelected.ToString("dd/MM/yyyy")}[rc][br][rc]" + $"[h3]{cart.PaymentInfo["BookingName"]}[rc][h3]{cart.PaymentInfo["BookingPhone"]}[rc][br][rc][br][rc]" + cartLine;
                             else
                                 cartLine = $"[h3]*** PRE-COMMANDE ***[rc][br][rc][br][rc]" + $"[h3]POUR LE {cart.DeliverySelected.ToString("dd/MM/yyyy")}[rc][br][rc]" + cartLine;

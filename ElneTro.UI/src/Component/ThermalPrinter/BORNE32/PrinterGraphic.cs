@@ -401,8 +401,8 @@ namespace ElneTro.UI.Component.ThermalPrinter.BORNE32
                             // The booking name and phone appear only when both entries are
                             // present.
                             if (cart.PaymentInfo != null &&
-                                cart.PaymentInfo["BookingName"] != null &&
-                                cart.PaymentInfo["BookingPhone"] != null)
+                                cart.PaymentInfo.GetValueOrDefault("BookingName") != null &&
+                                cart.PaymentInfo.GetValueOrDefault("BookingPhone") != null)
                             {
                                 cartData = "[h3]*** PRE-COMMANDE ***[rc][br][rc][br][rc][h3]POUR LE " + cart.DeliverySelected.ToString(@"dd/MM/yyyy") + "[rc][br][rc]" + $"[h3]{cart.PaymentInfo["BookingName"]}[rc][h3]{cart.PaymentInfo["BookingPhone"]}[rc][br][rc][br][rc]" + cartData;
                             }

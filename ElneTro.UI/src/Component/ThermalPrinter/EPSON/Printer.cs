@@ -393,7 +393,7 @@ namespace ElneTro.UI.Component.ThermalPrinter.EPSON
                         case "booking":
                             // Name and phone are added only when both keys hold values. Otherwise
                             // only the delivery date is shown.
-                            if (cart.PaymentInfo != null && cart.PaymentInfo["BookingName"] != null && cart.PaymentInfo["BookingPhone"] != null)
+                            if (cart.PaymentInfo != null && cart.PaymentInfo.GetValueOrDefault("BookingName") != null && cart.PaymentInfo.GetValueOrDefault("BookingPhone") != null)
                             {
                                 products = "[h3]*** PRE-COMMANDE ***[rc]"
                                     + "[br][rc]" + "[br][rc]"

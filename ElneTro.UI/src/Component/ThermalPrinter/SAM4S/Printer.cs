@@ -389,8 +389,8 @@ namespace ElneTro.UI.Component.ThermalPrinter.SAM4S
                             // The booking name and phone are printed only when both are present.
                             // Otherwise only the heading and the delivery date are printed.
                             if (cart.PaymentInfo != null &&
-                                cart.PaymentInfo["BookingName"] != null &&
-                                cart.PaymentInfo["BookingPhone"] != null)
+                                cart.PaymentInfo.GetValueOrDefault("BookingName") != null &&
+                                cart.PaymentInfo.GetValueOrDefault("BookingPhone") != null)
                             {
                                 txtCart = "[h3]*** PRE-COMMANDE ***[rc][br][rc][br][rc]" +
                                         $"[h3]POUR LE {cart.DeliverySelected:dd/MM/yyyy}[rc][br][rc]" +
