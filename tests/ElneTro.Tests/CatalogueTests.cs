@@ -62,6 +62,32 @@ public class CatalogueTests
 		Assert.Empty(categories.GetAll());
 	}
 
+	/// <summary>
+	/// An update that finds its product by reference (an import knows no id) keeps that
+	/// product's options.
+	/// </summary>
+	[Fact]
+	public void AProductUpdatedByItsReferenceKeepsItsOptions()
+	{
+		using var database = new KioskDatabase();
+		var products = new ServiceProduct();
+		Product water = NewProduct("P2");
+		water.CustomList = new List<Custom> { new ServiceCustom().Add(new Custom { Name = "Glace", Type = 1 }) };
+		int id = products.Add(water).Id;
+		products.AddCustomProduct(water);
+
+		products.Update(NewProduct("P2"));
+
+		Assert.Single(database.Db.Product.GetCustomProductList(id));
+	}
+
+	[Fact]
+	public void AllergensAreListedWithTheirColours()
+	{
+		using var database = new KioskDatabase();
+		Assert.Contains(("Arachides", "#8f624a"), new ServiceProduct().GetAllergenList().Select(a => (a.Name, a.Color)));
+	}
+
 	[Fact]
 	public void ANewProductOnHfsqlIsLinkedToItsCategory()
 	{

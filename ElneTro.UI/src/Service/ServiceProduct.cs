@@ -480,7 +480,7 @@ namespace ElneTro.UI.Service
                 daoProduct.CustomProductList.Remove(daoProduct.CustomProductList.Where(cp => cp.Custom_Id == custom.Id).FirstOrDefault());
             }
             daoProduct.CustomProductList = new List<dao.CustomProduct>();
-            daoProduct.CustomProductList = _db.Product.GetCustomProductList(model.Id);
+            daoProduct.CustomProductList = _db.Product.GetCustomProductList(daoProduct.Id);
 
             var oldAllergenList = new List<dao.Allergen>();
             daoProduct.ProductAllergenList = _db.Product.GetProductAllergenList(daoProduct.Id);
@@ -581,7 +581,7 @@ namespace ElneTro.UI.Service
             {
                 Id = a.Id,
                 Name = a.Name,
-                Color = a.Name
+                Color = a.Color
             }).ToList();
         }
 
