@@ -276,6 +276,14 @@ public class SQLiteDataJobTests : DataJobTests
 	protected override string ConnectionString => $"Data Source={_file}";
 	protected override string Folder => "SQLite";
 	protected override string DatabaseFile => _file;
+
+	/// <summary>A database that cannot be created stops the start's database step.</summary>
+	[Fact]
+	public void InitFailsWhenTheDatabaseCannotBeCreated()
+	{
+		IDataManager db = DataManagerFactory.Create(Type, $"Data Source={Path.Combine(_file, "kiosk.db")}", "1.0.0");
+		Assert.Throws<ElneTro.Data.Error.DatabaseCreationException>(db.Init);
+	}
 }
 
 /// <summary>

@@ -50,11 +50,11 @@ namespace ElneTro.Data.Database.MicrosoftDatabase
         {
             // An existing database is neither migrated nor checked here; schema changes on an
             // installed kiosk come only through UpgradeDatabase.
-            if (!DatabaseExist())
+            // A failed creation, written to the service log, stops here rather than leave a
+            // broken schema.
+            if (!DatabaseExist() && !CreateDatabase())
             {
-                // The bool from CreateDatabase is discarded, so a failed creation shows up only in
-                // the service log.
-                CreateDatabase();
+                throw new Error.DatabaseCreationException("La base de données n'a pas pu être créée.");
             }
         }
 

@@ -45,10 +45,10 @@ namespace ElneTro.Data.Database.SQLite
         {
             // CanConnect is the only test of whether the database exists. When it returns true,
             // creation is skipped completely, so the table scripts and the version row are not
-            // applied here.
-            if (!DatabaseExist())
+            // applied here. A failed creation stops here rather than leave a broken schema.
+            if (!DatabaseExist() && !CreateDatabase())
             {
-                CreateDatabase();
+                throw new Error.DatabaseCreationException("La base de données n'a pas pu être créée.");
             }
         }
 
@@ -79,7 +79,10 @@ namespace ElneTro.Data.Database.SQLite
 
                 return true;
             }
-            catch (Exception) { }
+            catch (Exception e)
+            {
+                ServiceLog.Write(e.Message);
+            }
 
             return false;
         }
