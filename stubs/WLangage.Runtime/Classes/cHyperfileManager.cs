@@ -93,8 +93,8 @@ namespace WLangage.Runtime.Classes
 		}
 
 		/// <summary>
-		/// Quoted text may escape a quote or a backslash with a backslash, as some query classes
-		/// write it; SQLite takes a doubled quote and a plain backslash.
+		/// Quoted text may escape a quote or a backslash with a backslash (the query classes double
+		/// their backslashes); SQLite takes a doubled quote and a plain backslash.
 		/// </summary>
 		private static string Literals(string sql)
 		{

@@ -273,13 +273,12 @@ namespace ElneTro.Data.Database.HFSQL.Query
         }
 
         /// <summary>
-        /// Doubles backslashes first and then escapes single quotes, so an input of O'Brien becomes
-        /// O\'Brien. Swapping the two steps would double the backslash just added before the quote.
-        /// Null input stays null.
+        /// Doubles backslashes and single quotes, so an input of O'Brien becomes O''Brien, as the
+        /// other query classes write it. Null input stays null.
         /// </summary>
         private static string EscapeLiteral(string value)
         {
-            return value?.Replace("\\", "\\\\").Replace("'", "\\'");
+            return value?.Replace("\\", "\\\\").Replace("'", "''");
         }
 
         /// <summary>

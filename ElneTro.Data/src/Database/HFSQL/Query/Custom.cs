@@ -62,7 +62,7 @@ namespace ElneTro.Data.Database.HFSQL.Query
         public void Create(DAO.Custom model)
         {
 
-            string sql = $"INSERT INTO BorneCustom (Name, Type, State, Required) " + $"VALUES ('{model.Name?.Replace("'", "\\'")}', {model.Type}, {model.State}, {model.Required})";
+            string sql = $"INSERT INTO BorneCustom (Name, Type, State, Required) " + $"VALUES ('{model.Name?.Replace("'", "''")}', {model.Type}, {model.State}, {model.Required})";
 
             model.Id = _ctx.Insert(sql);
         }
@@ -80,7 +80,7 @@ namespace ElneTro.Data.Database.HFSQL.Query
         public void Update(DAO.Custom model)
         {
 
-            string sql = $"UPDATE BorneCustom SET Name = '{model.Name?.Replace("'", "\\'")}', Type = {model.Type}, State = {model.State}, Required = {model.Required} WHERE Id = {model.Id}";
+            string sql = $"UPDATE BorneCustom SET Name = '{model.Name?.Replace("'", "''")}', Type = {model.Type}, State = {model.State}, Required = {model.Required} WHERE Id = {model.Id}";
 
             _ctx.Execute(sql);
         }

@@ -60,7 +60,7 @@ namespace ElneTro.Data.Database.HFSQL.Query
         public void Create(DAO.CustomValue model)
         {
 
-            string sql = $"INSERT INTO BorneCustomValue (Name, Description, PriceExtra, CustomId) " + $"VALUES ('{model.Name?.Replace("'", "\\'")}', '{model.Description?.Replace("'", "\\'")}', {SqlValue(model.PriceExtra)}, {model.CustomId})";
+            string sql = $"INSERT INTO BorneCustomValue (Name, Description, PriceExtra, CustomId) " + $"VALUES ('{model.Name?.Replace("'", "''")}', '{model.Description?.Replace("'", "''")}', {SqlValue(model.PriceExtra)}, {model.CustomId})";
 
             model.Id = _ctx.Insert(sql);
         }
@@ -69,7 +69,7 @@ namespace ElneTro.Data.Database.HFSQL.Query
         public void Update(DAO.CustomValue model)
         {
 
-            string sql = $"UPDATE BorneCustomValue SET Name = '{model.Name?.Replace("'", "\\'")}', Description = '{model.Description?.Replace("'", "\\'")}', PriceExtra = {SqlValue(model.PriceExtra)}, CustomId = {model.CustomId} WHERE Id = {model.Id}";
+            string sql = $"UPDATE BorneCustomValue SET Name = '{model.Name?.Replace("'", "''")}', Description = '{model.Description?.Replace("'", "''")}', PriceExtra = {SqlValue(model.PriceExtra)}, CustomId = {model.CustomId} WHERE Id = {model.Id}";
 
             _ctx.Execute(sql);
         }

@@ -53,7 +53,7 @@ namespace ElneTro.Data.Database.HFSQL.Query
         public List<DAO.Lang> Get(int entityType, string culture)
         {
 
-            string sql = $"SELECT * FROM BorneLang WHERE EntityType = {entityType} AND ISO = '{culture?.Replace("'", "\\'")}'";
+            string sql = $"SELECT * FROM BorneLang WHERE EntityType = {entityType} AND ISO = '{culture?.Replace("'", "''")}'";
 
             List<DAO.Lang> data = new List<DAO.Lang>();
             List<object> results = _ctx.ToList(sql);
@@ -68,7 +68,7 @@ namespace ElneTro.Data.Database.HFSQL.Query
         public List<DAO.Lang> Get(int entityType, int entityId, string culture)
         {
 
-            string sql = $"SELECT * FROM BorneLang WHERE EntityType = {entityType} AND EntityId = {entityId} AND ISO = '{culture?.Replace("'", "\\'")}'";
+            string sql = $"SELECT * FROM BorneLang WHERE EntityType = {entityType} AND EntityId = {entityId} AND ISO = '{culture?.Replace("'", "''")}'";
 
             List<DAO.Lang> data = new List<DAO.Lang>();
             List<object> results = _ctx.ToList(sql);
@@ -83,14 +83,14 @@ namespace ElneTro.Data.Database.HFSQL.Query
         public void Update(DAO.Lang model)
         {
 
-            string sql = $"UPDATE BorneLang SET ISO = '{model.ISO?.Replace("'", "\\'")}', EntityType = {model.EntityType}, EntityId = {model.EntityId}, Name = '{model.Name?.Replace("'", "\\'")}', [Value] = '{model.Value?.Replace("'", "\\'")}' WHERE Id = {model.Id}";
+            string sql = $"UPDATE BorneLang SET ISO = '{model.ISO?.Replace("'", "''")}', EntityType = {model.EntityType}, EntityId = {model.EntityId}, Name = '{model.Name?.Replace("'", "''")}', [Value] = '{model.Value?.Replace("'", "''")}' WHERE Id = {model.Id}";
 
             _ctx.Execute(sql);
         }
         public void Create(DAO.Lang model)
         {
 
-            string sql = $"INSERT INTO BorneLang (ISO, EntityType, EntityId, Name, [Value]) " + $"VALUES ('{model.ISO?.Replace("'", "\\'")}', {model.EntityType}, {model.EntityId}, '{model.Name?.Replace("'", "\\'")}', '{model.Value?.Replace("'", "\\'")}')";
+            string sql = $"INSERT INTO BorneLang (ISO, EntityType, EntityId, Name, [Value]) " + $"VALUES ('{model.ISO?.Replace("'", "''")}', {model.EntityType}, {model.EntityId}, '{model.Name?.Replace("'", "''")}', '{model.Value?.Replace("'", "''")}')";
 
             model.Id = _ctx.Insert(sql);
         }

@@ -88,7 +88,7 @@ namespace ElneTro.Data.Database.HFSQL.Query
 
         private static string? EscapeLiteral(string? value)
         {
-            return value?.Replace("\\", "\\\\").Replace("'", "\\'");
+            return value?.Replace("\\", "\\\\").Replace("'", "''");
         }
     }
 }

@@ -17,7 +17,7 @@ namespace ElneTro.Data.Database.HFSQL.Query
 
         private static string? EscapeLiteral(string? value)
         {
-            return value?.Replace("\\", "\\\\").Replace("'", "\\'");
+            return value?.Replace("\\", "\\\\").Replace("'", "''");
         }
 
         public ElneTro.Data.DAO.Product? Get(int id)
