@@ -212,6 +212,10 @@ namespace ElneTro.UI.View.Display.Landscape.Management.ViewParam
 
         private void BtnImportProducts_Click(object sender, RoutedEventArgs e)
         {
+            if (importBW.IsBusy)
+            {
+                return;
+            }
             importBW.RunWorkerAsync();
         }
 
@@ -428,8 +432,6 @@ namespace ElneTro.UI.View.Display.Landscape.Management.ViewParam
                         }
                     } catch(Exception error) {
                         System.Windows.MessageBox.Show(error.Message);
-                        // The error is shown to staff and then rethrown to the caller.
-                        throw;
                     }
                 }
             }
