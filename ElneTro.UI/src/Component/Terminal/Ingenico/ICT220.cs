@@ -48,7 +48,7 @@ namespace ElneTro.UI.Component.Terminal.Ingenico
 
         public void Stop()
         {
-            if (serialPort.IsOpen)
+            if (serialPort?.IsOpen == true)
             {
                 serialPort.Dispose();
                 serialPort.Close();

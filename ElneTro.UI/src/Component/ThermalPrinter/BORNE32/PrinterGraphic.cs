@@ -224,6 +224,7 @@ namespace ElneTro.UI.Component.ThermalPrinter.BORNE32
                                 // resized image is passed across as a BMP stream.
                                 System.IO.MemoryStream ms = new System.IO.MemoryStream();
                                 img.SaveAsBmp(ms);
+                                ms.Position = 0;
                                 graph.DrawImage(System.Drawing.Image.FromStream(ms), 0, h);
                                 ms.Dispose();
                                 // Advances by the resized height, because Mutate changed `img` in
@@ -274,9 +275,9 @@ namespace ElneTro.UI.Component.ThermalPrinter.BORNE32
 
                 if (!string.IsNullOrEmpty(value2))
                 {
-                    // The box is taller than the step added to `h`, so a multi-line payment
-                    // receipt can spill past the recorded height. Nothing is drawn after it.
-                    graph.DrawString(value2, new Font("Lucida Console", 9, FontStyle.Regular), Brushes.Black, new RectangleF(new PointF(0, h), new SizeF(w, 9 + (add * 3))), new StringFormat());
+                    // The box reaches the bottom of the page, so every line of a multi-line
+                    // payment receipt prints. Nothing is drawn after it.
+                    graph.DrawString(value2, new Font("Lucida Console", 9, FontStyle.Regular), Brushes.Black, new RectangleF(new PointF(0, h), new SizeF(w, e.PageBounds.Height - h)), new StringFormat());
                     h += 9 + add;
                 }
             };
@@ -508,8 +509,8 @@ namespace ElneTro.UI.Component.ThermalPrinter.BORNE32
 
         /// <summary>
         /// Prints PRINTER_TEMPLATE_ERROR with the basic placeholders only. The terminal receipt is
-        /// appended as a tagged line, so it prints before the footer, not after it as it does in
-        /// Print.
+        /// appended one tagged line per receipt line, so it prints before the footer, not after it
+        /// as it does in Print.
         /// </summary>
         public void PrintError(Cart cart)
         {
@@ -522,7 +523,7 @@ namespace ElneTro.UI.Component.ThermalPrinter.BORNE32
             template = template.Replace("[code128]", "[code128]" + cart.BarCode);
 
             template = template + (cart.PaymentInfo != null && cart.PaymentInfo.ContainsKey("TransactionTicket")
-                ? "[pl]" + cart.PaymentInfo["TransactionTicket"] + "[rc][br][rc]"
+                ? "[pl]" + cart.PaymentInfo["TransactionTicket"]?.ReplaceLineEndings("[rc][pl]") + "[rc][br][rc]"
                 : ""
             );
 
