@@ -14,6 +14,7 @@ using System.Windows;
 using ElneTro.Common;
 using ElneTro.Data;
 using ElneTro.UI.Component.CustomLoader;
+using ElneTro.UI.Controller.Modules;
 using ElneTro.UI.Service;
 using ElneTro.UI.View.Display.Landscape.Management;
 using ElneTro.UI.View.Front;
@@ -135,11 +136,11 @@ namespace ElneTro.UI
 		}
 
 		/// <summary>
-		/// The kiosk window closes for staff when the exit pad took today's code.
+		/// The kiosk window closes for staff when the exit pad took the staff's code.
 		/// </summary>
 		private void WindowMain_Closed(object sender, EventArgs e)
 		{
-			if (((WindowMain)sender).FrontViewModel.ExitPadModule.ExitCode == DateTime.Now.ToString("ddMM"))
+			if (((WindowMain)sender).FrontViewModel.ExitPadModule.ExitCode == ExitPadModule.Code)
 			{
 				var windowManagement = new WindowManagement();
 				windowManagement.Closed += (s, args) => Shutdown();

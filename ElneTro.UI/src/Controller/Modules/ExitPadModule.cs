@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Windows;
 using System.Windows.Input;
 using CommunityToolkit.Mvvm.Input;
+using ElneTro.Common;
 using ElneTro.UI.Service;
 using ElneTro.UI.View.Front;
 
@@ -18,6 +19,19 @@ public class ExitPadModule : IExitPadModule, INotifyPropertyChanged
     public ICommand CloseCommand { get; }
     public ICommand ShowCommand { get; }
     public ICommand ConfirmCommand { get; }
+
+    /// <summary>
+    /// The staff's four-digit code: config.ini [general] exitCode, or today's day and month
+    /// (ddMM) when it is unset.
+    /// </summary>
+    public static string Code
+    {
+        get
+        {
+            string code = LocalConfig.Instance.Data["general"]?["exitCode"];
+            return string.IsNullOrEmpty(code) ? DateTime.Now.ToString("ddMM") : code;
+        }
+    }
 
     public ExitPadModule(WindowMain windowMain)
     {
@@ -73,7 +87,7 @@ public class ExitPadModule : IExitPadModule, INotifyPropertyChanged
 
     public void Confirm()
     {
-        if (ExitCode == DateTime.Now.ToString("ddMM"))
+        if (ExitCode == Code)
         {
             if (_windowMain.modalMaintenance.Visibility != Visibility.Visible)
             {
